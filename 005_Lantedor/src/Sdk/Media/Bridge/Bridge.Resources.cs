@@ -1,0 +1,35 @@
+using System;
+namespace Lantedor.Sdk.Media.Bridge
+{
+	/// <summary>
+	/// Public wrapper that holds the internal exception; the conversion extensions hand that held
+	/// object back unchanged.
+	/// </summary>
+	public class NoAudioOnCameraException : Exception 
+	{
+		protected internal Lantedor.Sdk.Media.NoAudioOnCameraException NoAudioOnCameraExceptionInstance { get; protected set; }
+
+		/// <summary>
+		/// Used when an internal exception is wrapped, so the wrapper keeps a reference to that
+		/// same object.
+		/// </summary>
+		internal NoAudioOnCameraException(Lantedor.Sdk.Media.NoAudioOnCameraException instance)
+		{
+			NoAudioOnCameraExceptionInstance = instance;
+		}
+
+		/// <summary>
+		/// Builds the internal exception first and wraps it, so the message and inner exception
+		/// live on the internal object.
+		/// </summary>
+		public NoAudioOnCameraException(string message, Exception innerException) : this(new Lantedor.Sdk.Media.NoAudioOnCameraException(message, innerException)) {}
+
+		public NoAudioOnCameraException(string message) : base(message) {}
+
+		/// <summary>
+		/// Pairs the wrapper with a fresh internal exception, so a later conversion to internal
+		/// returns a non-null object.
+		/// </summary>
+		public NoAudioOnCameraException() : this(new Lantedor.Sdk.Media.NoAudioOnCameraException()) {}
+	}
+}
