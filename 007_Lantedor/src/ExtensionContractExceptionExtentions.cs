@@ -13,8 +13,7 @@ namespace Lantedor
         [BridgeConversion(typeof(ExtensionContractException_Bridge), typeof(ExtensionContractException), false)]
         internal static ExtensionContractException ToInternal(this ExtensionContractException_Bridge instance)
         {
-            // Returns the wrapped internal exception, which is only set when the bridge exception
-            // was built through the wrapping constructors.
+            // Returns the wrapped internal exception.
             if (instance == null)
                 return null;
 

@@ -10,16 +10,15 @@ namespace Lantedor.Sdk.Media.Extension.Bridge
     public class ExtensionContractException : Exception
     {
         /// <summary>
-        /// Every constructor except the message-only one sets this; with that one it stays null and
-        /// ToInternal returns null.
+        /// Every constructor sets this.
         /// </summary>
         protected internal ExtensionContractExceptionInternal ExtensionContractExceptionInstance { get; protected set; }
 
         /// <summary>
-        /// Does not pass a message to the base Exception, so this object's own Message is the
-        /// default text, not the internal one.
+        /// Passes the internal exception's message and inner exception to the base Exception.
         /// </summary>
         internal ExtensionContractException(ExtensionContractExceptionInternal instance)
+            : base(instance.Message, instance.InnerException)
         {
             ExtensionContractExceptionInstance = instance;
         }
@@ -58,7 +57,7 @@ namespace Lantedor.Sdk.Media.Extension.Bridge
         /// </summary>
         /// <param name="message">The message that describes the error.</param>
         public ExtensionContractException(string message)
-            : base(message)
+            : this(new ExtensionContractExceptionInternal(message))
         {
         }
     }

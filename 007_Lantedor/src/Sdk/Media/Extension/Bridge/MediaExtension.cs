@@ -74,13 +74,8 @@ namespace Lantedor.Sdk.Media.Extension.Bridge
             this.IMediaExtensionInstance.ResetState();
 		}
 
-		/// <summary>
-		/// The message is prepared by InitializeInternal before ToInternal converts it, so keep
-		/// this order.
-		/// </summary>
 		public void ReceiveCustomMessage(Lantedor.Sdk.Media.Extension.Bridge.Contract.CustomMessage message)
 		{
-            message.InitializeInternal(message);
             this.IMediaExtensionInstance.ReceiveCustomMessage(message.ToInternal());
 		}
 

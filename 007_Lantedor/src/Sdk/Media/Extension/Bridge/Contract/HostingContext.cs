@@ -1,4 +1,6 @@
 using System;
+using System.Linq;
+using System.Reflection;
 using Lantedor.Sdk.Media.Extension.Contract;
 
 namespace Lantedor.Sdk.Media.Extension.Bridge.Contract
@@ -46,8 +48,11 @@ namespace Lantedor.Sdk.Media.Extension.Bridge.Contract
                 throw new NotSupportedException("The type must be an interface that inherits from Sdk.Media.Extension.Bridge.IMediaExtension");
 
             Lantedor.Sdk.Media.Extension.IMediaExtension internalInstance = InternalHostingContext.Load(internalType);
-            // The loaded internal extension is returned wrapped, so callers only see the bridge
-            // IMediaExtension.
+            // The host hands back its adapter around the author's extension, held in a property of
+            // the type asked for: that extension is returned.
+            var wrapped = internalInstance?.GetType().GetProperties(BindingFlags.Instance | BindingFlags.NonPublic).FirstOrDefault(p => p.PropertyType == type);
+            if (wrapped != null)
+                return (IMediaExtension)wrapped.GetValue(internalInstance);
             var instance = new MediaExtension(internalInstance);
             return instance;
         }

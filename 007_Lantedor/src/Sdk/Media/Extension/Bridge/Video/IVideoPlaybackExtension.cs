@@ -1,10 +1,9 @@
-using System.Collections.Generic;
-using Lantedor.Sdk.Media.Bridge;
-using Lantedor.Sdk.Media.Bridge.Video;
-using System;
-
 namespace Lantedor.Sdk.Media.Extension.Bridge.Video
 {
+    using System.Collections.Generic;
+    using Lantedor.Sdk.Media.Bridge;
+    using Lantedor.Sdk.Media.Bridge.Video;
+    using System;
 
     public interface IVideoPlaybackExtension : IMediaExtension, IDisposable
     {
