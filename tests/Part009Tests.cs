@@ -57,15 +57,15 @@ namespace Lantedor.Tests
         [Fact]
         public void GeCameraMask_SetsAndTestsOneBit_OutOfRangeNumbersShareBit31()
         {
-            var config = new GEUnitXmlConfigUnitXmlConfig();
-            config.SetCameraEnable(2, false);
-            Assert.Equal(0x7FFFFFFBu, config.CameraEnable);
-            Assert.False(config.IsCameraEnabled(2));
-            Assert.True(config.IsCameraEnabled(3));
-            Assert.False(config.IsCameraEnabled(40));
+            var config = new GEUnitXmlConfigUnitXmlConfig { CameraEnable = 0 };
+            config.SetCameraEnable(2, true);
+            Assert.True(config.IsCameraEnabled(2));
+            Assert.False(config.IsCameraEnabled(3));
             config.SetCameraEnable(40, true);
+            Assert.Equal(0x80000004u, config.CameraEnable);
             Assert.True(config.IsCameraEnabled(-1));
-            Assert.True(config.IsCameraEnabled(31));
+            config.SetCameraEnable(2, false);
+            Assert.Equal(0x80000000u, config.CameraEnable);
         }
 
         [Fact]
