@@ -1,0 +1,18 @@
+// Stub (maker's library): an audio player engine as the media host drives it.
+using System;
+
+namespace Lantedor.Media.Engines.Player
+{
+    public interface IAudioPlayerEngine : IDisposable
+    {
+        event EventHandler Started;
+
+        event EventHandler Stopped;
+
+        PlayerState State { get; }
+
+        void PlayLive();
+
+        void Stop();
+    }
+}

@@ -1,0 +1,10 @@
+// Stub (maker's library): how an export ended.
+namespace Lantedor.Media.Export
+{
+    public enum ExportResult
+    {
+        Unknown,
+        Success,
+        Failure,
+    }
+}

@@ -1,0 +1,8 @@
+// Stub (maker's library): the state of an engine's streaming connection.
+namespace Lantedor.Media
+{
+    public enum StreamingConnectionStatus
+    {
+        Unknown,
+    }
+}
