@@ -1,0 +1,23 @@
+// Stub (maker's library): the logger interface; GlobalLogManager hands out the working one (Logger).
+using System;
+
+namespace Lantedor.Diagnostics.Logging
+{
+    public interface ILogger : IDisposable
+    {
+        string Name { get; }
+
+        /// <summary>Null when the level is off, so callers write Info?.Trace(...).</summary>
+        LevelLogger Info { get; }
+        LevelLogger Debug { get; }
+        LevelLogger Warning { get; }
+
+        bool IsInformationEnabled { get; }
+
+        void TraceInformation(string message);
+        void TraceWarning(string format, params object[] args);
+        void TraceWarning(Exception ex, string format, params object[] args);
+        void TraceError(Exception ex, string format, params object[] args);
+        void Assert(bool condition, string message);
+    }
+}

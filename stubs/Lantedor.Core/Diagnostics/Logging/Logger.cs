@@ -1,0 +1,51 @@
+// Stub (maker's library): the logger GlobalLogManager creates; writes one line per entry to System.Diagnostics.Trace.
+using System;
+
+namespace Lantedor.Diagnostics.Logging
+{
+    internal sealed class Logger : ILogger
+    {
+        public Logger(string name)
+        {
+            Name = name;
+            Info = new LevelLogger(this, "Info");
+            Debug = new LevelLogger(this, "Debug");
+            Warning = new LevelLogger(this, "Warning");
+        }
+
+        public string Name { get; }
+        public LevelLogger Info { get; private set; }
+        public LevelLogger Debug { get; private set; }
+        public LevelLogger Warning { get; private set; }
+        public bool IsInformationEnabled => Info != null;
+
+        internal void Write(string level, string message)
+        {
+            System.Diagnostics.Trace.WriteLine($"{DateTime.UtcNow:O} {level} [{Name}] {message}");
+        }
+
+        private static string Format(string format, object[] args)
+        {
+            return args == null || args.Length == 0 ? format : string.Format(format, args);
+        }
+
+        public void TraceInformation(string message) => Write("Info", message);
+        public void TraceWarning(string format, params object[] args) => Write("Warning", Format(format, args));
+        public void TraceWarning(Exception ex, string format, params object[] args) => Write("Warning", Format(format, args) + " " + ex);
+        public void TraceError(Exception ex, string format, params object[] args) => Write("Error", Format(format, args) + " " + ex);
+
+        public void Assert(bool condition, string message)
+        {
+            if (!condition)
+            {
+                Write("Error", "Assertion failed: " + message);
+            }
+        }
+
+        /// <summary>A disposed logger writes nothing more through its levels.</summary>
+        public void Dispose()
+        {
+            Info = Debug = Warning = null;
+        }
+    }
+}

@@ -1,0 +1,3 @@
+// Stub (maker's library): namespaces that parts name in using lines without using any of their types;
+// one empty placeholder type keeps each namespace in being.
+namespace Lantedor.Diagnostics { internal static class NamespacePlaceholder { } }
