@@ -6,7 +6,7 @@ using Lantedor.ServiceModel.Publishing;
 
 namespace Lantedor.ServiceModel
 {
-    public class ServicePortal
+    public class ServicePortal : IServicePortal
     {
         private readonly Dictionary<string, LantedorService> m_services = new Dictionary<string, LantedorService>();
 

@@ -3,7 +3,7 @@ namespace Lantedor.Diagnostics.Logging
 {
     public static class GlobalLogManager
     {
-        public static ILogger CreateInstanceLogger(object instance, string name = null)
+        public static IInstanceLogger CreateInstanceLogger(object instance, string name = null)
         {
             string typeName = instance?.GetType().Name ?? "Logger";
             return new Logger(string.IsNullOrEmpty(name) ? typeName : name + "." + typeName);

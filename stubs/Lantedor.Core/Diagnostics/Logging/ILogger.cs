@@ -19,5 +19,9 @@ namespace Lantedor.Diagnostics.Logging
         void TraceWarning(Exception ex, string format, params object[] args);
         void TraceError(Exception ex, string format, params object[] args);
         void Assert(bool condition, string message);
+        void TraceInformation(Exception ex, string format, params object[] args);
+        void TraceDebug(string format, params object[] args);
+        void TraceDebug(TraceEntry entry);
+        void TraceError(TraceEntry entry);
     }
 }

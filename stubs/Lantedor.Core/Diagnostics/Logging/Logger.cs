@@ -3,7 +3,7 @@ using System;
 
 namespace Lantedor.Diagnostics.Logging
 {
-    internal sealed class Logger : ILogger
+    internal sealed class Logger : IInstanceLogger
     {
         public Logger(string name)
         {
@@ -18,6 +18,7 @@ namespace Lantedor.Diagnostics.Logging
         public LevelLogger Debug { get; private set; }
         public LevelLogger Warning { get; private set; }
         public bool IsInformationEnabled => Info != null;
+        public bool IsDebugEnabled => Debug != null;
 
         internal void Write(string level, string message)
         {
@@ -33,6 +34,11 @@ namespace Lantedor.Diagnostics.Logging
         public void TraceWarning(string format, params object[] args) => Write("Warning", Format(format, args));
         public void TraceWarning(Exception ex, string format, params object[] args) => Write("Warning", Format(format, args) + " " + ex);
         public void TraceError(Exception ex, string format, params object[] args) => Write("Error", Format(format, args) + " " + ex);
+
+        public void TraceInformation(Exception ex, string format, params object[] args) => Write("Info", Format(format, args) + " " + ex);
+        public void TraceDebug(string format, params object[] args) => Write("Debug", Format(format, args));
+        public void TraceDebug(TraceEntry entry) => Write("Debug", entry.ToString());
+        public void TraceError(TraceEntry entry) => Write("Error", entry.ToString());
 
         public void Assert(bool condition, string message)
         {

@@ -11,12 +11,30 @@ namespace Lantedor.ServiceModel.Publishing
 
         public bool IsDisposed { get; private set; }
 
+        /// <summary>The domain that created this service and holds it under ServiceName (null when created directly).</summary>
+        public ServiceDomain ServiceDomain { get; internal set; }
+
+        public string ServiceName { get; internal set; }
+
         protected ILogger ServiceLogger => m_serviceLogger ?? (m_serviceLogger = GlobalLogManager.CreateInstanceLogger(this));
 
         internal event EventHandler ServiceLost;
 
         protected virtual void OnDispose()
         {
+        }
+
+        /// <summary>Ends this service: its domain destroys it, or it disposes itself when it has no domain.</summary>
+        protected void AutoDestroy()
+        {
+            if (ServiceDomain != null && ServiceDomain.ServiceExists(ServiceName))
+            {
+                ServiceDomain.DestroyService(ServiceName);
+            }
+            else
+            {
+                Dispose();
+            }
         }
 
         public void Dispose()

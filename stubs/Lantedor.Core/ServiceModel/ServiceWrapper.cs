@@ -1,0 +1,57 @@
+// Stub (maker's library): holds a service that a pool handed out; tells its holder when the service is lost
+// (disposed) and asks it whether it still uses it.
+using System;
+using Lantedor.ServiceModel.Publishing;
+
+namespace Lantedor.ServiceModel
+{
+    public class ServiceWrapper<T>
+    {
+        public ServiceWrapper(T service)
+        {
+            Service = service;
+            var published = service as LantedorService;
+            if (published != null)
+            {
+                published.ServiceLost += (sender, e) => ServiceLost?.Invoke(this, new ServiceLostEventArgs(published.ServiceName, "Service disposed"));
+            }
+        }
+
+        public T Service { get; private set; }
+
+        public event EventHandler ServiceLost;
+
+        public event EventHandler<ServiceUsageEventArgs> RequestServiceUsage;
+
+        /// <summary>Asks the holder whether the service is used; null when nobody answers.</summary>
+        public string RequestUsage()
+        {
+            var e = new ServiceUsageEventArgs();
+            RequestServiceUsage?.Invoke(this, e);
+            return e.Usage;
+        }
+    }
+
+    public class ServiceLostEventArgs : EventArgs
+    {
+        public ServiceLostEventArgs(string serviceUri, string reason)
+        {
+            ServiceUri = serviceUri;
+            Reason = reason;
+        }
+
+        public string ServiceUri { get; private set; }
+
+        public string Reason { get; private set; }
+    }
+
+    public class ServiceUsageEventArgs : EventArgs
+    {
+        public string Usage { get; private set; }
+
+        public void SetUsage(string usage)
+        {
+            Usage = usage;
+        }
+    }
+}
