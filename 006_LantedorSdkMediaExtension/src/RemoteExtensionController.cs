@@ -2,6 +2,7 @@ using System;
 using System.Threading;
 using Lantedor.Media.ExternalServices;
 using Lantedor.ServiceModel;
+using Lantedor.Sdk.Media.Extension.Contract;
 
 namespace Lantedor.Sdk.Media.Extension
 {

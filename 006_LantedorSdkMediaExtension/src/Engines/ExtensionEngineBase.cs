@@ -82,6 +82,10 @@ namespace Lantedor.Sdk.Media.Extension.Engines
             }
         }
 
+        public virtual void InitializeEngine()
+        {
+        }
+
         public virtual void AttachExtension()
         {
         }

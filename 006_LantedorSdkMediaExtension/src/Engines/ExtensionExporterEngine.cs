@@ -11,6 +11,8 @@ namespace Lantedor.Sdk.Media.Extension.Engines
     using System;
     using System.Collections.Generic;
     using ExportRule = Lantedor.Media.Export.ExportRule;
+    using ExportExtensionCapabilities = Lantedor.Media.Export.ExportExtensionCapabilities;
+    using DateTimeRange = Lantedor.Media.DateTimeRange;
 
     /// <summary>
     /// Export engine for extensions.

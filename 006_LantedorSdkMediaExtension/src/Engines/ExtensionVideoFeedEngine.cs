@@ -5,6 +5,7 @@ using Lantedor.Media;
 using Lantedor.Media.Enums;
 using Lantedor.Media.Video;
 using Lantedor.Sdk.Media.Extension.Video;
+using VideoFeedCapabilities = Lantedor.Media.Video.VideoFeedCapabilities;
 
 namespace Lantedor.Sdk.Media.Extension.Engines
 {

@@ -5,6 +5,7 @@ using System.Linq;
 using Lantedor.Diagnostics.Logging;
 using Lantedor.Media.Engines;
 using Lantedor.Sdk.Media.Extension.Engines;
+using Lantedor.Sdk.Media.Extension.Contract;
 
 namespace Lantedor.Sdk.Media.Extension.Engines
 {
