@@ -1,0 +1,182 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Threading;
+using Lantedor.Media;
+using Lantedor.Media.Engines;
+using Lantedor.Media.MediaExtensions;
+
+namespace MediaHost
+{
+    /// <summary>
+    /// Does the media host's part: loads the plug-in assemblies beside this program, creates their
+    /// IMediaEngineFactoryManager classes, takes the factory of the URI's scheme, creates each engine for the URI
+    /// and runs it briefly on this thread's dispatcher, printing what the engines report.
+    /// </summary>
+    internal static class Program
+    {
+        private static int Main(string[] args)
+        {
+            if (args.Length != 1 || !Uri.IsWellFormedUriString(args[0], UriKind.Absolute))
+            {
+                Console.WriteLine("usage: MediaHost.exe <media URI>, e.g. sample://camera1");
+                return 1;
+            }
+
+            var source = new Uri(args[0]);
+            Dictionary<string, IMediaEngineFactory> factories = LoadFactories(AppDomain.CurrentDomain.BaseDirectory);
+            Console.WriteLine("Schemes served: {0}", factories.Count == 0 ? "none" : string.Join(", ", factories.Keys));
+
+            IMediaEngineFactory factory;
+            if (!factories.TryGetValue(source.Scheme, out factory))
+            {
+                Console.WriteLine("No plug-in serves the scheme '{0}'.", source.Scheme);
+                return 2;
+            }
+
+            var context = new MediaContext(new MediaToken());
+            Run("engine runs on dispatcher", () => factory.EngineRunsOnDispatcher(source));
+            Run("video engine", () => RunVideo(factory.CreateVideoEngine(source, source.Host, context)));
+            Run("audio player engine", () => RunAudio(factory.CreateAudioPlayerEngine(source, source.Host, context)));
+            Run("exporter engine", () => RunExporter(factory.CreateExportEngine(source, source.Host, context)));
+            Run("audio recorder engine", () => Describe(factory.CreateAudioRecorderEngine(source, source.Host, context)));
+            Run("PTZ engine", () => Describe(factory.CreatePtzEngine(source, source.Host, context)));
+            return 0;
+        }
+
+        private static Dictionary<string, IMediaEngineFactory> LoadFactories(string pluginFolder)
+        {
+            var factories = new Dictionary<string, IMediaEngineFactory>();
+            foreach (string file in Directory.GetFiles(pluginFolder, "*.dll"))
+            {
+                Type[] types;
+                try
+                {
+                    types = Assembly.LoadFrom(file).GetTypes();
+                }
+                catch (ReflectionTypeLoadException e)
+                {
+                    types = e.Types.Where(t => t != null).ToArray();
+                }
+                catch (BadImageFormatException)
+                {
+                    continue;
+                }
+
+                foreach (Type type in types.Where(t => typeof(IMediaEngineFactoryManager).IsAssignableFrom(t) && t.IsClass && !t.IsAbstract))
+                {
+                    try
+                    {
+                        var manager = (IMediaEngineFactoryManager)Activator.CreateInstance(type);
+                        foreach (var pair in manager.GetMediaFactories())
+                        {
+                            Console.WriteLine("{0} ({1}) serves '{2}'", type.FullName, Path.GetFileName(file), pair.Key);
+                            factories[pair.Key] = pair.Value;
+                        }
+                    }
+                    catch (Exception e)
+                    {
+                        Console.WriteLine("{0} ({1}) failed to start: {2}", type.FullName, Path.GetFileName(file), Inner(e).Message);
+                    }
+                }
+            }
+
+            return factories;
+        }
+
+        private static object RunVideo(Lantedor.Media.Engines.Player.IVideoPlayerEngine engine)
+        {
+            if (engine == null)
+            {
+                return null;
+            }
+
+            using (engine)
+            {
+                engine.Started += (s, e) => Console.WriteLine("  video started");
+                engine.Stopped += (s, e) => Console.WriteLine("  video stopped");
+                Console.WriteLine("  features: {0}; playback: {1}", engine.FeatureCapabilities, engine.PlaybackCapabilities);
+                engine.PlayLive();
+                Pump(TimeSpan.FromSeconds(1));
+                Console.WriteLine("  state while playing: {0}", engine.State);
+                engine.Stop();
+                Pump(TimeSpan.FromMilliseconds(200));
+                return engine.GetType().Name + ", state " + engine.State;
+            }
+        }
+
+        private static object RunAudio(Lantedor.Media.Engines.Player.IAudioPlayerEngine engine)
+        {
+            if (engine == null)
+            {
+                return null;
+            }
+
+            using (engine)
+            {
+                engine.Started += (s, e) => Console.WriteLine("  audio started");
+                engine.Stopped += (s, e) => Console.WriteLine("  audio stopped");
+                engine.PlayLive();
+                Pump(TimeSpan.FromMilliseconds(500));
+                engine.Stop();
+                Pump(TimeSpan.FromMilliseconds(200));
+                return engine.GetType().Name + ", state " + engine.State;
+            }
+        }
+
+        private static object RunExporter(Lantedor.Media.Engines.Exporter.IExporterEngine engine)
+        {
+            if (engine == null)
+            {
+                return null;
+            }
+
+            using (engine)
+            {
+                foreach (var rule in engine.ExportRules)
+                {
+                    Console.WriteLine("  export {0}: {1} to {2}, capabilities {3}", rule.Key, rule.Value.EarliestExportDate, rule.Value.LatestExportDate, rule.Value.Capabilities);
+                }
+
+                return engine.GetType().Name;
+            }
+        }
+
+        private static object Describe(object engine)
+        {
+            return engine == null ? null : engine.GetType().Name;
+        }
+
+        /// <summary>Runs this thread's dispatcher for a while, so that engine events posted to it are raised.</summary>
+        private static void Pump(TimeSpan duration)
+        {
+            var frame = new DispatcherFrame();
+            Dispatcher dispatcher = Dispatcher.CurrentDispatcher;
+            using (new Timer(_ => dispatcher.BeginInvoke(new Action(() => frame.Continue = false)), null, duration, Timeout.InfiniteTimeSpan))
+            {
+                Dispatcher.PushFrame(frame);
+            }
+        }
+
+        private static void Run(string what, Func<object> action)
+        {
+            try
+            {
+                object result = action();
+                Console.WriteLine("{0}: {1}", what, result ?? "none");
+            }
+            catch (Exception e)
+            {
+                Console.WriteLine("{0}: {1}: {2}", what, Inner(e).GetType().Name, Inner(e).Message);
+            }
+        }
+
+        private static Exception Inner(Exception e)
+        {
+            return e is TargetInvocationException && e.InnerException != null ? e.InnerException : e;
+        }
+    }
+}
