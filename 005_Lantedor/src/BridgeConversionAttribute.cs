@@ -17,7 +17,7 @@ namespace Lantedor
         /// </summary>
         public bool ToBridge { get; private set; }
 
-        public BridgeConversionAttribute(Type inputType, Type outputType, bool toBridge)
+        public BridgeConversionAttribute(Type inputType, Type outputType, bool toBridge = false)
         {
             this.InputType = inputType;
             this.OutputType = outputType;

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 
 namespace Lantedor
@@ -33,7 +34,10 @@ namespace Lantedor
         static GeneralSdkBridgeConverter()
         {
             var assembly = Assembly.GetExecutingAssembly();
-            foreach (var type in assembly.GetTypes())
+            Type[] types;
+            try { types = assembly.GetTypes(); }
+            catch (ReflectionTypeLoadException e) { types = e.Types.Where(t => t != null).ToArray(); }
+            foreach (var type in types)
             {
                 foreach (var method in type.GetMethods(BindingFlags.NonPublic | BindingFlags.Static))
                 {
@@ -66,7 +70,7 @@ namespace Lantedor
         /// Best effort: returns the converted object, or the input unchanged when no converter is
         /// known, the converter returns null, or anything throws.
         /// </summary>
-        internal static object TryConvertToBridge(object obj)
+        internal static object TryConvertToBridge(this object obj)
         {
             try
             {

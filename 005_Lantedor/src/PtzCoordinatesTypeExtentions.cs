@@ -10,13 +10,13 @@ namespace Lantedor
     internal static class PtzCoordinatesTypeExtentions
     {
         /// <summary>
-        /// No field mapping is done here. The value is returned as is, and any conversion happens
-        /// implicitly at the return.
+        /// No field mapping is done here. The value is cast by its number, so both enumerations
+        /// must keep the same numbers.
         /// </summary>
         [BridgeConversion(typeof(Lantedor.Sdk.Media.Bridge.Ptz.PtzCoordinatesType), typeof(Lantedor.Sdk.Media.Ptz.PtzCoordinatesType), false)]
         internal static Lantedor.Sdk.Media.Ptz.PtzCoordinatesType ToInternal(this Lantedor.Sdk.Media.Bridge.Ptz.PtzCoordinatesType instance)
         {
-            return instance;
+            return (Lantedor.Sdk.Media.Ptz.PtzCoordinatesType)instance;
         }
 
         /// <summary>
@@ -26,7 +26,7 @@ namespace Lantedor
         [BridgeConversion(typeof(Lantedor.Sdk.Media.Ptz.PtzCoordinatesType), typeof(Lantedor.Sdk.Media.Bridge.Ptz.PtzCoordinatesType), true)]
         internal static Lantedor.Sdk.Media.Bridge.Ptz.PtzCoordinatesType ToBridge(this Lantedor.Sdk.Media.Ptz.PtzCoordinatesType instance)
         {
-            return instance;
+            return (Lantedor.Sdk.Media.Bridge.Ptz.PtzCoordinatesType)instance;
         }
     }
 }

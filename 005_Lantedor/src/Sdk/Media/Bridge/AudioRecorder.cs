@@ -7,6 +7,8 @@ using Lantedor.Sdk.Media;
 
 namespace Lantedor.Sdk.Media.Bridge
 {
+    using IEngine = Lantedor.Sdk.Bridge.IEngine;
+
     /// <summary>
     /// Bridge-side wrapper over the toolkit AudioRecorder. Every call is forwarded, and a toolkit
     /// SdkException is rethrown as the bridge SdkException that wraps it.

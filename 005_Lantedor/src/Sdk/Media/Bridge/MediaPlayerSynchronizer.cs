@@ -134,7 +134,7 @@ namespace Lantedor.Sdk.Media.Bridge
         /// <summary>
         /// Gets or sets the play speed.
         /// </summary>
-        public Lantedor.Sdk.Bridge.PlaySpeed PlaySpeed
+        public Lantedor.Sdk.Media.Bridge.PlaySpeed PlaySpeed
         {
             get
             {
@@ -166,7 +166,7 @@ namespace Lantedor.Sdk.Media.Bridge
         /// <summary>
         /// Gets the internal synchronization state.
         /// </summary>
-        public Lantedor.Sdk.Bridge.MediaPlayerSynchronizerState State 
+        public Lantedor.Sdk.Media.Bridge.MediaPlayerSynchronizerState State 
         {
             get 
             {

@@ -5,6 +5,8 @@ using Lantedor.Sdk.Bridge;
 
 namespace Lantedor.Sdk.Media.Bridge.AnalogMonitor
 {
+    using Engine = Lantedor.Sdk.Bridge.Engine;
+
     /// <summary>
     /// Produces bridge analog monitor controllers from a wrapped SDK factory.
     /// </summary>

@@ -6,6 +6,8 @@ using Lantedor.Sdk.Bridge;
 
 namespace Lantedor.Sdk.Media.Bridge.Export
 {
+    using IEngine = Lantedor.Sdk.Bridge.IEngine;
+
     /// <summary>
     /// Bridge wrapper around an SDK exporter. Every member forwards to MediaExporterInstance and
     /// rethrows Sdk.SdkException as the bridge SdkException, so callers only ever catch the bridge

@@ -293,7 +293,7 @@ namespace Lantedor.Sdk.Media.Bridge.Ptz
         /// Returns the error that prevented transaction to execute.
         /// If ErrorDetails is null, there was no error.
         /// </summary>
-        public Lantedor.Sdk.Bridge.ErrorDetails ErrorDetails
+        public Lantedor.Sdk.Media.Bridge.ErrorDetails ErrorDetails
         {
             get
             {

@@ -20,7 +20,7 @@ namespace Lantedor.Sdk.Media.Bridge.Video
         /// <value>
         /// The error of the motion detection process.
         /// </value>
-        public Lantedor.Sdk.Bridge.MotionDetectionError Error
+        public Lantedor.Sdk.Media.Bridge.Video.MotionDetectionError Error
         {
             get
             {
@@ -250,7 +250,7 @@ namespace Lantedor.Sdk.Media.Bridge.Video
         /// <param name="macroBlockHeight">Height of the macro block.</param>
         /// <param name="error">The error.</param>
         /// <param name="values">The values.</param>
-        public MotionMap(int width, int height, byte macroBlockWidth, byte macroBlockHeight, Lantedor.Sdk.Bridge.MotionDetectionError error, System.Collections.BitArray values) :
+        public MotionMap(int width, int height, byte macroBlockWidth, byte macroBlockHeight, Lantedor.Sdk.Media.Bridge.Video.MotionDetectionError error, System.Collections.BitArray values) :
             this(new Lantedor.Sdk.Media.Video.MotionMap(width, height, macroBlockWidth, macroBlockHeight, error.ToInternal(), values))
         {
         }

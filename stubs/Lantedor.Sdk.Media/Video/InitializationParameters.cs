@@ -1,0 +1,20 @@
+// Stub (maker's library): internal media SDK type, what a video source is initialized with.
+using System;
+using System.Windows.Controls;
+
+namespace Lantedor.Sdk.Media.Video
+{
+    public class InitializationParameters
+    {
+        public InitializationParameters()
+        {
+        }
+
+        public string AudioUri { get; set; }
+        public bool IsRenderlessOutput { get; set; }
+        public string PhysicalAddress { get; set; }
+        public Canvas RenderingSurface { get; set; }
+        public bool StretchVideo { get; set; }
+        public string VideoUri { get; set; }
+    }
+}
