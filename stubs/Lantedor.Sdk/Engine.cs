@@ -6,6 +6,7 @@ using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Threading.Tasks;
+using Lantedor.Synergis.Common.Interfaces.DatastoreProxy;
 
 namespace Lantedor.Sdk
 {
@@ -22,11 +23,28 @@ namespace Lantedor.Sdk
         IEnumerable<CameraFeed> Cameras { get; }
     }
 
-    public class Engine : IEngine
+    public class Engine : IEngine, IDisposable
     {
         readonly ConcurrentDictionary<Guid, CameraFeed> m_cameras = new ConcurrentDictionary<Guid, CameraFeed>();
 
         public bool IsLoggedOn { get; private set; }
+
+        public Engine()
+        {
+        }
+
+        /// <summary>An engine working over a directory proxy that the media host already holds.</summary>
+        public Engine(IDatastoreProxy datastoreProxy)
+        {
+            DatastoreProxy = datastoreProxy;
+        }
+
+        public IDatastoreProxy DatastoreProxy { get; private set; }
+
+        public void Dispose()
+        {
+            DatastoreProxy = null;
+        }
 
         public IAsyncResult BeginLogOn(string server, string username, string password)
         {
