@@ -66,7 +66,7 @@ namespace MediaHost
                     continue;
                 }
 
-                foreach (Type type in types.Where(t => typeof(IMediaEngineFactoryManager).IsAssignableFrom(t) && t.IsClass && !t.IsAbstract))
+                foreach (Type type in types.Where(IsFactoryManager))
                 {
                     try
                     {
@@ -85,6 +85,19 @@ namespace MediaHost
             }
 
             return factories;
+        }
+
+        /// <summary>A class implementing IMediaEngineFactoryManager; a type that cannot load here (WPF under Mono) is none.</summary>
+        private static bool IsFactoryManager(Type type)
+        {
+            try
+            {
+                return type.IsClass && !type.IsAbstract && typeof(IMediaEngineFactoryManager).IsAssignableFrom(type);
+            }
+            catch (TypeLoadException)
+            {
+                return false;
+            }
         }
 
         private static object RunVideo(Lantedor.Media.Engines.Player.IVideoPlayerEngine engine)

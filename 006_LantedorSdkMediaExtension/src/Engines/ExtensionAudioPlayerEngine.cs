@@ -5,6 +5,8 @@ using Lantedor.Sdk.Media.Extension.Audio;
 
 namespace Lantedor.Sdk.Media.Extension.Engines
 {
+    using PlayerState = Lantedor.Media.PlayerState;
+
     /// <summary>
     /// Audio player engine over an audio player extension. The factory returns it without InitializeEngine, so
     /// it attaches to the extension when it is created.

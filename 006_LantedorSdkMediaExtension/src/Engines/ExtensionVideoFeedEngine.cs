@@ -9,6 +9,9 @@ using VideoFeedCapabilities = Lantedor.Media.Video.VideoFeedCapabilities;
 
 namespace Lantedor.Sdk.Media.Extension.Engines
 {
+    using PlayerState = Lantedor.Media.PlayerState;
+    using DecodedFrameFormat = Lantedor.Media.Video.DecodedFrameFormat;
+
     internal sealed class ExtensionVideoFeedEngine : ExtensionVideoEngineBase<IVideoFeedExtension>
     {
         /// <summary>

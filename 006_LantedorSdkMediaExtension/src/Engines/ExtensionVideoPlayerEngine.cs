@@ -10,6 +10,8 @@ using MediaVideo = Lantedor.Media.Video;
 
 namespace Lantedor.Sdk.Media.Extension.Engines
 {
+    using PlayerState = Lantedor.Media.PlayerState;
+
     /// <summary>
     /// Video player engine over a video extension. The session's other video extensions (feed, playback,
     /// metadata, motion detection, PTZ, ActiveX control) each get a sub-engine sharing one capability set, which

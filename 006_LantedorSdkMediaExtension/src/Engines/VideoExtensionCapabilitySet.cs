@@ -5,6 +5,10 @@ using Lantedor.Media.Video;
 
 namespace Lantedor.Sdk.Media.Extension.Engines
 {
+    using EventCapabilities = Lantedor.Media.Enums.EventCapabilities;
+    using FeatureCapabilities = Lantedor.Media.Enums.FeatureCapabilities;
+    using StatisticsCapabilities = Lantedor.Media.Enums.StatisticsCapabilities;
+
     /// <summary>
     /// Accumulates the playback, live-feed and metadata capabilities an extension reports, along
     /// with the platform capabilities derived from them.

@@ -3,9 +3,15 @@ namespace Lantedor.Codec
 {
     public enum EncodingType
     {
-        None,
-        Mjpeg,
-        Mpeg4,
-        H264,
+        None = 0,
+        Mjpeg = 1,
+        Mpeg4 = 2,
+        H264 = 3,
+        SmartSight = 4,
+        Bosch = 5,
+        Wavelet = 6,
+        GeMpeg4 = 7,
+        Jpeg2000 = 8,
+        Mpeg2 = 9,
     }
 }

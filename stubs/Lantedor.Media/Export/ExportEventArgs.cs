@@ -41,17 +41,12 @@ namespace Lantedor.Media.Export
 
     public class ExportStatisticsEventArgs : EventArgs
     {
-        public ExportStatisticsEventArgs(int progress, double bitRate, double frameRate)
-        {
-            Progress = progress;
-            BitRate = bitRate;
-            FrameRate = frameRate;
-        }
+        public double BitRate { get; set; }
 
-        public int Progress { get; private set; }
+        public double ExportPercentComplete { get; set; }
 
-        public double BitRate { get; private set; }
+        public double FrameRate { get; set; }
 
-        public double FrameRate { get; private set; }
+        public long TotalBytesTransfered { get; set; }
     }
 }

@@ -3,8 +3,9 @@ namespace Lantedor.Media.Video
 {
     public enum DecodedFrameFormat
     {
-        Rgb32,
+        Unknown,
         Yuv420Planar,
         Yuv422Planar,
+        Rgb32,
     }
 }

@@ -1,5 +1,6 @@
 // Stub (maker's library): the events a video player engine raises to the media host, each carrying its value.
 using System;
+using System.Collections;
 using System.Net;
 using System.Windows;
 using Lantedor.Codec;
@@ -126,14 +127,21 @@ namespace Lantedor.Media.Video
 
     public class MotionMapEventArgs : EventArgs
     {
-        public MotionMapEventArgs(DateTime frameTime, bool[] motionMap)
+        public MotionMapEventArgs(DateTime motionTime, int width, int height, BitArray motionMap)
         {
-            FrameTime = frameTime;
+            MotionTime = motionTime;
+            Width = width;
+            Height = height;
             MotionMap = motionMap;
         }
 
-        public DateTime FrameTime { get; private set; }
+        public DateTime MotionTime { get; private set; }
 
-        public bool[] MotionMap { get; private set; }
+        public int Width { get; private set; }
+
+        public int Height { get; private set; }
+
+        /// <summary>One bit a block, row by row.</summary>
+        public BitArray MotionMap { get; private set; }
     }
 }

@@ -9,6 +9,16 @@ namespace Lantedor.Sdk.Media.Export
         {
         }
 
+        /// <summary>The media host's export parameters, as the SDK takes them.</summary>
+        public ExportParameters(Lantedor.Media.Export.ExportParameters parameters)
+        {
+            StartTime = parameters.StartTime;
+            EndTime = parameters.EndTime;
+            Format = EnumerationConverter<ExportFormat>.ConvertToExternal(parameters.Format);
+            IncludeWatermarking = parameters.IncludeWatermarking;
+            FilePath = parameters.FilePath;
+        }
+
         public DateTime StartTime { get; set; }
         public DateTime EndTime { get; set; }
         public ExportFormat Format { get; set; }

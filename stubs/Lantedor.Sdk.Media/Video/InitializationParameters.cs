@@ -10,6 +10,17 @@ namespace Lantedor.Sdk.Media.Video
         {
         }
 
+        /// <summary>The media host's parameters, as the SDK takes them.</summary>
+        public InitializationParameters(Lantedor.Media.Video.InitializationParameters parameters)
+        {
+            AudioUri = parameters.AudioUri;
+            IsRenderlessOutput = parameters.IsRenderlessOutput;
+            PhysicalAddress = parameters.PhysicalAddress;
+            RenderingSurface = parameters.RenderingSurface;
+            StretchVideo = parameters.StretchVideo;
+            VideoUri = parameters.VideoUri;
+        }
+
         public string AudioUri { get; set; }
         public bool IsRenderlessOutput { get; set; }
         public string PhysicalAddress { get; set; }

@@ -18,6 +18,17 @@ namespace Lantedor.Sdk.Media.Video
             ApplyDigitalZoom = applyDigitalZoom;
         }
 
+        /// <summary>The media host's snapshot options, as the SDK takes them.</summary>
+        public static SnapshotParameters Create(Lantedor.Media.Video.SnapshotParameters parameters)
+        {
+            var created = parameters.Width > 0 && parameters.Height > 0
+                ? new SnapshotParameters(parameters.Width, parameters.Height)
+                : new SnapshotParameters(parameters.ApplyZoom);
+            created.WriteDateTime = parameters.WriteDateTime;
+            created.AdditionalText = parameters.AdditionalText;
+            return created;
+        }
+
         public string AdditionalText { get; set; }
         public bool ApplyDigitalZoom { get; private set; }
         public int? OutputHeight { get; private set; }
