@@ -108,6 +108,7 @@ namespace Lantedor
 
             /// <exclude/>
             internal SdkMediaException(Sdk.Media.SdkMediaException instance)
+                : base(instance == null ? null : instance.Message, instance == null ? null : instance.InnerException)
             {
                 // Every public constructor funnels into this one, so the wrapped instance is set
                 // once at construction. The parameterless constructor leaves it null, and reading

@@ -1,6 +1,7 @@
 // Stand-in (archiver server): the internal media SDK's exporter. No archiver streams video here: an export writes,
 // on a worker thread, a stand-in G64 file (see G64File) holding one record a frame of the asked range that the
-// camera's archive covers, at the camera's frame rate, and raises ExportStarted, StatisticsReceived and ExportEnded.
+// camera's archive covers, at the camera's frame rate, and raises ExportStarted, StatisticsReceived (each tenth done)
+// and ExportEnded.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -83,7 +84,7 @@ namespace Lantedor.Sdk.Media.Export
                 var file = new G64File { CameraGuid = m_camera.Id, Width = m_camera.Width, Height = m_camera.Height, FrameRate = m_camera.FrameRate, Range = new DateTimeRange(start, end), Watermark = includeWatermark };
                 var step = TimeSpan.FromSeconds(1 / m_camera.FrameRate);
                 long total = (long)((end - start).Ticks / step.Ticks) + 1, index = 0;
-                long keyEvery = Math.Max(1, (long)Math.Round(m_camera.FrameRate));
+                long keyEvery = Math.Max(1, (long)Math.Round(m_camera.FrameRate)), tenth = 0;
                 for (var time = start; time <= end; time += step, index++)
                 {
                     if (m_cancel)
@@ -93,8 +94,9 @@ namespace Lantedor.Sdk.Media.Export
                         return;
                     }
                     file.Frames.Add(new KeyValuePair<DateTime, bool>(time, index % keyEvery == 0));
-                    if (index % keyEvery == 0 || index == total - 1)
+                    if (10 * (index + 1) / total > tenth)
                     {
+                        tenth = 10 * (index + 1) / total;
                         Raise(StatisticsReceived, new ExportStatisticsEventArgs
                         {
                             ExportPercentComplete = 100.0 * (index + 1) / total,

@@ -14,17 +14,18 @@ namespace Lantedor.Sdk.Media.Bridge
 		/// same object.
 		/// </summary>
 		internal NoAudioOnCameraException(Lantedor.Sdk.Media.NoAudioOnCameraException instance)
+			: base(instance == null ? null : instance.Message, instance == null ? null : instance.InnerException)
 		{
 			NoAudioOnCameraExceptionInstance = instance;
 		}
 
 		/// <summary>
-		/// Builds the internal exception first and wraps it, so the message and inner exception
-		/// live on the internal object.
+		/// Builds the internal exception first and wraps it; the wrapper takes the message and
+		/// inner exception from it.
 		/// </summary>
 		public NoAudioOnCameraException(string message, Exception innerException) : this(new Lantedor.Sdk.Media.NoAudioOnCameraException(message, innerException)) {}
 
-		public NoAudioOnCameraException(string message) : base(message) {}
+		public NoAudioOnCameraException(string message) : this(new Lantedor.Sdk.Media.NoAudioOnCameraException(message, null)) {}
 
 		/// <summary>
 		/// Pairs the wrapper with a fresh internal exception, so a later conversion to internal
