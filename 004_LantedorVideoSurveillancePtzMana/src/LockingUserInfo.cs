@@ -53,6 +53,17 @@ namespace Lantedor.VideoSurveillance.PtzManagement
         }
 
         /// <summary>
+        /// Constructor taking every value
+        /// </summary>
+        public LockingUserInfo(Guid userId, int userLevel, string remoteSystemId, bool skipPtzEvaluation)
+        {
+            UserId = userId;
+            UserLevel = userLevel;
+            RemoteSystemId = remoteSystemId;
+            SkipPtzEvaluation = skipPtzEvaluation;
+        }
+
+        /// <summary>
         /// Checks if <paramref name="other"/> equals to this object
         /// </summary>
         /// <returns><c>true</c> if <paramref name="other"/> equals to this instance; otherwise <c>false</c>.</returns>

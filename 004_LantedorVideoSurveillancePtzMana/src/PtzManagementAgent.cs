@@ -797,7 +797,7 @@ namespace Lantedor.VideoSurveillance.PtzManagement
                         Activity = KnownActivityTypes.PtzCommands,
                         Description = ProxyBuffer.GetDescriptionHelper(new List<DescriptionParameter>()
                         {
-                            new DescriptionParameter(encrypted: true, value: ptzCommand.Parameter1)
+                            new DescriptionParameter(true, ptzCommand.Parameter1)
                         }, GetRelatedResourceTemplateId(ptzCommand.CommandType)),
                         ImpactedEntityName = ProxyBuffer.GetCameraName(ptzCommand.CameraId),
                         ImpactedEntityId = ptzCommand.CameraId,
@@ -843,8 +843,8 @@ namespace Lantedor.VideoSurveillance.PtzManagement
                         Activity = KnownActivityTypes.PtzCommands,
                         Description = ProxyBuffer.GetDescriptionHelper(new List<DescriptionParameter>()
                         {
-                            new DescriptionParameter(encrypted: true, value: ptzCommand.Parameter1),
-                            new DescriptionParameter(encrypted: true, value: ptzCommand.Parameter2)
+                            new DescriptionParameter(true, ptzCommand.Parameter1),
+                            new DescriptionParameter(true, ptzCommand.Parameter2)
                         }, GetRelatedResourceTemplateId(ptzCommand.CommandType)),
                         ImpactedEntityName = ProxyBuffer.GetCameraName(ptzCommand.CameraId),
                         ImpactedEntityId = ptzCommand.CameraId,
@@ -878,7 +878,7 @@ namespace Lantedor.VideoSurveillance.PtzManagement
                 Activity = KnownActivityTypes.PtzCommands,
                 Description = ProxyBuffer.GetDescriptionHelper(new List<DescriptionParameter>()
                     {
-                        new DescriptionParameter(encrypted: true, value: ProxyBuffer.GetUserName(lockedByUser))
+                        new DescriptionParameter(true, ProxyBuffer.GetUserName(lockedByUser))
                     }, 6787),
                 ImpactedEntityName = ProxyBuffer.GetCameraName(ptzCommand.CameraId),
                 ImpactedEntityId = ptzCommand.CameraId,
