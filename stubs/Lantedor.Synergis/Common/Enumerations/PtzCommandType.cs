@@ -1,28 +1,32 @@
-// Stub (maker's library): the PTZ commands that are used; those that move the camera carry PtzActivity.
+// Stub (maker's library): the PTZ commands the directory knows; those that move the camera carry PtzActivity.
 namespace Lantedor.Synergis.Common.Enumerations
 {
     public enum PtzCommandType
     {
-        [PtzActivity] ImmediateMove,
-        [PtzActivity] MoveAbsolutePosition,
-        [PtzActivity] MoveRelativePosition,
-        [PtzActivity] MoveHomePosition,
-        [PtzActivity] BackAndForth,
-        [PtzActivity] SetPosition,
         [PtzActivity] ZoomIn,
         [PtzActivity] ZoomOut,
+        [PtzActivity] MoveRelativePosition,
+        [PtzActivity] MoveAbsolutePosition,
+        [PtzActivity] MoveHomePosition,
+        [PtzActivity] SetPosition,
+        [PtzActivity] ImmediateMove,
+        [PtzActivity] BackAndForth,
+        ManualFocus,
+        ClosestFocus,
+        GoToFocusInfinity,
+        GoToFocusCenterClearMotion,
+        Lock,
+        Unlock,
+        LockPtz,
+        UnlockPtz,
+        CameraLockPtz,
+        CameraUnlockPtz,
+        GetExplicitLock,
+        SetExplicitLock,
+        ReleaseExplicitLock,
+        ClearExplicitLock,
         [PtzActivity] GoToPreset,
         [PtzActivity] RunPattern,
         [PtzActivity] StartPresetTour,
-        ManualFocus,
-        ClosestFocus,
-        GoToFocusCenterClearMotion,
-        GoToFocusInfinity,
-        SetExplicitLock,
-        ClearExplicitLock,
-        GetExplicitLock,
-        ReleaseExplicitLock,
-        Lock,
-        Unlock
     }
 }
