@@ -14,6 +14,12 @@ namespace Lantedor.Diagnostics.Logging
 
         public string DetailedMessage { get; set; }
 
+        public TraceEntry SetDetailedMessage(string detailedMessage)
+        {
+            DetailedMessage = detailedMessage;
+            return this;
+        }
+
         public override string ToString()
         {
             return string.IsNullOrEmpty(DetailedMessage) ? Message : Message + Environment.NewLine + DetailedMessage;
