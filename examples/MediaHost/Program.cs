@@ -20,13 +20,14 @@ namespace MediaHost
     {
         private static int Main(string[] args)
         {
-            if (args.Length != 1 || !Uri.IsWellFormedUriString(args[0], UriKind.Absolute))
+            if (args.Length < 1 || args.Length > 2 || !Uri.IsWellFormedUriString(args[0], UriKind.Absolute))
             {
-                Console.WriteLine("usage: MediaHost.exe <media URI>, e.g. sample://camera1");
+                Console.WriteLine("usage: MediaHost.exe <media URI> [export file], e.g. sample://camera1 camera1.export");
                 return 1;
             }
 
             var source = new Uri(args[0]);
+            string exportFile = args.Length > 1 ? args[1] : Path.Combine(Path.GetTempPath(), source.Host + ".export");
             Dictionary<string, IMediaEngineFactory> factories = LoadFactories(AppDomain.CurrentDomain.BaseDirectory);
             Console.WriteLine("Schemes served: {0}", factories.Count == 0 ? "none" : string.Join(", ", factories.Keys));
 
@@ -41,7 +42,7 @@ namespace MediaHost
             Run("engine runs on dispatcher", () => factory.EngineRunsOnDispatcher(source));
             Run("video engine", () => RunVideo(factory.CreateVideoEngine(source, source.Host, context)));
             Run("audio player engine", () => RunAudio(factory.CreateAudioPlayerEngine(source, source.Host, context)));
-            Run("exporter engine", () => RunExporter(factory.CreateExportEngine(source, source.Host, context)));
+            Run("exporter engine", () => RunExporter(factory.CreateExportEngine(source, source.Host, context), source.Host, exportFile));
             Run("audio recorder engine", () => Describe(factory.CreateAudioRecorderEngine(source, source.Host, context)));
             Run("PTZ engine", () => Describe(factory.CreatePtzEngine(source, source.Host, context)));
             return 0;
@@ -114,7 +115,7 @@ namespace MediaHost
                 Console.WriteLine("  features: {0}; playback: {1}", engine.FeatureCapabilities, engine.PlaybackCapabilities);
                 engine.PlayLive();
                 Pump(TimeSpan.FromSeconds(1));
-                Console.WriteLine("  state while playing: {0}", engine.State);
+                Console.WriteLine("  state while playing: {0}; {1} frames/s, {2} bits/s", engine.State, engine.FrameRate, engine.BitRate);
                 engine.Stop();
                 Pump(TimeSpan.FromMilliseconds(200));
                 return engine.GetType().Name + ", state " + engine.State;
@@ -140,7 +141,7 @@ namespace MediaHost
             }
         }
 
-        private static object RunExporter(Lantedor.Media.Engines.Exporter.IExporterEngine engine)
+        private static object RunExporter(Lantedor.Media.Engines.Exporter.IExporterEngine engine, string streamId, string exportFile)
         {
             if (engine == null)
             {
@@ -148,13 +149,43 @@ namespace MediaHost
             }
 
             using (engine)
+            using (var ended = new ManualResetEvent(false))
             {
                 foreach (var rule in engine.ExportRules)
                 {
                     Console.WriteLine("  export {0}: {1} to {2}, capabilities {3}", rule.Key, rule.Value.EarliestExportDate, rule.Value.LatestExportDate, rule.Value.Capabilities);
                 }
 
-                return engine.GetType().Name;
+                engine.ExportStarted += (s, e) => Console.WriteLine("  export started: {0}", e.FilePath);
+                engine.StatisticsReceived += (s, e) => Console.WriteLine("  export statistics: {0} %, {1} bytes", e.ExportPercentComplete, e.TotalBytesTransfered);
+                engine.ExportEnded += (s, e) =>
+                {
+                    Console.WriteLine("  export ended: {0}{1}", e.Result, e.Message == null ? string.Empty : " (" + e.Message + ")");
+                    ended.Set();
+                };
+                engine.Initialize(new ExportConfiguration(streamId));
+                DateTime now = DateTime.UtcNow;
+                engine.BeginExport(new DateTimeRange(now.AddSeconds(-10), now), exportFile, false, Lantedor.Media.Enums.ExportFormat.G64);
+                ended.WaitOne(TimeSpan.FromSeconds(10));
+                return engine.GetType().Name + ", files " + string.Join(", ", engine.ExportFileList);
+            }
+        }
+
+        /// <summary>What the host hands an exporter engine: its directory, the stream to export, no network adapter.</summary>
+        private sealed class ExportConfiguration : Lantedor.Media.Engines.Exporter.IExportConfiguration
+        {
+            public ExportConfiguration(string streamId)
+            {
+                StreamId = streamId;
+            }
+
+            public Lantedor.Synergis.Common.Interfaces.DatastoreProxy.IDatastoreProxy Proxy { get; } = new Lantedor.Synergis.DirectoryStandIn.StandInDirectory();
+
+            public string StreamId { get; private set; }
+
+            public System.Net.NetworkInformation.PhysicalAddress NetworkAdapterBinding
+            {
+                get { return System.Net.NetworkInformation.PhysicalAddress.None; }
             }
         }
 
@@ -168,7 +199,7 @@ namespace MediaHost
         {
             var frame = new DispatcherFrame();
             Dispatcher dispatcher = Dispatcher.CurrentDispatcher;
-            using (new Timer(_ => dispatcher.BeginInvoke(new Action(() => frame.Continue = false)), null, duration, Timeout.InfiniteTimeSpan))
+            using (new Timer(_ => dispatcher.BeginInvoke(DispatcherPriority.Normal, new Action(() => frame.Continue = false)), null, duration, Timeout.InfiniteTimeSpan))
             {
                 Dispatcher.PushFrame(frame);
             }

@@ -24,7 +24,7 @@ namespace SampleMediaExtension
         {
         }
 
-        public void ReceiveCustomMessage(CustomMessage message)
+        public virtual void ReceiveCustomMessage(CustomMessage message)
         {
             Console.WriteLine("{0}: message '{1}' from {2}", FriendlyName, message.GetContent<object>(), message.Source.Name);
         }

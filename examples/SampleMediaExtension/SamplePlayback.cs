@@ -9,7 +9,8 @@ namespace SampleMediaExtension
 {
     /// <summary>
     /// Playback of the sample source: it keeps a position, a direction, a speed and a state, and
-    /// reports each change of state. The sample source has video at every time.
+    /// reports (and prints) each change of state. The sample source has video at every time. Going live is told to
+    /// the other extensions of the session by a custom message.
     /// </summary>
     public class SamplePlayback : SampleExtension, IVideoPlaybackExtension
     {
@@ -149,6 +150,7 @@ namespace SampleMediaExtension
             m_position = DateTime.UtcNow;
             PlayingModeChange?.Invoke(this, EventArgs.Empty);
             SetState(PlaybackState.Paused);
+            HostingContext.PropagateCustomMessage("live");
         }
 
         public void SetPlaySpeed(float playSpeed, bool synchronizedCommand)
@@ -165,6 +167,7 @@ namespace SampleMediaExtension
                 return;
             }
             PlaybackState = state;
+            Console.WriteLine("{0}: playback {1}", FriendlyName, state);
             PlaybackStateChange?.Invoke(this, new PlaybackStateChangeEventArgs(state));
         }
     }

@@ -142,7 +142,39 @@ namespace Lantedor.Sdk.Media.Extension.Engines
 
         protected override void OnDispose()
         {
-            ForEachSubEngine(engine => ((IDisposable)engine).Dispose());
+            // The sub-engines have Dispose without being IDisposable.
+            if (m_metadata != null)
+            {
+                m_metadata.Dispose();
+            }
+
+            if (m_motionDetection != null)
+            {
+                m_motionDetection.Dispose();
+            }
+
+            if (m_ptz != null)
+            {
+                m_ptz.Dispose();
+            }
+
+            if (m_feed != null || m_activeX != null)
+            {
+                DisposeWpfSubEngines();
+            }
+        }
+
+        private void DisposeWpfSubEngines()
+        {
+            if (m_feed != null)
+            {
+                m_feed.Dispose();
+            }
+
+            if (m_activeX != null)
+            {
+                m_activeX.Dispose();
+            }
         }
 
         #endregion

@@ -12,6 +12,10 @@ namespace Lantedor.Media.Engines.Player
 
         PlayerState State { get; }
 
+        double BitRate { get; }
+
+        double FrameRate { get; }
+
         FeatureCapabilities FeatureCapabilities { get; }
 
         PlaybackCapabilities PlaybackCapabilities { get; }

@@ -45,6 +45,14 @@ namespace Lantedor.Sdk.Media.Bridge
         {
             this.BitRateRefreshedEventArgsInstance = instance;
         }
+
+        /// <summary>
+        /// Bit rate event data that an extension raises.
+        /// </summary>
+        public BitRateRefreshedEventArgs(double bitRate)
+            : this(new Lantedor.Sdk.Media.BitRateRefreshedEventArgs(bitRate))
+        {
+        }
         
         ~BitRateRefreshedEventArgs()
         {

@@ -34,6 +34,13 @@ namespace Lantedor.Sdk.Media.Bridge
 			// Every property reads and writes through this inner object.
 			FrameRateRefreshedEventArgsInstance = instance;
 		}
+		/// <summary>
+		/// Frame rate event data that an extension raises.
+		/// </summary>
+		public FrameRateRefreshedEventArgs(double frameRate)
+			: this(new Lantedor.Sdk.Media.FrameRateRefreshedEventArgs(frameRate))
+		{
+		}
 
 		/// <summary>
 		/// Releases unmanaged resources and performs other cleanup operations before the

@@ -61,6 +61,14 @@ namespace Lantedor.Sdk.Media.Bridge
         }
 
         /// <summary>
+        /// Started-since event data that an extension raises.
+        /// </summary>
+        public StartedSinceRefreshedEventArgs(DateTime startedSince)
+            : this(new Lantedor.Sdk.Media.StartedSinceRefreshedEventArgs(startedSince))
+        {
+        }
+
+        /// <summary>
         /// Finalizes an instance of the StartedSinceRefreshedEventArgs class.
         /// </summary>
         ~StartedSinceRefreshedEventArgs()
