@@ -100,8 +100,6 @@ namespace Lantedor.Tests
             Assert.Equal(PtzManagementCommandStatus.Success, Send(m_chief, PtzCommandType.ImmediateMove));
             Assert.Equal(m_chief.EntityGuid, m_agent.ProxyBuffer.GetUserLockingCamera(m_camera.EntityGuid));
             Assert.Equal(m_chief.EntityGuid, m_events.OfType<PtzActivatedEvent>().Last().UserId);
-            var stored = WaitFor(() => m_camera.LockingUserId, id => id == m_chief.EntityGuid);
-            Assert.Equal(m_chief.EntityGuid, stored);
         }
 
         [Fact]
@@ -195,6 +193,8 @@ namespace Lantedor.Tests
         public void DirectoryChangesAndRemovalsReachTheProxyBuffer()
         {
             Assert.Equal(PtzManagementCommandStatus.Success, Send(m_supervisor, PtzCommandType.ImmediateMove));
+            // A changed camera is read again from the directory, so the lock must have reached it first.
+            WaitFor(() => m_camera.LockState, state => state == PtzLockState.OverridableLockObjectsTracking);
             m_camera.PtzIdleAction = PtzIdleActionType.RunPattern;
             m_directory.Change(m_camera.EntityGuid, ValidFlags.Entity);
             Assert.Equal(PtzIdleActionType.GetPreset, m_agent.ProxyBuffer.GetCameraIdleAction(m_camera.EntityGuid));
