@@ -15,9 +15,11 @@ namespace Lantedor.Diagnostics.Logging
         bool IsInformationEnabled { get; }
 
         void TraceInformation(string message);
+        void TraceInformation(string format, params object[] args);
         void TraceWarning(string format, params object[] args);
         void TraceWarning(Exception ex, string format, params object[] args);
         void TraceError(Exception ex, string format, params object[] args);
+        void TraceError(string format, params object[] args);
         void Assert(bool condition, string message);
     }
 }

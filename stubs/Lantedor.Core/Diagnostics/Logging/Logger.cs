@@ -30,9 +30,11 @@ namespace Lantedor.Diagnostics.Logging
         }
 
         public void TraceInformation(string message) => Write("Info", message);
+        public void TraceInformation(string format, params object[] args) => Write("Info", Format(format, args));
         public void TraceWarning(string format, params object[] args) => Write("Warning", Format(format, args));
         public void TraceWarning(Exception ex, string format, params object[] args) => Write("Warning", Format(format, args) + " " + ex);
         public void TraceError(Exception ex, string format, params object[] args) => Write("Error", Format(format, args) + " " + ex);
+        public void TraceError(string format, params object[] args) => Write("Error", Format(format, args));
 
         public void Assert(bool condition, string message)
         {

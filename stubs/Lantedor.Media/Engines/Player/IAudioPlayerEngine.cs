@@ -1,5 +1,6 @@
 // Stub (maker's library): an audio player engine as the media host drives it.
 using System;
+using Lantedor.Media.Enums;
 
 namespace Lantedor.Media.Engines.Player
 {

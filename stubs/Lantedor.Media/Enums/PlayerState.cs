@@ -1,5 +1,5 @@
 // Stub (maker's library): the state a media player engine reports.
-namespace Lantedor.Media
+namespace Lantedor.Media.Enums
 {
     public enum PlayerState
     {
