@@ -21,5 +21,9 @@ namespace Lantedor.Diagnostics.Logging
         void TraceError(Exception ex, string format, params object[] args);
         void TraceError(string format, params object[] args);
         void Assert(bool condition, string message);
+        void TraceInformation(Exception ex, string format, params object[] args);
+        void TraceDebug(string format, params object[] args);
+        void TraceDebug(TraceEntry entry);
+        void TraceError(TraceEntry entry);
     }
 }
