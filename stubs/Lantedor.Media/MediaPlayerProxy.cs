@@ -1,6 +1,6 @@
-// Stand-in (media engine): a media player. It makes frames of the size and rate of what it plays (the camera
-// entity of the directory, or the G64 file), on its own thread, at the rate times the play speed; a file plays
-// from its position to its end (state End).
+// Stand-in (media engine): a media player. It makes frames of the size and rate of what it plays (the
+// StandInCamera of the directory, or the G64 file), on its own thread, at the rate times the play speed; a file
+// plays from its position to its end (state End).
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -8,6 +8,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using Lantedor.Media.Events;
 using Lantedor.Synergis.Common.Interfaces.DatastoreProxy.Entities;
+using Lantedor.Synergis.DirectoryStandIn;
 using Lantedor.Video;
 
 namespace Lantedor.Media
@@ -80,7 +81,7 @@ namespace Lantedor.Media
             }
             else
             {
-                var camera = configuration.Platform?.Proxy.EntityManager.GetEntity<IBOCamera>(configuration.Camera) as CameraEntity
+                var camera = configuration.Platform?.Proxy.EntityManager.GetEntity<IBOCamera>(configuration.Camera) as StandInCamera
                     ?? throw new InvalidOperationException("Camera " + configuration.Camera + " has no stream");
                 m_size = new Size(camera.Width, camera.Height);
                 m_frameRate = camera.FrameRate;

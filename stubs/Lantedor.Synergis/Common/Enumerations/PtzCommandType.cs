@@ -1,16 +1,16 @@
-// Stub (maker's library): the PTZ commands the directory knows.
+// Stub (maker's library): the PTZ commands the directory knows; those that move the camera carry PtzActivity.
 namespace Lantedor.Synergis.Common.Enumerations
 {
     public enum PtzCommandType
     {
-        ZoomIn,
-        ZoomOut,
-        MoveRelativePosition,
-        MoveAbsolutePosition,
-        MoveHomePosition,
-        SetPosition,
-        ImmediateMove,
-        BackAndForth,
+        [PtzActivity] ZoomIn,
+        [PtzActivity] ZoomOut,
+        [PtzActivity] MoveRelativePosition,
+        [PtzActivity] MoveAbsolutePosition,
+        [PtzActivity] MoveHomePosition,
+        [PtzActivity] SetPosition,
+        [PtzActivity] ImmediateMove,
+        [PtzActivity] BackAndForth,
         ManualFocus,
         ClosestFocus,
         GoToFocusInfinity,
@@ -25,5 +25,8 @@ namespace Lantedor.Synergis.Common.Enumerations
         SetExplicitLock,
         ReleaseExplicitLock,
         ClearExplicitLock,
+        [PtzActivity] GoToPreset,
+        [PtzActivity] RunPattern,
+        [PtzActivity] StartPresetTour,
     }
 }
