@@ -25,6 +25,7 @@ namespace Lantedor.Sdk.Media.Export
         volatile bool m_cancel;
         bool m_deleteOnCancel;
         Task m_conversion;
+        volatile bool m_busy;
 
         public event EventHandler<ConversionFinishedEventArgs> ConversionFinished;
         public event EventHandler<ProgressChangedEventArgs> ProgressChanged;
@@ -47,8 +48,9 @@ namespace Lantedor.Sdk.Media.Export
         public void BeginConversion()
         {
             if (m_input == null || m_output == null) throw new SdkException("The converter is not initialized.");
-            if (m_conversion != null && !m_conversion.IsCompleted) throw new SdkException("A conversion is running.");
+            if (m_busy) throw new SdkException("A conversion is running.");
             m_cancel = false;
+            m_busy = true;
             m_conversion = Task.Run(() => Convert());
         }
 
@@ -123,6 +125,7 @@ namespace Lantedor.Sdk.Media.Export
 
         void Finish(ConversionResult result, string message, Exception exception)
         {
+            m_busy = false;
             var handler = ConversionFinished;
             if (handler != null) handler(this, new ConversionFinishedEventArgs(result, message, exception));
         }

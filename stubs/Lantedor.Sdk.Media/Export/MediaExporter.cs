@@ -16,6 +16,7 @@ namespace Lantedor.Sdk.Media.Export
         volatile bool m_cancel;
         bool m_deleteOnCancel;
         Task m_export;
+        volatile bool m_busy;
 
         public event EventHandler<ExportEndedEventArgs> ExportEnded;
         public event EventHandler<ExportStartedEventArgs> ExportStarted;
@@ -50,10 +51,11 @@ namespace Lantedor.Sdk.Media.Export
         {
             if (m_camera == null) throw new SdkException("The exporter is not initialized.");
             if (range == null || range.EndTime < range.StartTime) throw new SdkException("The range to export is not valid.");
-            if (m_export != null && !m_export.IsCompleted) throw new SdkException("An export is running.");
+            if (m_busy) throw new SdkException("An export is running.");
             if (string.IsNullOrEmpty(filePath)) throw new SdkException("No file to export to.");
             var path = Path.GetFullPath(Path.HasExtension(filePath) ? filePath : filePath + ".g64");
             m_cancel = false;
+            m_busy = true;
             m_export = Task.Run(() => Export(range, path, includeWatermark));
         }
 
@@ -118,6 +120,7 @@ namespace Lantedor.Sdk.Media.Export
 
         void Raise<T>(EventHandler<T> handler, T e) where T : EventArgs
         {
+            if (e is ExportEndedEventArgs) m_busy = false;
             if (handler != null) handler(this, e);
         }
     }
