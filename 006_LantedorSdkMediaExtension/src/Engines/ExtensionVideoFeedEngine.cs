@@ -5,9 +5,13 @@ using Lantedor.Media;
 using Lantedor.Media.Enums;
 using Lantedor.Media.Video;
 using Lantedor.Sdk.Media.Extension.Video;
+using VideoFeedCapabilities = Lantedor.Media.Video.VideoFeedCapabilities;
 
 namespace Lantedor.Sdk.Media.Extension.Engines
 {
+    using PlayerState = Lantedor.Media.PlayerState;
+    using DecodedFrameFormat = Lantedor.Media.Video.DecodedFrameFormat;
+
     internal sealed class ExtensionVideoFeedEngine : ExtensionVideoEngineBase<IVideoFeedExtension>
     {
         /// <summary>
