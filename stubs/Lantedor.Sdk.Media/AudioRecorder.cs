@@ -11,7 +11,7 @@ namespace Lantedor.Sdk.Media
 
         public event UnhandledExceptionEventHandler UnhandledException;
 
-        public bool IsRecording { get; private set; }
+        bool m_recording;
 
         public void Initialize(IEngine sdkEngine, Guid cameraGuid)
         {
@@ -27,18 +27,18 @@ namespace Lantedor.Sdk.Media
         public void StartRecording()
         {
             if (m_camera == null) throw new SdkException("The audio recorder is not initialized.");
-            if (IsRecording) throw new SdkException("The audio recorder is already recording.");
-            IsRecording = true;
+            if (m_recording) throw new SdkException("The audio recorder is already recording.");
+            m_recording = true;
         }
 
         public void StopRecording()
         {
-            IsRecording = false;
+            m_recording = false;
         }
 
         public void Dispose()
         {
-            IsRecording = false;
+            m_recording = false;
             m_camera = null;
         }
     }

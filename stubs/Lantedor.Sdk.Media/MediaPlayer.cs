@@ -15,6 +15,7 @@ namespace Lantedor.Sdk.Media
         StreamingType m_streamingType;
         Tuple<IEngine, Guid, Guid, StreamingType, PhysicalAddress> m_next;
         long m_frames;
+        OverlayType m_overlay;
 
         public static string CacheRootLocation { get; set; } = DefaultCacheRoot;
         public static long MaximumCacheSize { get; set; }
@@ -63,7 +64,6 @@ namespace Lantedor.Sdk.Media
         public System.Windows.Size ViewSize { get; set; }
         public System.Windows.Size StreamDimension { get { return Dimension; } }
         public System.Windows.Size RenderingDimension { get { return ViewSize.IsEmpty || ViewSize == default(System.Windows.Size) ? Dimension : ViewSize; } }
-        public OverlayType Overlay { get; private set; }
 
         /// <summary>The speed as the SDK names it (the base class keeps it as a factor).</summary>
         public new PlaySpeed PlaySpeed
@@ -185,7 +185,7 @@ namespace Lantedor.Sdk.Media
 
         public void ShowSpecialOverlay(OverlayType overlayType)
         {
-            Overlay = overlayType;
+            m_overlay = overlayType;
         }
 
         public Bitmap SnapShot()

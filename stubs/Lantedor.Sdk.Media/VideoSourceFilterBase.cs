@@ -62,8 +62,6 @@ namespace Lantedor.Sdk.Media
         public DateTime StartedSince { get; private set; }
         public PlayerState State { get; private set; }
         public DateTimeRange TimeLineRange { get; private set; }
-        protected IEngine Engine { get; private set; }
-        protected Guid CameraGuid { get; private set; }
 
         protected VideoSourceFilterBase()
         {
@@ -87,8 +85,6 @@ namespace Lantedor.Sdk.Media
         {
             if (sdkEngine == null) throw new SdkException("No engine to initialize the video source with.");
             var camera = sdkEngine.GetCamera(cameraGuid);
-            Engine = sdkEngine;
-            CameraGuid = cameraGuid;
             IsEngineInitialized = true;
             Load(camera.Width, camera.Height, camera.FrameRate, new DateTimeRange(camera.ArchiveStart, camera.ArchiveEnd));
         }
@@ -97,7 +93,6 @@ namespace Lantedor.Sdk.Media
         public void OpenFile(string fileName)
         {
             var file = G64File.Read(fileName);
-            CameraGuid = file.CameraGuid;
             Load(file.Width, file.Height, file.FrameRate, file.Range);
             lock (m_lock) m_clock = file.Range.StartTime;
         }
