@@ -20,5 +20,7 @@ namespace Lantedor.Synergis.Common.Interfaces.DatastoreProxy
         void QueueUpdateWorkItem(Action work);
         void QueueAndWaitUpdateWorkItem(Action work);
         void SafeUpdateDS();
+        T GetEntity<T>(int logicalId, bool useCache) where T : class;
+        T GetEntity<T>(Guid entityGuid, bool useCache) where T : class;
     }
 }
