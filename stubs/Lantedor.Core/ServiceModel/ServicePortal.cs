@@ -27,7 +27,7 @@ namespace Lantedor.ServiceModel
             }
             if (service == null || service.IsDisposed)
             {
-                throw new InvalidOperationException("No service is published at " + uri);
+                throw new ServiceNotFoundException(uri);
             }
             return service as T ?? throw new InvalidCastException($"The service at {uri} is not a {typeof(T).Name}");
         }
