@@ -142,7 +142,25 @@ namespace Lantedor.Sdk.Media.Extension.Engines
 
         protected override void OnDispose()
         {
-            ForEachSubEngine(engine => ((IDisposable)engine).Dispose());
+            if (m_metadata != null)
+            {
+                m_metadata.Dispose();
+            }
+
+            if (m_motionDetection != null)
+            {
+                m_motionDetection.Dispose();
+            }
+
+            if (m_ptz != null)
+            {
+                m_ptz.Dispose();
+            }
+
+            if (m_feed != null || m_activeX != null)
+            {
+                DisposeWpfSubEngines();
+            }
         }
 
         #endregion
@@ -306,6 +324,19 @@ namespace Lantedor.Sdk.Media.Extension.Engines
             if (m_feed != null)
             {
                 m_feed.ClearViewWindow();
+            }
+        }
+
+        private void DisposeWpfSubEngines()
+        {
+            if (m_feed != null)
+            {
+                m_feed.Dispose();
+            }
+
+            if (m_activeX != null)
+            {
+                m_activeX.Dispose();
             }
         }
 
