@@ -1,6 +1,7 @@
 // Stand-in (server): the directory server behind IDatastoreProxy. It holds the entities it is given, answers
 // privilege checks from the grants it is given (an administrator has every privilege), tells its listeners when an
 // entity changes or is removed, runs update work in order, and records the routables and actions sent to it.
+// ConnectionManager logs a user on to it by the user's name and password.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -19,12 +20,16 @@ namespace Lantedor.Synergis.DirectoryStandIn
         private readonly HashSet<(Guid Privilege, Guid User, Guid Entity)> m_grants = new HashSet<(Guid, Guid, Guid)>();
         private readonly object m_updateQueue = new object();
 
-        public event EventHandler LoggedOn;
-        public event EventHandler LoggedOff;
+        public event EventHandler<LoggedOnEventArgs> LoggedOn;
+        public event EventHandler<LoggedOffEventArgs> LoggedOff;
         public event EventHandler<EntityRemovedEventArgs> EntityRemoved;
         public event EventHandler<EntityInvalidatedEventArgs> EntityInvalidated;
 
         public bool IsLoggedOn { get; private set; } = true;
+        /// <summary>The name ConnectionManager finds the directory by.</summary>
+        public string Name { get; set; }
+        public Guid CurrentUserGuid { get; set; }
+        public Guid ApplicationGuid { get; set; } = Guid.NewGuid();
         public IEntityManager EntityManager => this;
         public IEventManager EventManager => this;
         public ISecurityManager SecurityManager => this;
@@ -80,13 +85,13 @@ namespace Lantedor.Synergis.DirectoryStandIn
         public void LogOff()
         {
             IsLoggedOn = false;
-            LoggedOff?.Invoke(this, EventArgs.Empty);
+            LoggedOff?.Invoke(this, new LoggedOffEventArgs());
         }
 
         public void LogOn()
         {
             IsLoggedOn = true;
-            LoggedOn?.Invoke(this, EventArgs.Empty);
+            LoggedOn?.Invoke(this, new LoggedOnEventArgs());
         }
 
         public T GetEntity<T>(Guid entityGuid) where T : class
@@ -94,6 +99,19 @@ namespace Lantedor.Synergis.DirectoryStandIn
             lock (m_entities)
             {
                 return m_entities.TryGetValue(entityGuid, out IBOEntity entity) ? entity as T : null;
+            }
+        }
+
+        public T GetEntity<T>(Guid entityGuid, bool useCache) where T : class
+        {
+            return GetEntity<T>(entityGuid);
+        }
+
+        public T GetEntity<T>(int logicalId, bool useCache) where T : class
+        {
+            lock (m_entities)
+            {
+                return m_entities.Values.OfType<StandInEntity>().FirstOrDefault(e => e.LogicalId == logicalId) as T;
             }
         }
 

@@ -1,4 +1,4 @@
-// Stub (maker's library): a camera as the directory holds it (PTZ settings and lock state).
+// Stub (maker's library): a camera as the directory holds it (PTZ settings and lock state, its streams).
 using System;
 using System.Collections.Generic;
 using Lantedor.Synergis.Common.Enumerations;
@@ -25,5 +25,8 @@ namespace Lantedor.Synergis.Common.Interfaces.DatastoreProxy.Entities
         byte GetUserSecurityLevel();
         void BeginEdit();
         void EndEdit();
+
+        /// <summary>The streams of the camera for the given use, as seen from the given network.</summary>
+        StreamCollection GetStreams(Guid network, StreamUsage usage);
     }
 }
