@@ -5,7 +5,7 @@ using Lantedor.Sdk.Media.Extension.Audio;
 
 namespace Lantedor.Sdk.Media.Extension.Engines
 {
-    using PlayerState = Lantedor.Media.PlayerState;
+    using PlayerState = Lantedor.Media.Enums.PlayerState;
 
     /// <summary>
     /// Audio player engine over an audio player extension. The factory returns it without InitializeEngine, so

@@ -9,7 +9,7 @@ using VideoFeedCapabilities = Lantedor.Media.Video.VideoFeedCapabilities;
 
 namespace Lantedor.Sdk.Media.Extension.Engines
 {
-    using PlayerState = Lantedor.Media.PlayerState;
+    using PlayerState = Lantedor.Media.Enums.PlayerState;
     using DecodedFrameFormat = Lantedor.Media.Video.DecodedFrameFormat;
 
     internal sealed class ExtensionVideoFeedEngine : ExtensionVideoEngineBase<IVideoFeedExtension>

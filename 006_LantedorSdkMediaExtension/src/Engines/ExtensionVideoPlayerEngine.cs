@@ -10,7 +10,7 @@ using MediaVideo = Lantedor.Media.Video;
 
 namespace Lantedor.Sdk.Media.Extension.Engines
 {
-    using PlayerState = Lantedor.Media.PlayerState;
+    using PlayerState = Lantedor.Media.Enums.PlayerState;
 
     /// <summary>
     /// Video player engine over a video extension. The session's other video extensions (feed, playback,
