@@ -91,6 +91,11 @@ namespace Lantedor.Sdk.Media
             }
         }
 
+        public MediaPlayer()
+        {
+            PlaybackSequenceListRetreived += (sender, e) => Raise(PlaybackSequenceListRetrieved, e);
+        }
+
         public void InitializeComponent()
         {
         }
@@ -142,7 +147,6 @@ namespace Lantedor.Sdk.Media
         public void Initialize(IEngine sdkEngine, Guid cameraGuid, StreamingType streamingType, Guid clientSubnet, PhysicalAddress networkAdapterBinding, IEnumerable<Guid> playbackVideoSources)
         {
             Initialize(sdkEngine, cameraGuid, clientSubnet, streamingType, networkAdapterBinding);
-            Raise(PlaybackSequenceListRetrieved, EventArgs.Empty);
         }
 
         public void PlayArchive(DateTime seekTime)
