@@ -6,6 +6,7 @@ using System.Reflection;
 using System.Threading;
 using System.Windows.Threading;
 using Lantedor.Media;
+using Lantedor.Media.Capabilities;
 using Lantedor.Media.Engines;
 using Lantedor.Media.MediaExtensions;
 
@@ -37,7 +38,8 @@ namespace MediaHost
                 return 2;
             }
 
-            var context = new MediaContext(new MediaToken());
+            // This host runs no service-host process, so its media token allows extensions in its own process only.
+            var context = new MediaContext(new MediaToken(new MediaToken(), HostingCapabilities.InProcess));
             Run("engine runs on dispatcher", () => factory.EngineRunsOnDispatcher(source));
             Run("video engine", () => RunVideo(factory.CreateVideoEngine(source, source.Host, context)));
             Run("audio player engine", () => RunAudio(factory.CreateAudioPlayerEngine(source, source.Host, context)));
