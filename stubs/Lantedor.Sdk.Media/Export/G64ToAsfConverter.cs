@@ -15,8 +15,8 @@ namespace Lantedor.Sdk.Media.Export
         static readonly Guid AsfHeaderObject = new Guid("75B22630-668E-11CF-A6D9-00AA0062CE6C");
         static readonly List<AsfProfile> Profiles = new List<AsfProfile>
         {
-            new AsfProfile("Low", "Video, 256 Kbps", new Guid("6E2A6955-81DF-4943-BA50-68A986A708F6")),
-            new AsfProfile("High", "Video, 1 Mbps", new Guid("4B7C2A3D-2A30-4C1B-8C5E-7E9F5D2B7B01")),
+            new AsfProfile("Low", "Video, 256 Kbps", new Guid("A5F0C1E2-0001-4000-8000-000000000256")),
+            new AsfProfile("High", "Video, 1 Mbps", new Guid("A5F0C1E2-0002-4000-8000-000000001024")),
         };
 
         string m_input, m_output;
