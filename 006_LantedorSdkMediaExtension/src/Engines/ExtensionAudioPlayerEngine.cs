@@ -1,5 +1,4 @@
 using System;
-using Lantedor.Media;
 using Lantedor.Media.Engines.Player;
 using Lantedor.Sdk.Media.Extension.Audio;
 

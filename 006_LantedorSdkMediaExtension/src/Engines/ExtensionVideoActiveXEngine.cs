@@ -32,6 +32,14 @@ namespace Lantedor.Sdk.Media.Extension.Engines
         }
 
         /// <summary>
+        /// Dispose releases the extension before OnDispose runs, so the extension is cleaned as it is released.
+        /// </summary>
+        public override void DetachExtension()
+        {
+            Extension.Clean();
+        }
+
+        /// <summary>
         /// May be called more than once: the SDK engine is nulled after disposal, so a later
         /// Initialize builds a new one.
         /// </summary>
