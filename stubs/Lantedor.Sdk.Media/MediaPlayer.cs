@@ -15,6 +15,7 @@ namespace Lantedor.Sdk.Media
         StreamingType m_streamingType;
         Tuple<IEngine, Guid, Guid, StreamingType, PhysicalAddress> m_next;
         long m_frames;
+        OverlayType m_overlay;
 
         public static string CacheRootLocation { get; set; } = DefaultCacheRoot;
         public static long MaximumCacheSize { get; set; }
@@ -63,7 +64,6 @@ namespace Lantedor.Sdk.Media
         public System.Windows.Size ViewSize { get; set; }
         public System.Windows.Size StreamDimension { get { return Dimension; } }
         public System.Windows.Size RenderingDimension { get { return ViewSize.IsEmpty || ViewSize == default(System.Windows.Size) ? Dimension : ViewSize; } }
-        public OverlayType Overlay { get; private set; }
 
         /// <summary>The speed as the SDK names it (the base class keeps it as a factor).</summary>
         public new PlaySpeed PlaySpeed
@@ -89,6 +89,11 @@ namespace Lantedor.Sdk.Media
                 }
                 base.PlaySpeed = base.PlaySpeed < 0 ? -factor : factor;
             }
+        }
+
+        public MediaPlayer()
+        {
+            PlaybackSequenceListRetreived += (sender, e) => Raise(PlaybackSequenceListRetrieved, e);
         }
 
         public void InitializeComponent()
@@ -142,7 +147,6 @@ namespace Lantedor.Sdk.Media
         public void Initialize(IEngine sdkEngine, Guid cameraGuid, StreamingType streamingType, Guid clientSubnet, PhysicalAddress networkAdapterBinding, IEnumerable<Guid> playbackVideoSources)
         {
             Initialize(sdkEngine, cameraGuid, clientSubnet, streamingType, networkAdapterBinding);
-            Raise(PlaybackSequenceListRetrieved, EventArgs.Empty);
         }
 
         public void PlayArchive(DateTime seekTime)
@@ -185,7 +189,7 @@ namespace Lantedor.Sdk.Media
 
         public void ShowSpecialOverlay(OverlayType overlayType)
         {
-            Overlay = overlayType;
+            m_overlay = overlayType;
         }
 
         public Bitmap SnapShot()

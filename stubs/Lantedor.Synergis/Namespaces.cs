@@ -1,5 +1,7 @@
 // Stub (maker's library): namespaces that parts name in using lines without using any of their types;
 // one empty placeholder type keeps each namespace in being.
+namespace Lantedor.Sentinel.Common.Config.Enumerations { internal static class NamespacePlaceholder { } }
+namespace Lantedor.Sentinel.Common.Media.CodecPlugins.Deinterlace { internal static class NamespacePlaceholder { } }
 namespace Lantedor.Platform.Common { internal static class NamespacePlaceholder { } }
 namespace Lantedor.Sentinel.Common.CardHolder { internal static class NamespacePlaceholder { } }
 namespace Lantedor.Sentinel.Common.DataSet.EntityQuery { internal static class NamespacePlaceholder { } }

@@ -10,7 +10,7 @@ using MediaVideo = Lantedor.Media.Video;
 
 namespace Lantedor.Sdk.Media.Extension.Engines
 {
-    using PlayerState = Lantedor.Media.PlayerState;
+    using PlayerState = Lantedor.Media.Enums.PlayerState;
 
     /// <summary>
     /// Video player engine over a video extension. The session's other video extensions (feed, playback,
@@ -142,7 +142,6 @@ namespace Lantedor.Sdk.Media.Extension.Engines
 
         protected override void OnDispose()
         {
-            // The sub-engines have Dispose without being IDisposable.
             if (m_metadata != null)
             {
                 m_metadata.Dispose();
@@ -161,19 +160,6 @@ namespace Lantedor.Sdk.Media.Extension.Engines
             if (m_feed != null || m_activeX != null)
             {
                 DisposeWpfSubEngines();
-            }
-        }
-
-        private void DisposeWpfSubEngines()
-        {
-            if (m_feed != null)
-            {
-                m_feed.Dispose();
-            }
-
-            if (m_activeX != null)
-            {
-                m_activeX.Dispose();
             }
         }
 
@@ -338,6 +324,19 @@ namespace Lantedor.Sdk.Media.Extension.Engines
             if (m_feed != null)
             {
                 m_feed.ClearViewWindow();
+            }
+        }
+
+        private void DisposeWpfSubEngines()
+        {
+            if (m_feed != null)
+            {
+                m_feed.Dispose();
+            }
+
+            if (m_activeX != null)
+            {
+                m_activeX.Dispose();
             }
         }
 

@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Lantedor.Synergis.Common;
 using Lantedor.Synergis.Common.Enumerations;
 using Lantedor.Synergis.Common.Interfaces.DatastoreProxy.Entities;
 
@@ -11,6 +12,7 @@ namespace Lantedor.Synergis.DirectoryStandIn
     {
         public Guid EntityGuid { get; set; } = Guid.NewGuid();
         public string Name { get; set; }
+        public int LogicalId { get; set; }
         internal StandInDirectory Directory { get; set; }
     }
 
@@ -18,6 +20,10 @@ namespace Lantedor.Synergis.DirectoryStandIn
     {
         public IBOOwners Owners => this;
         public Guid MasterRole { get; set; }
+        /// <summary>The frame size and rate of the camera's stand-in video.</summary>
+        public int Width { get; set; } = 640;
+        public int Height { get; set; } = 480;
+        public int FrameRate { get; set; } = 30;
         public Guid VideoEncoderDevice { get; set; }
         public PtzLockState LockState { get; set; }
         /// <summary>The first user of the lock chain.</summary>
@@ -52,6 +58,13 @@ namespace Lantedor.Synergis.DirectoryStandIn
         {
             Directory?.Change(EntityGuid, ValidFlags.Entity, true);
         }
+
+        public StreamCollection GetStreams(Guid network, StreamUsage usage)
+        {
+            var streams = new StreamCollection();
+            streams.Add(EntityGuid, StreamingType.Video, StreamingMode.RecordingServer, usage);
+            return streams;
+        }
     }
 
     public class StandInFederationUser : IFederationUserInfo
@@ -67,6 +80,7 @@ namespace Lantedor.Synergis.DirectoryStandIn
         /// <summary>The user's PTZ priority (1 strongest ... 254 weakest).</summary>
         public byte SecurityLevel { get; set; } = 254;
         public bool IsAdministrator { get; set; }
+        public string Password { get; set; } = string.Empty;
         /// <summary>PTZ priorities on given entities (a camera or a parent of cameras).</summary>
         public Dictionary<Guid, int> PtzPriorities { get; } = new Dictionary<Guid, int>();
 
@@ -103,6 +117,7 @@ namespace Lantedor.Synergis.DirectoryStandIn
         public string SystemId { get; set; } = string.Empty;
         public IBOLicense License => this;
         public IBOLicenseObject ActualLicenseObject => this;
+        public Guid LocalNetwork { get; set; } = Guid.NewGuid();
 
         public bool IsEnabledAuditLog(Guid activityType)
         {
