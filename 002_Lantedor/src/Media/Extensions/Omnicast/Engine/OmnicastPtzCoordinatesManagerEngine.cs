@@ -4,12 +4,12 @@ using Lantedor.Media;
 using Lantedor.Media.Core.PlatformIntegration;
 using Lantedor.Media.Events;
 using Lantedor.Media.Ptz;
-using Lantedor.MediaExtensions.Omnicast.OutOfProcessComponents;
+using Lantedor.Media.Extensions.Omnicast.OutOfProcessComponents;
 using Lantedor.ServiceModel;
 using Lantedor.Synergis.Common.Enumerations;
 using Lantedor.VideoSurveillance.StreamProvider.Ptz;
 
-namespace Lantedor.MediaExtensions.Omnicast.Engine
+namespace Lantedor.Media.Extensions.Omnicast.Engine
 {
     /// <summary>
     /// PTZ engine that forwards commands to a manager from the out-of-process service and builds a

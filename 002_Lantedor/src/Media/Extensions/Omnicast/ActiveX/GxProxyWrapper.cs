@@ -1,4 +1,4 @@
-namespace Lantedor.MediaExtensions.Omnicast.ActiveX
+namespace Lantedor.Media.Extensions.Omnicast.ActiveX
 {
     using System;
     using System.Text.RegularExpressions;

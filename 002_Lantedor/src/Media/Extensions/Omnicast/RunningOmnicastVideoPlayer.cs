@@ -1,7 +1,7 @@
-namespace Lantedor.MediaExtensions.Omnicast
+namespace Lantedor.Media.Extensions.Omnicast
 {
     using System.Collections.Generic;
-    using Lantedor.MediaExtensions.Omnicast.Engine;
+    using Lantedor.Media.Extensions.Omnicast.Engine;
     using Lantedor.Media;
 
     /// <summary>

@@ -1,7 +1,7 @@
 using System;
 using System.Text;
 
-namespace Lantedor.MediaExtensions.Omnicast.OutOfProcessComponents
+namespace Lantedor.Media.Extensions.Omnicast.OutOfProcessComponents
 {
     internal class OmnicastUrlInformation
     {

@@ -1,11 +1,11 @@
 using Lantedor.Media;
 using Lantedor.Media.Audio;
-using Lantedor.MediaExtensions.Omnicast.OutOfProcessComponents;
+using Lantedor.Media.Extensions.Omnicast.OutOfProcessComponents;
 using Lantedor.ServiceModel;
 using System;
 using System.Threading.Tasks;
 
-namespace Lantedor.MediaExtensions.Omnicast.Engine
+namespace Lantedor.Media.Extensions.Omnicast.Engine
 {
     /// <summary>
     /// Audio recorder engine backed by the out-of-process service; after a service loss it

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Net.NetworkInformation;
-using Lantedor.MediaExtensions.Omnicast.ActiveX;
+using Lantedor.Media.Extensions.Omnicast.ActiveX;
 using Lantedor.Omnicast.Sdk;
 using Lantedor.Omnicast.Sdk.Data;
 using Lantedor.Omnicast.Sdk.Events;
@@ -14,7 +14,7 @@ using Lantedor.VideoSurveillance.StreamProvider.Playback.Common.Managers;
 
 #pragma warning disable 618
 
-namespace Lantedor.MediaExtensions.Omnicast.OutOfProcessComponents
+namespace Lantedor.Media.Extensions.Omnicast.OutOfProcessComponents
 {
     public class OmnicastExporter : LantedorService, IOmnicastExporter
     {

@@ -1,10 +1,10 @@
-namespace Lantedor.MediaExtensions.Omnicast.OutOfProcessComponents
+namespace Lantedor.Media.Extensions.Omnicast.OutOfProcessComponents
 {
     using Lantedor.Diagnostics.Logging;
     using Lantedor.Framework.Core.Globalization;
     using Lantedor.Media.Events;
-    using Lantedor.MediaExtensions.Omnicast.ActiveX;
-    using Lantedor.MediaExtensions.Omnicast.Controls.Events;
+    using Lantedor.Media.Extensions.Omnicast.ActiveX;
+    using Lantedor.Media.Extensions.Omnicast.Controls.Events;
     using Lantedor.Omnicast.Sdk.Events;
     using Lantedor.ServiceModel.Publishing;
     using Lantedor.Synergis.Common.Enumerations;

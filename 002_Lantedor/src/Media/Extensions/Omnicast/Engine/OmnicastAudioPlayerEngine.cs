@@ -15,7 +15,7 @@ using System.Collections.Generic;
 using System.Net;
 using System.Threading.Tasks;
 
-namespace Lantedor.MediaExtensions.Omnicast.Engine
+namespace Lantedor.Media.Extensions.Omnicast.Engine
 {
     /// <summary>
     /// Audio player that owns no stream of its own; it switches audio on and off on the video
