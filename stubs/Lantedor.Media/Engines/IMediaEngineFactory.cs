@@ -1,4 +1,4 @@
-// Stub (maker's library): the media host API a media extension implements to create its engines for a URI scheme.
+// Stub (maker's library): creates the media engines of one URI scheme for the media host.
 using System;
 using Lantedor.Media.Engines.AudioRecorder;
 using Lantedor.Media.Engines.Exporter;
@@ -9,11 +9,16 @@ namespace Lantedor.Media.Engines
 {
     public interface IMediaEngineFactory
     {
-        IAudioPlayerEngine CreateAudioPlayerEngine(Uri source, string friendlyName, MediaContext ctx);
-        IAudioRecorderEngine CreateAudioRecorderEngine(Uri source, string friendlyName, MediaContext ctx);
-        IExporterEngine CreateExportEngine(Uri source, string friendlyName, MediaContext ctx);
-        IPtzCoordinatesManagerEngine CreatePtzEngine(Uri source, string friendlyName, MediaContext ctx);
-        IVideoPlayerEngine CreateVideoEngine(Uri source, string friendlyName, MediaContext ctx);
+        IAudioPlayerEngine CreateAudioPlayerEngine(Uri source, string friendlyName, MediaContext context);
+
+        IAudioRecorderEngine CreateAudioRecorderEngine(Uri source, string friendlyName, MediaContext context);
+
+        IExporterEngine CreateExportEngine(Uri source, string friendlyName, MediaContext context);
+
+        IPtzCoordinatesManagerEngine CreatePtzEngine(Uri source, string friendlyName, MediaContext context);
+
+        IVideoPlayerEngine CreateVideoEngine(Uri source, string friendlyName, MediaContext context);
+
         bool EngineRunsOnDispatcher(Uri source);
     }
 }

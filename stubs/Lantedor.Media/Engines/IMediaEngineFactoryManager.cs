@@ -1,10 +1,10 @@
-// Stub (maker's library): what the media host finds in a media-extension assembly: the factories by URI scheme.
-using System;
+// Stub (maker's library): the entry point of a media plug-in: the media host creates each implementing class
+// it finds in a plug-in assembly and asks it for its engine factories, one per URI scheme.
 using System.Collections.Generic;
 
 namespace Lantedor.Media.Engines
 {
-    public interface IMediaEngineFactoryManager : IDisposable
+    public interface IMediaEngineFactoryManager
     {
         Dictionary<string, IMediaEngineFactory> GetMediaFactories();
     }

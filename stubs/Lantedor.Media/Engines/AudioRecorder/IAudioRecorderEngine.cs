@@ -1,14 +1,9 @@
-// Stub (maker's library): the media host API's audio recorder (talk-back) engine.
+// Stub (maker's library): an audio recorder engine as the media host holds it.
 using System;
-using System.Threading.Tasks;
-using Lantedor.Media.Audio;
 
 namespace Lantedor.Media.Engines.AudioRecorder
 {
     public interface IAudioRecorderEngine : IDisposable
     {
-        bool Initialize(string audioOutUrl, string friendlyName, IAudioSourceFactory audioSourceFactory);
-        Task<bool> StartRecording();
-        void StopRecording();
     }
 }

@@ -1,6 +1,7 @@
-// Stub (maker's library): the media host API's export engine.
+// Stub (maker's library): an exporter engine as the media host drives it: its rules per format, the export, its events.
 using System;
 using System.Collections.Generic;
+using Lantedor.Media.Enums;
 using Lantedor.Media.Export;
 
 namespace Lantedor.Media.Engines.Exporter
@@ -8,12 +9,21 @@ namespace Lantedor.Media.Engines.Exporter
     public interface IExporterEngine : IDisposable
     {
         event EventHandler<ExportEndedEventArgs> ExportEnded;
+
         event EventHandler<ExportStartedEventArgs> ExportStarted;
+
         event EventHandler<ExportStatisticsEventArgs> StatisticsReceived;
-        List<string> ExportFileList { get; }
+
         Dictionary<ExportFormat, ExportRule> ExportRules { get; }
+
+        List<string> ExportFileList { get; }
+
+        void Initialize(IExportConfiguration configuration);
+
+        void ConfigureAdditionalParameter(string name, object value);
+
         void BeginExport(DateTimeRange range, string filePath, bool includeWatermark, ExportFormat format);
+
         void CancelExport(bool deleteExportFiles);
-        void Initialize(IExportConfiguration exportConfiguration);
     }
 }

@@ -1,14 +1,18 @@
-// Stub (maker's library): the media host API's audio player engine, as the host drives it.
+// Stub (maker's library): an audio player engine as the media host drives it.
 using System;
-using System.Threading.Tasks;
 
 namespace Lantedor.Media.Engines.Player
 {
     public interface IAudioPlayerEngine : IDisposable
     {
-        Task InitializeAsync(IMediaPlayerConfiguration configuration);
+        event EventHandler Started;
+
+        event EventHandler Stopped;
+
+        PlayerState State { get; }
+
         void PlayLive();
-        void Pause();
+
         void Stop();
     }
 }

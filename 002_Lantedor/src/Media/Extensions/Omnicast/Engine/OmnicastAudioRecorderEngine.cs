@@ -1,5 +1,6 @@
 using Lantedor.Media;
 using Lantedor.Media.Audio;
+using Lantedor.Media.Engines.AudioRecorder;
 using Lantedor.Media.Extensions.Omnicast.OutOfProcessComponents;
 using Lantedor.ServiceModel;
 using System;

@@ -20,8 +20,6 @@ using Lantedor.Media.Engines.Player;
 using Lantedor.Media.Enums;
 using Lantedor.Media.Extensions.Omnicast.ActiveX;
 using Lantedor.Media.Extensions.Omnicast.OutOfProcessComponents;
-using Lantedor.Media.Extensions.Omnicast.ProceduralCode;
-using Lantedor.Media.Extensions.Omnicast.Video;
 using Lantedor.Media.Rendering;
 using Lantedor.Media.Video;
 using Lantedor.Net.Streaming;
@@ -48,7 +46,6 @@ using ErrorCode = Lantedor.Media.Video.ErrorCode;
 using ErrorEventArgs = Lantedor.Media.Video.ErrorEventArgs;
 using IPlayer = Lantedor.Media.Extensions.Omnicast.OutOfProcessComponents.IOmnicastPlayer;
 
-using Nameof = System.InternalNameOf;
 using Pen = System.Drawing.Pen;
 using Size = System.Drawing.Size;
 using VideoCodec = Lantedor.Omnicast.Sdk.Types.VideoCodec;

@@ -9,8 +9,8 @@ using Lantedor.Omnicast.Sdk.Interfaces;
 using Lantedor.Omnicast.Sdk.Types;
 using Lantedor.ServiceModel.Publishing;
 using Lantedor.Media.Export;
-using Lantedor.VideoSurveillance.StreamProvider.Playback.Common.Data;
-using Lantedor.VideoSurveillance.StreamProvider.Playback.Common.Managers;
+using Lantedor.Omnicast.Sdk.GxEvents;
+using Lantedor.StreamManagement.Playback.Managers;
 
 #pragma warning disable 618
 

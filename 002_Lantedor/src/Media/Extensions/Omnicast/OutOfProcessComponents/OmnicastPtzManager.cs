@@ -1,11 +1,11 @@
 namespace Lantedor.Media.Extensions.Omnicast.OutOfProcessComponents
 {
     using Lantedor.Diagnostics.Logging;
-    using Lantedor.Framework.Core.Globalization;
-    using Lantedor.Media.Events;
+    using Lantedor.Media.CustomEventArgs;
+    using Lantedor.Media.Enums;
     using Lantedor.Media.Extensions.Omnicast.ActiveX;
-    using Lantedor.Media.Extensions.Omnicast.Controls.Events;
     using Lantedor.Omnicast.Sdk.Events;
+    using Lantedor.Omnicast.Sdk.GxEvents;
     using Lantedor.ServiceModel.Publishing;
     using Lantedor.Synergis.Common.Enumerations;
     using System;
