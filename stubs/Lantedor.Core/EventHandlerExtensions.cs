@@ -5,6 +5,11 @@ namespace Lantedor
 {
     public static class EventHandlerExtensions
     {
+        public static void Raise(this EventHandler handler, object sender)
+        {
+            handler?.Invoke(sender, EventArgs.Empty);
+        }
+
         public static void Raise(this EventHandler handler, object sender, EventArgs e)
         {
             handler?.Invoke(sender, e);

@@ -2,3 +2,6 @@
 // one empty placeholder type keeps each namespace in being.
 namespace Lantedor.Diagnostics { internal static class NamespacePlaceholder { } }
 namespace Lantedor.Diagnostics.Tracing { internal static class NamespacePlaceholder { } }
+namespace Lantedor.Diagnostics.Logging.Core { internal static class NamespacePlaceholder { } }
+namespace Lantedor.Diagnostics.Logging.Core.Handlers { internal static class NamespacePlaceholder { } }
+namespace Lantedor.Root.Shared { internal static class NamespacePlaceholder { } }

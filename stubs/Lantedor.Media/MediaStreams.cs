@@ -14,16 +14,22 @@ namespace Lantedor.Media
             m_streams[new KeyValuePair<MediaType, StreamingMode>(mediaType, mode)] = uri;
         }
 
-        /// <summary>The stream of this type and mode; else, when alternatives are allowed, another stream of this type; else null.</summary>
-        public string Get(MediaType mediaType, StreamingMode mode, bool checkAlternatives)
+        /// <summary>The stream of this type and mode; else, when alternatives are allowed, another stream of this type; else null
+        /// (or an exception, when asked to throw for a missing stream).</summary>
+        public string Get(MediaType mediaType, StreamingMode mode, bool checkAlternatives = false, bool isThrowErrorIfMissing = false)
         {
             string uri;
-            if (m_streams.TryGetValue(new KeyValuePair<MediaType, StreamingMode>(mediaType, mode), out uri) || !checkAlternatives)
+            if (!m_streams.TryGetValue(new KeyValuePair<MediaType, StreamingMode>(mediaType, mode), out uri) && checkAlternatives)
             {
-                return uri;
+                uri = m_streams.Where(s => s.Key.Key == mediaType).Select(s => s.Value).FirstOrDefault();
             }
 
-            return m_streams.Where(s => s.Key.Key == mediaType).Select(s => s.Value).FirstOrDefault();
+            if (uri == null && isThrowErrorIfMissing)
+            {
+                throw new KeyNotFoundException(string.Format("No {0} stream for {1}.", mediaType, mode));
+            }
+
+            return uri;
         }
     }
 }

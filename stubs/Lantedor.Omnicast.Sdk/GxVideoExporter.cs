@@ -1,7 +1,7 @@
 // Stand-in (device): the vendor SDK's video exporter. It writes one output file per range (a small header
 // naming camera, archiver and range, then one line per second of video), raising progress and completion.
 using System;
-using System.IO;
+using StreamWriter = System.IO.StreamWriter;
 using Lantedor.Media.Export;
 using Lantedor.Omnicast.Sdk.Events;
 using Lantedor.Omnicast.Sdk.GxEvents;

@@ -47,12 +47,6 @@ namespace Lantedor.Media.CustomEventArgs
         public IEnumerable<IPEndPoint> Addresses { get; private set; }
     }
 
-    public class MediaAvailableChangedEventArgs : EventArgs
-    {
-        public MediaAvailableChangedEventArgs(bool mediaAvailable) { MediaAvailable = mediaAvailable; }
-        public bool MediaAvailable { get; private set; }
-    }
-
     public class PlaybackSequenceListRetrievedEventArgs : EventArgs
     {
         public PlaybackSequenceListRetrievedEventArgs(List<IDateTimeRange> sequences) { Sequences = sequences; }
@@ -80,24 +74,5 @@ namespace Lantedor.Media.CustomEventArgs
     {
         public PtzCoordinatesEventArgs(PtzCoordinates coordinates) { Coordinates = coordinates; }
         public PtzCoordinates Coordinates { get; private set; }
-    }
-
-    [Serializable]
-    public class VideoDimensionEventArgs : EventArgs
-    {
-        public VideoDimensionEventArgs(System.Drawing.Size streamDimension, System.Drawing.Size viewableDimension, int frameSizeInBytes)
-        {
-            StreamWidth = streamDimension.Width;
-            StreamHeight = streamDimension.Height;
-            ViewableWidth = viewableDimension.Width;
-            ViewableHeight = viewableDimension.Height;
-            FrameSizeInBytes = frameSizeInBytes;
-        }
-
-        public int FrameSizeInBytes { get; private set; }
-        public int StreamHeight { get; private set; }
-        public int StreamWidth { get; private set; }
-        public int ViewableHeight { get; private set; }
-        public int ViewableWidth { get; private set; }
     }
 }

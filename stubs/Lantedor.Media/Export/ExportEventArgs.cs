@@ -41,6 +41,17 @@ namespace Lantedor.Media.Export
 
     public class ExportStatisticsEventArgs : EventArgs
     {
+        public ExportStatisticsEventArgs()
+        {
+        }
+
+        /// <summary>Percentage of the export done; the same value as Progress.</summary>
+        public int ExportPercentComplete
+        {
+            get { return Progress; }
+            set { Progress = value; }
+        }
+
         public ExportStatisticsEventArgs(int progress, double bitRate, double frameRate)
         {
             Progress = progress;

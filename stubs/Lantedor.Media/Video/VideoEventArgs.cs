@@ -6,7 +6,7 @@ using Lantedor.Codec;
 
 namespace Lantedor.Media.Video
 {
-    public class FrameDecodedEventArgs : EventArgs
+    public class FrameDecodedEventArgs : EventArgs, IDisposable
     {
         public FrameDecodedEventArgs(DateTime frameTime, DecodedFrameFormat format, bool isKeyFrame, object frame, object frameContext)
         {
@@ -26,6 +26,12 @@ namespace Lantedor.Media.Video
         public object Frame { get; private set; }
 
         public object FrameContext { get; private set; }
+
+        /// <summary>Lets the decoded frame go (the one who takes the event owns the frame).</summary>
+        public void Dispose()
+        {
+            (Frame as IDisposable)?.Dispose();
+        }
     }
 
     public class FrameReceivedEventArgs : EventArgs

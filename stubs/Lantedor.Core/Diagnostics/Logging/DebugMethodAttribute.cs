@@ -7,5 +7,6 @@ namespace Lantedor.Diagnostics.Logging
     public sealed class DebugMethodAttribute : Attribute
     {
         public string Description { get; set; }
+        public string DisplayName { get; set; }
     }
 }

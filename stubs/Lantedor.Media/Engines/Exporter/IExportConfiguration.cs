@@ -10,6 +10,8 @@ namespace Lantedor.Media.Engines.Exporter
 
         string StreamId { get; }
 
+        string FriendlyName { get; }
+
         PhysicalAddress NetworkAdapterBinding { get; }
     }
 }

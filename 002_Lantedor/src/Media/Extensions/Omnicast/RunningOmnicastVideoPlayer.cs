@@ -58,16 +58,16 @@ namespace Lantedor.Media.Extensions.Omnicast
             {
                 // Players without a media context are never registered, since there is no key to
                 // store them under.
-                if (player.MediaContext != null)
+                if (player.Context != null)
                 {
                     // A newer player for the same context replaces the old one instead of making
                     // Add throw on a duplicate key.
-                    if (m_videoPlayersByMediaContext.ContainsKey(player.MediaContext.Number))
+                    if (m_videoPlayersByMediaContext.ContainsKey(player.Context.Number))
                     {
-                        m_videoPlayersByMediaContext.Remove(player.MediaContext.Number);
+                        m_videoPlayersByMediaContext.Remove(player.Context.Number);
                     }
 
-                    m_videoPlayersByMediaContext.Add(player.MediaContext.Number, player);
+                    m_videoPlayersByMediaContext.Add(player.Context.Number, player);
                 }
             }
         }
@@ -87,9 +87,9 @@ namespace Lantedor.Media.Extensions.Omnicast
             {
                 // Removal requires the player to be present as a value, so a player that was
                 // already replaced does not evict its replacement from the same context.
-                if (player.MediaContext != null && m_videoPlayersByMediaContext.ContainsValue(player))
+                if (player.Context != null && m_videoPlayersByMediaContext.ContainsValue(player))
                 {
-                    m_videoPlayersByMediaContext.Remove(player.MediaContext.Number);
+                    m_videoPlayersByMediaContext.Remove(player.Context.Number);
                 }
             }
         }

@@ -7,6 +7,7 @@ using Lantedor.Media.Engines.PtzCoordinatesManager;
 using Lantedor.Media.Enums;
 using Lantedor.Media.Ptz;
 using Lantedor.Media.Extensions.Omnicast.OutOfProcessComponents;
+using Lantedor.Media.Video;
 using Lantedor.ServiceModel;
 using Lantedor.Synergis.Common.Enumerations;
 using Lantedor.VideoSurveillance.StreamProvider.Ptz;

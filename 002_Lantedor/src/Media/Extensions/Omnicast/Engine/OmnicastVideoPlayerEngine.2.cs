@@ -25,6 +25,7 @@ using FrameDecodedEventArgs = Lantedor.Omnicast.Sdk.Events.FrameDecodedEventArgs
 using FrameReceivedEventArgs = Lantedor.Omnicast.Sdk.Events.FrameReceivedEventArgs;
 using Lantedor.Omnicast.Sdk.Types;
 using Application = System.Windows.Application;
+using ErrorCode = Lantedor.Media.Video.ErrorCode;
 
 namespace Lantedor.Media.Extensions.Omnicast.Engine
 {

@@ -44,6 +44,7 @@ using Control = System.Windows.Controls.Control;
 using DateTimeRange = Lantedor.DateTimeRange;
 using ErrorCode = Lantedor.Media.Video.ErrorCode;
 using ErrorEventArgs = Lantedor.Media.Video.ErrorEventArgs;
+using FrameDecodedEventArgs = Lantedor.Media.Video.FrameDecodedEventArgs;
 using IPlayer = Lantedor.Media.Extensions.Omnicast.OutOfProcessComponents.IOmnicastPlayer;
 
 using Pen = System.Drawing.Pen;
@@ -799,14 +800,14 @@ namespace Lantedor.Media.Extensions.Omnicast.Engine
 
         public void InvokeErrorOccured(ErrorEventArgs e)
         {
-            var errorOccured = bp;
+            var errorOccured = ErrorOccured;
             if ( errorOccured != null )
                 errorOccured(this, e);
         }
 
         public void InvokeReinitialize(EventArgs e)
         {
-            var reinitialize = cf;
+            var reinitialize = Reinitialize;
             if ( reinitialize != null )
                 reinitialize(this, e);
         }

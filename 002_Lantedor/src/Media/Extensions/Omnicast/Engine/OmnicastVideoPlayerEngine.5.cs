@@ -22,6 +22,7 @@ namespace Lantedor.Media.Extensions.Omnicast.Engine {
     using System.Drawing;
     using System.Runtime.InteropServices;
     using System.Windows.Threading;
+    using ErrorCode = Lantedor.Media.Video.ErrorCode;
 
     internal partial class OmnicastVideoPlayerEngine : IVideoPlayerEngine, IAbstractMediaPlayerEngine, IDisposable, IStreamingConnectionStatusNotifier {
         public void StopSynchronization() {

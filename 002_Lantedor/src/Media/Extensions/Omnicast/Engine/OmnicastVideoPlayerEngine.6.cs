@@ -10,6 +10,7 @@ using Lantedor.Media.Video;
 using Lantedor.Omnicast.Sdk.Types;
 using Lantedor.StreamManagement.Playback.Managers;
 using Lantedor.Utils;
+using ErrorCode = Lantedor.Media.Video.ErrorCode;
 
 namespace Lantedor.Media.Extensions.Omnicast.Engine
 {

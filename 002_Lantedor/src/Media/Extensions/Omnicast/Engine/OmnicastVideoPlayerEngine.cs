@@ -1200,7 +1200,7 @@ namespace Lantedor.Media.Extensions.Omnicast.Engine
                 return;
             }
 
-            EventHandler<StreamingConnectionStatusChangeEventArgs> handler = this.StreamingConnectionStatusChange;
+            EventHandler<StreamingConnectionStatusChangeEventArgs> handler = this.StreamingStatusChange;
 
             if (handler != null)
             {

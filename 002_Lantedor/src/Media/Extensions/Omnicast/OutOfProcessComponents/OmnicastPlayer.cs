@@ -28,6 +28,8 @@ using Lantedor.Omnicast.Sdk.Interfaces;
 using Lantedor.Omnicast.Sdk.Types;
 using Lantedor.Resources;
 using Lantedor.Telnet.Interop;
+using FrameDecodedEventArgs = Lantedor.Omnicast.Sdk.Events.FrameDecodedEventArgs;
+using FrameReceivedEventArgs = Lantedor.Omnicast.Sdk.Events.FrameReceivedEventArgs;
 
 namespace Lantedor.Media.Extensions.Omnicast.OutOfProcessComponents
 {

@@ -77,10 +77,8 @@ namespace Lantedor.Media.Extensions.Omnicast.OutOfProcessComponents
         {
             MessagePump.Instance.SafeBeginInvoke(() =>
             {
-                m_omnicastUrlInfo = new OmnicastUrlInformation(ptzUrl);
-                // The video unit is taken to be the camera itself.
-                m_omnicastUrlInfo.VideoUnitGuid = m_omnicastUrlInfo.CameraGuid;
-                m_proxyWrapper = new GxProxyWrapper(m_omnicastUrlInfo, null, null, this);
+                m_omnicastUrlInfo = OmnicastUrlInformation.Parse(ptzUrl);
+                m_proxyWrapper = GxControlsSupplier.Instance.GetProxy(m_omnicastUrlInfo.Version, m_omnicastUrlInfo.Directory, m_omnicastUrlInfo.Username, m_omnicastUrlInfo.Password, System.Net.NetworkInformation.PhysicalAddress.None, this);
 
                 m_proxyWrapper.ProxyLoggedOn += OnProxyLoggedOn;
                 m_proxyWrapper.ProxyLogOnFailed += OnProxyLogOnFailed;
@@ -89,6 +87,10 @@ namespace Lantedor.Media.Extensions.Omnicast.OutOfProcessComponents
                 if (m_proxyWrapper.Proxy.IsLoggedOn)
                 {
                     SubscribePtzPosition();
+                }
+                else
+                {
+                    m_proxyWrapper.LogOnAsynch();
                 }
             });
         }
@@ -134,9 +136,7 @@ namespace Lantedor.Media.Extensions.Omnicast.OutOfProcessComponents
             {
                 if (m_proxyWrapper != null)
                 {
-                    // Positions are stopped using the camera GUID, while they were started with
-                    // PtzGuid.
-                    m_proxyWrapper.Proxy.StopReceivingDataFromPTZ(m_omnicastUrlInfo.CameraGuid);
+                    m_proxyWrapper.Proxy.StopReceivingDataFromPTZ(PtzGuid);
                     m_proxyWrapper.Proxy.GetPtzPositionReceived -= OnGetPtzPositionReceived;
                     m_proxyWrapper.Release(this);
                     m_proxyWrapper = null;
