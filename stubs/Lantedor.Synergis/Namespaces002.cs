@@ -5,6 +5,5 @@ namespace Lantedor.VideoSurveillance.Common.Contracts.Entities { internal static
 namespace Lantedor.VideoSurveillance.Extensions.Common { internal static class NamespacePlaceholder { } }
 namespace Lantedor.VideoSurveillance.Extensions.PlayerWpf { internal static class NamespacePlaceholder { } }
 namespace Lantedor.VideoSurveillance.Extensions.PlayerWpf.Engine { internal static class NamespacePlaceholder { } }
-namespace Lantedor.Platform.Common { internal static class NamespacePlaceholder { } }
 namespace Lantedor.Platform.Common.Diagnostics { internal static class NamespacePlaceholder { } }
 namespace Lantedor.Platform.Common.Services.IServices { internal static class NamespacePlaceholder { } }

@@ -26,7 +26,6 @@ namespace Lantedor.ServiceModel
             where TClass : LantedorService, TInterface, new()
             where TInterface : class
         {
-            m_domain.CheckAlive();
             var service = new TClass();
             m_domain.RegisterService(serviceId, service);
             return service;

@@ -1,6 +1,7 @@
 // Stub (maker's library): the service host in process: a default domain, and further domains created by name
 // (each stands for a separate process) and destroyed by name.
 using System;
+using Lantedor.ServiceModel.Publishing;
 using System.Collections.Generic;
 
 namespace Lantedor.ServiceModel

@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Net;
 using Lantedor.Media.BlockingCamera;
+using Lantedor.Media.Enums;
 using Lantedor.VideoSurveillance.StreamProvider.Ptz;
 
 namespace Lantedor.Media.CustomEventArgs

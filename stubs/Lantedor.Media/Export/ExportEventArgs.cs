@@ -41,28 +41,12 @@ namespace Lantedor.Media.Export
 
     public class ExportStatisticsEventArgs : EventArgs
     {
-        public ExportStatisticsEventArgs()
-        {
-        }
+        public double BitRate { get; set; }
 
-        /// <summary>Percentage of the export done; the same value as Progress.</summary>
-        public int ExportPercentComplete
-        {
-            get { return Progress; }
-            set { Progress = value; }
-        }
+        public double ExportPercentComplete { get; set; }
 
-        public ExportStatisticsEventArgs(int progress, double bitRate, double frameRate)
-        {
-            Progress = progress;
-            BitRate = bitRate;
-            FrameRate = frameRate;
-        }
+        public double FrameRate { get; set; }
 
-        public int Progress { get; private set; }
-
-        public double BitRate { get; private set; }
-
-        public double FrameRate { get; private set; }
+        public long TotalBytesTransfered { get; set; }
     }
 }

@@ -26,5 +26,7 @@ namespace Lantedor.Diagnostics.Logging
         void TraceWarning(Exception ex, string format, params object[] args);
         void TraceError(Exception ex, string format, params object[] args);
         void Assert(bool condition, string message);
+        void TraceDebug(TraceEntry entry);
+        void TraceError(TraceEntry entry);
     }
 }

@@ -1,4 +1,6 @@
-// Stub (maker's library): a trace entry with a message (formatted from its arguments) and a detailed message.
+// Stub (maker's library): one log entry: a formatted message and, optionally, details written below it.
+using System;
+
 namespace Lantedor.Diagnostics.Logging
 {
     public class TraceEntry
@@ -7,23 +9,24 @@ namespace Lantedor.Diagnostics.Logging
         {
         }
 
-        public TraceEntry(string message)
-        {
-            Message = message;
-        }
-
         public TraceEntry(string format, params object[] args)
         {
-            Message = string.Format(format, args);
+            Message = args == null || args.Length == 0 ? format : string.Format(format, args);
         }
 
         public string Message { get; set; }
+
         public string DetailedMessage { get; set; }
 
         public TraceEntry SetDetailedMessage(string detailedMessage)
         {
             DetailedMessage = detailedMessage;
             return this;
+        }
+
+        public override string ToString()
+        {
+            return string.IsNullOrEmpty(DetailedMessage) ? Message : Message + Environment.NewLine + DetailedMessage;
         }
     }
 }

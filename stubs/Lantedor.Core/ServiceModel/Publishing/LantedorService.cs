@@ -11,30 +11,33 @@ namespace Lantedor.ServiceModel.Publishing
 
         public bool IsDisposed { get; private set; }
 
+        /// <summary>The domain that created this service and holds it under ServiceName (null when created directly).</summary>
+        public ServiceDomain ServiceDomain { get; internal set; }
+
+        public string ServiceName { get; internal set; }
+
         protected ILogger ServiceLogger => m_serviceLogger ?? (m_serviceLogger = GlobalLogManager.CreateInstanceLogger(this));
 
         internal event EventHandler ServiceLost;
 
-        /// <summary>The domain the service runs in, and its id there (set when the domain registers it).</summary>
-        public ServiceDomain ServiceDomain { get; internal set; }
+        /// <summary>The service's name in its domain.</summary>
+        public string ServiceId => ServiceName;
 
-        public string ServiceId { get; internal set; }
+        protected virtual void OnDispose()
+        {
+        }
 
-        /// <summary>Ends the service: its domain destroys it (or it is disposed when it runs in none).</summary>
+        /// <summary>Ends this service: its domain destroys it, or it disposes itself when it has no domain.</summary>
         public void AutoDestroy()
         {
-            if (ServiceDomain != null && ServiceDomain.ServiceExists(ServiceId))
+            if (ServiceDomain != null && ServiceDomain.ServiceExists(ServiceName))
             {
-                ServiceDomain.DestroyService(ServiceId);
+                ServiceDomain.DestroyService(ServiceName);
             }
             else
             {
                 Dispose();
             }
-        }
-
-        protected virtual void OnDispose()
-        {
         }
 
         public void Dispose()
