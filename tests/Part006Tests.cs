@@ -21,7 +21,7 @@ using Xunit;
 
 using HostingCapabilities = Lantedor.Media.Capabilities.HostingCapabilities;
 using ExtensionHosting = Lantedor.Sdk.Media.Extension.Common.HostingCapabilities;
-using HostExportFormat = Lantedor.Media.Enums.ExportFormat;
+using HostExportFormat = Lantedor.Media.Export.ExportFormat;
 using HostExportResult = Lantedor.Media.Export.ExportResult;
 using SdkExport = Lantedor.Sdk.Media.Export;
 using SdkVideo = Lantedor.Sdk.Media.Video;
@@ -185,6 +185,7 @@ namespace Lantedor.Tests
             public IDatastoreProxy Proxy { get; set; }
             public string StreamId { get; set; }
             public PhysicalAddress NetworkAdapterBinding { get; set; }
+            public string FriendlyName { get; set; }
         }
 
         private static ExtensionMapping Map<TInterface, TClass>(string serviceId, ExtensionHosting hosting = ExtensionHosting.Locally)

@@ -5,4 +5,3 @@ namespace Lantedor.Diagnostics.Tracing { internal static class NamespacePlacehol
 namespace Lantedor.Diagnostics.Logging.Core { internal static class NamespacePlaceholder { } }
 namespace Lantedor.Diagnostics.Logging.Core.Handlers { internal static class NamespacePlaceholder { } }
 namespace Lantedor.Root.Shared { internal static class NamespacePlaceholder { } }
-namespace Lantedor.ServiceModel.Publishing.Core { internal static class NamespacePlaceholder { } }

@@ -76,32 +76,4 @@ namespace Lantedor.ServiceModel
         {
         }
     }
-
-    /// <summary>The process-wide service host.</summary>
-    public static class GlobalServiceHost
-    {
-        private static readonly object s_lock = new object();
-
-        public static ServiceHost ServiceHost { get; private set; }
-
-        public static ServicePortal ServicePortal
-        {
-            get
-            {
-                EnsureServiceHostIsSet();
-                return ServiceHost.DefaultServicePortal;
-            }
-        }
-
-        public static void EnsureServiceHostIsSet()
-        {
-            lock (s_lock)
-            {
-                if (ServiceHost == null)
-                {
-                    ServiceHost = new ServiceHost();
-                }
-            }
-        }
-    }
 }

@@ -3,6 +3,7 @@
 // earlier sequence keeps its source until it ends; a later one that overlaps starts where it ends), the
 // stretches in time order, and the points where playback has to switch from one source to the next.
 using System;
+using Lantedor.Media;
 using System.Collections.Generic;
 using System.Linq;
 

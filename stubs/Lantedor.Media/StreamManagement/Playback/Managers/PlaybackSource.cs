@@ -1,5 +1,6 @@
 // Stub (maker's library): where a recorded sequence is played from; two sources at the same location are equal.
 using System.Collections.Generic;
+using Lantedor.Media;
 
 namespace Lantedor.StreamManagement.Playback.Managers
 {

@@ -1,6 +1,7 @@
 // Stub (maker's library): a point where playback changes source: the anchor time, the sources before and after
 // it, where the earlier sequence ends and where the next one starts.
 using System;
+using Lantedor.Media;
 
 namespace Lantedor.StreamManagement.Playback.Managers
 {

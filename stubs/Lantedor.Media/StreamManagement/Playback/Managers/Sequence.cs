@@ -1,5 +1,6 @@
 // Stub (maker's library): one recorded sequence, from its start to its end.
 using System;
+using Lantedor.Media;
 
 namespace Lantedor.StreamManagement.Playback.Managers
 {

@@ -41,7 +41,7 @@ using BlockReason = Lantedor.Omnicast.Sdk.Types.BlockReason;
 
 using Compression = Lantedor.Omnicast.Sdk.Types.Compression;
 using Control = System.Windows.Controls.Control;
-using DateTimeRange = Lantedor.DateTimeRange;
+using DateTimeRange = Lantedor.Media.DateTimeRange;
 using ErrorCode = Lantedor.Media.Video.ErrorCode;
 using ErrorEventArgs = Lantedor.Media.Video.ErrorEventArgs;
 using FrameDecodedEventArgs = Lantedor.Media.Video.FrameDecodedEventArgs;
@@ -49,6 +49,7 @@ using IPlayer = Lantedor.Media.Extensions.Omnicast.OutOfProcessComponents.IOmnic
 
 using Pen = System.Drawing.Pen;
 using Size = System.Drawing.Size;
+using StreamingMode = Lantedor.Net.Streaming.StreamingMode;
 using VideoCodec = Lantedor.Omnicast.Sdk.Types.VideoCodec;
 
 namespace Lantedor.Media.Extensions.Omnicast.Engine

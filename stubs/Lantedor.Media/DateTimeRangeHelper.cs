@@ -2,7 +2,7 @@
 using System.Collections.Generic;
 using System.Linq;
 
-namespace Lantedor
+namespace Lantedor.Media
 {
     public static class DateTimeRangeHelper
     {

@@ -1,7 +1,7 @@
-// Stub (maker's library): a time range from a start time to an end time.
+// Stub (maker's library): the media host's time range, from a start time to an end time.
 using System;
 
-namespace Lantedor
+namespace Lantedor.Media
 {
     public interface IDateTimeRange
     {
