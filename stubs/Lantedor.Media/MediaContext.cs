@@ -8,7 +8,13 @@ namespace Lantedor.Media
         public MediaContext(MediaToken token)
         {
             Token = token;
+            Number = System.Threading.Interlocked.Increment(ref s_lastNumber);
         }
+
+        private static int s_lastNumber;
+
+        /// <summary>Number of the context, unique in the process.</summary>
+        public int Number { get; private set; }
 
         public MediaToken Token { get; private set; }
     }

@@ -10,6 +10,15 @@ namespace Lantedor.ServiceModel
     {
         private readonly Dictionary<string, LantedorService> m_services = new Dictionary<string, LantedorService>();
 
+        /// <summary>The host whose domains this portal reaches.</summary>
+        internal ServiceHost Host { get; set; }
+
+        /// <summary>A proxy to the domain at "/name" of the host.</summary>
+        public ServiceDomainProxy CreateServiceDomainProxy(string path)
+        {
+            return new ServiceDomainProxy(Host.FindServiceDomain(path.TrimStart('/')));
+        }
+
         public void PublishService(string uri, LantedorService service)
         {
             lock (m_services)

@@ -28,6 +28,18 @@ namespace Lantedor.Media.Enums
         ReversePlayback = 0x40,
         SkipHoles = 0x80,
         RefreshTimeline = 0x100,
+        EventList = 0x200,
+        ExportClip = 0x400,
+        FastStepBack = 0x800,
+        FastStepForward = 0x1000,
+        KeyframeOnlyReversePlayback = 0x2000,
+        PlaybackBackup = 0x4000,
+        PlaybackBySequence = 0x8000,
+        PlaybackMotion = 0x10000,
+        ReportGapInVideo = 0x20000,
+        RetrieveArchives = 0x40000,
+        PlaybackSpeedFps = 0x80000,
+        PlaybackSpeedRealRatio = 0x100000,
     }
 
     [Flags]

@@ -6,5 +6,10 @@ namespace Lantedor.Media.Export
         Unknown,
         Success,
         Failure,
+        Fail,
+        Cancel,
+        FileNotFound,
+        NoConnection,
+        ApplicationError,
     }
 }

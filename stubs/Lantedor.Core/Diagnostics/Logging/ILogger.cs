@@ -16,13 +16,16 @@ namespace Lantedor.Diagnostics.Logging
 
         void TraceInformation(string message);
         void TraceInformation(string format, params object[] args);
+        void TraceInformation(Exception ex, string format, params object[] args);
+        void TraceDebug(string format, params object[] args);
+        void TraceError(string format, params object[] args);
+        bool IsPerformanceEnabled { get; }
+        void TracePerformance(string format, params object[] args);
+        void Trace(LogSeverity severity, TraceEntry entry);
         void TraceWarning(string format, params object[] args);
         void TraceWarning(Exception ex, string format, params object[] args);
         void TraceError(Exception ex, string format, params object[] args);
-        void TraceError(string format, params object[] args);
         void Assert(bool condition, string message);
-        void TraceInformation(Exception ex, string format, params object[] args);
-        void TraceDebug(string format, params object[] args);
         void TraceDebug(TraceEntry entry);
         void TraceError(TraceEntry entry);
     }

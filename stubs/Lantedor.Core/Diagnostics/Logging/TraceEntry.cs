@@ -5,12 +5,16 @@ namespace Lantedor.Diagnostics.Logging
 {
     public class TraceEntry
     {
+        public TraceEntry()
+        {
+        }
+
         public TraceEntry(string format, params object[] args)
         {
             Message = args == null || args.Length == 0 ? format : string.Format(format, args);
         }
 
-        public string Message { get; private set; }
+        public string Message { get; set; }
 
         public string DetailedMessage { get; set; }
 

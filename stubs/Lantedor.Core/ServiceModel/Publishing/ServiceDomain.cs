@@ -1,6 +1,7 @@
 // Stub (maker's library): a service domain, in process: creates services by type under a name, finds and destroys them.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace Lantedor.ServiceModel.Publishing
 {
@@ -8,15 +9,71 @@ namespace Lantedor.ServiceModel.Publishing
     {
         private readonly Dictionary<string, object> m_services = new Dictionary<string, object>();
 
+        private readonly ServiceHost m_host;
+
         public ServiceDomain(string serviceDomainId)
         {
             ServiceDomainId = serviceDomainId;
+        }
+
+        internal ServiceDomain(ServiceHost host, string serviceDomainId)
+            : this(serviceDomainId)
+        {
+            m_host = host;
+        }
+
+        /// <summary>Raised when the host destroys the domain (its process ends).</summary>
+        internal event EventHandler Destroyed;
+
+        public bool IsDestroyed { get; private set; }
+
+        /// <summary>Holds a service made elsewhere under the name.</summary>
+        public void RegisterService(string serviceName, LantedorService service)
+        {
+            CheckAlive();
+            lock (m_services)
+            {
+                m_services.Add(serviceName, service);
+            }
+            service.ServiceDomain = this;
+            service.ServiceName = serviceName;
+        }
+
+        /// <summary>Ends the whole domain through its host, as its process would end.</summary>
+        public void AutoDestroy()
+        {
+            m_host.DestroyServiceDomain(ServiceDomainId);
+        }
+
+        internal void Destroy()
+        {
+            List<object> services;
+            lock (m_services)
+            {
+                services = new List<object>(m_services.Values);
+                m_services.Clear();
+            }
+            IsDestroyed = true;
+            foreach (IDisposable service in services.OfType<IDisposable>())
+            {
+                service.Dispose();
+            }
+            Destroyed?.Invoke(this, EventArgs.Empty);
+        }
+
+        internal void CheckAlive()
+        {
+            if (IsDestroyed)
+            {
+                throw new ServiceDomainNotFoundException(ServiceDomainId);
+            }
         }
 
         public string ServiceDomainId { get; private set; }
 
         public bool ServiceExists(string serviceName)
         {
+            CheckAlive();
             lock (m_services)
             {
                 return m_services.ContainsKey(serviceName);
@@ -44,6 +101,7 @@ namespace Lantedor.ServiceModel.Publishing
 
         public void DestroyService(string serviceName)
         {
+            CheckAlive();
             object service;
             lock (m_services)
             {

@@ -20,8 +20,6 @@ using Lantedor.Media.Engines.Player;
 using Lantedor.Media.Enums;
 using Lantedor.Media.Extensions.Omnicast.ActiveX;
 using Lantedor.Media.Extensions.Omnicast.OutOfProcessComponents;
-using Lantedor.Media.Extensions.Omnicast.ProceduralCode;
-using Lantedor.Media.Extensions.Omnicast.Video;
 using Lantedor.Media.Rendering;
 using Lantedor.Media.Video;
 using Lantedor.Net.Streaming;
@@ -43,14 +41,15 @@ using BlockReason = Lantedor.Omnicast.Sdk.Types.BlockReason;
 
 using Compression = Lantedor.Omnicast.Sdk.Types.Compression;
 using Control = System.Windows.Controls.Control;
-using DateTimeRange = Lantedor.DateTimeRange;
+using DateTimeRange = Lantedor.Media.DateTimeRange;
 using ErrorCode = Lantedor.Media.Video.ErrorCode;
 using ErrorEventArgs = Lantedor.Media.Video.ErrorEventArgs;
+using FrameDecodedEventArgs = Lantedor.Media.Video.FrameDecodedEventArgs;
 using IPlayer = Lantedor.Media.Extensions.Omnicast.OutOfProcessComponents.IOmnicastPlayer;
 
-using Nameof = System.InternalNameOf;
 using Pen = System.Drawing.Pen;
 using Size = System.Drawing.Size;
+using StreamingMode = Lantedor.Net.Streaming.StreamingMode;
 using VideoCodec = Lantedor.Omnicast.Sdk.Types.VideoCodec;
 
 namespace Lantedor.Media.Extensions.Omnicast.Engine
@@ -802,14 +801,14 @@ namespace Lantedor.Media.Extensions.Omnicast.Engine
 
         public void InvokeErrorOccured(ErrorEventArgs e)
         {
-            var errorOccured = bp;
+            var errorOccured = ErrorOccured;
             if ( errorOccured != null )
                 errorOccured(this, e);
         }
 
         public void InvokeReinitialize(EventArgs e)
         {
-            var reinitialize = cf;
+            var reinitialize = Reinitialize;
             if ( reinitialize != null )
                 reinitialize(this, e);
         }
