@@ -88,9 +88,9 @@ namespace Lantedor.Sdk.Media.Extension
             HostingCapabilities = hostingCapabilities;
         }
 
-        public IMediaExtension InstanciateFromController(IExtensionFactory factory)
+        public IMediaExtension InstanciateFromController(IExtensionFactory factory, string friendlyName)
         {
-            return factory.Create(m_extensionContract, InterfaceType, ClassType, ExtensionName);
+            return factory.Create(m_extensionContract, InterfaceType, ClassType, friendlyName);
         }
 
         private void LoadTypes()

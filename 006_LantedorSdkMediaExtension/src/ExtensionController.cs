@@ -152,7 +152,7 @@ namespace Lantedor.Sdk.Media.Extension
 
         #region IExtensionController Members
 
-        public IMediaExtension Get(Type extensionType, ContractDeclaration contract)
+        public IMediaExtension Get(Type extensionType, ContractDeclaration contract, string friendlyName)
         {
             IMediaExtension mediaExtension;
             // The lock covers the unloaded check, instantiation and the first Set, so two callers
@@ -168,7 +168,7 @@ namespace Lantedor.Sdk.Media.Extension
                 {
                     // Any exception from instantiation is wrapped, including ones not caused by
                     // the constructor.
-                    mediaExtension = contract.InstanciateFromController(this);
+                    mediaExtension = contract.InstanciateFromController(this, friendlyName);
                 }
                 catch (Exception e)
                 {

@@ -138,7 +138,7 @@ namespace Lantedor.Sdk.Media.Extension
                 }
             }
 
-            return controller.Get(extensionType, contract);
+            return controller.Get(extensionType, contract, friendlyName);
         }
 
         public IEnumerable<ContractDeclaration> GetSessionContracts()

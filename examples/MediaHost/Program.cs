@@ -185,6 +185,11 @@ namespace MediaHost
 
             public string StreamId { get; private set; }
 
+            public string FriendlyName
+            {
+                get { return StreamId; }
+            }
+
             public System.Net.NetworkInformation.PhysicalAddress NetworkAdapterBinding
             {
                 get { return System.Net.NetworkInformation.PhysicalAddress.None; }

@@ -26,7 +26,7 @@ namespace SampleMediaExtension
 
         public virtual void ReceiveCustomMessage(CustomMessage message)
         {
-            Console.WriteLine("{0}: message '{1}' from {2}", FriendlyName, message.GetContent<object>(), message.Source.Name);
+            Console.WriteLine("{0} ({1}): message '{2}' from {3}", GetType().Name, FriendlyName, message.GetContent<object>(), message.Source.Name);
         }
 
         public virtual void Dispose()

@@ -167,7 +167,7 @@ namespace SampleMediaExtension
                 return;
             }
             PlaybackState = state;
-            Console.WriteLine("{0}: playback {1}", FriendlyName, state);
+            Console.WriteLine("{0} ({1}): playback {2}", GetType().Name, FriendlyName, state);
             PlaybackStateChange?.Invoke(this, new PlaybackStateChangeEventArgs(state));
         }
     }
