@@ -167,7 +167,7 @@ namespace MediaHost
                 };
                 engine.Initialize(new ExportConfiguration(streamId));
                 DateTime now = DateTime.UtcNow;
-                engine.BeginExport(new DateTimeRange(now.AddSeconds(-10), now), exportFile, false, Lantedor.Media.Enums.ExportFormat.G64);
+                engine.BeginExport(new DateTimeRange(now.AddSeconds(-10), now), exportFile, false, Lantedor.Media.Export.ExportFormat.G64);
                 ended.WaitOne(TimeSpan.FromSeconds(10));
                 return engine.GetType().Name + ", files " + string.Join(", ", engine.ExportFileList);
             }
