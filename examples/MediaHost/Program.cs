@@ -167,7 +167,7 @@ namespace MediaHost
                 };
                 engine.Initialize(new ExportConfiguration(streamId));
                 DateTime now = DateTime.UtcNow;
-                engine.BeginExport(new DateTimeRange(now.AddSeconds(-10), now), exportFile, false, Lantedor.Media.Enums.ExportFormat.G64);
+                engine.BeginExport(new DateTimeRange(now.AddSeconds(-10), now), exportFile, false, Lantedor.Media.Export.ExportFormat.G64);
                 ended.WaitOne(TimeSpan.FromSeconds(10));
                 return engine.GetType().Name + ", files " + string.Join(", ", engine.ExportFileList);
             }
@@ -184,6 +184,11 @@ namespace MediaHost
             public Lantedor.Synergis.Common.Interfaces.DatastoreProxy.IDatastoreProxy Proxy { get; } = new Lantedor.Synergis.DirectoryStandIn.StandInDirectory();
 
             public string StreamId { get; private set; }
+
+            public string FriendlyName
+            {
+                get { return StreamId; }
+            }
 
             public System.Net.NetworkInformation.PhysicalAddress NetworkAdapterBinding
             {
