@@ -20,9 +20,14 @@ namespace Lantedor.Omnicast.Sdk
             if (Proxy == null || !Proxy.IsLoggedOn)
                 throw new InvalidOperationException("The audio encoder needs a logged-on proxy.");
             SendingTo = cameraGuid;
+            GxDirectoryStandIn.SetTalkBack(cameraGuid, true);
         }
 
-        public void StopSendingAudio() { SendingTo = Guid.Empty; }
+        public void StopSendingAudio()
+        {
+            GxDirectoryStandIn.SetTalkBack(SendingTo, false);
+            SendingTo = Guid.Empty;
+        }
     }
 
     public class GxAudioDecoder : IDisposable

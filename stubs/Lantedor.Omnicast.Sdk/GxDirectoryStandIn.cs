@@ -12,6 +12,21 @@ namespace Lantedor.Omnicast.Sdk
         private static readonly Dictionary<string, string> s_users = new Dictionary<string, string>();
         private static readonly Dictionary<Guid, GxEntity> s_entities = new Dictionary<Guid, GxEntity>();
         private static readonly List<Tuple<Guid, Guid, DateTime, DateTime>> s_sequences = new List<Tuple<Guid, Guid, DateTime, DateTime>>();
+        private static readonly HashSet<Guid> s_talkBack = new HashSet<Guid>();
+
+        /// <summary>Cameras that an audio encoder sends sound to now (what reached the cameras' speakers).</summary>
+        public static bool IsReceivingTalkBack(Guid cameraGuid)
+        {
+            lock (s_lock) return s_talkBack.Contains(cameraGuid);
+        }
+
+        internal static void SetTalkBack(Guid cameraGuid, bool on)
+        {
+            lock (s_lock)
+            {
+                if (on) s_talkBack.Add(cameraGuid); else s_talkBack.Remove(cameraGuid);
+            }
+        }
 
         public static void AddUser(string directory, string username, string password)
         {
@@ -32,7 +47,7 @@ namespace Lantedor.Omnicast.Sdk
 
         public static void Clear()
         {
-            lock (s_lock) { s_users.Clear(); s_entities.Clear(); s_sequences.Clear(); }
+            lock (s_lock) { s_users.Clear(); s_entities.Clear(); s_sequences.Clear(); s_talkBack.Clear(); }
         }
 
         internal static bool CheckUser(string directory, string username, string password)

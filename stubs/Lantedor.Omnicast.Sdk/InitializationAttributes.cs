@@ -17,7 +17,7 @@ namespace Lantedor.Omnicast.Sdk
         public bool Mandatory { get; private set; }
     }
 
-    [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
+    [AttributeUsage(AttributeTargets.Field | AttributeTargets.Assembly, AllowMultiple = true)]
     public class DependentModuleAttribute : Attribute
     {
         public DependentModuleAttribute(string moduleIdentifier, bool mandatory)

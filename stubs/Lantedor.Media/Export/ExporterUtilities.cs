@@ -1,5 +1,6 @@
 // Stub (maker's library): the file an export writes: under the folder asked, a name made of the source and the
-// export's start time (in the source's time zone when given), the folder created when missing.
+// export's start time (in the source's time zone when given), numbered when that file is there; the folder
+// created when missing.
 using System;
 using System.IO;
 using System.Linq;
@@ -15,7 +16,11 @@ namespace Lantedor.Media.Export
                 Directory.CreateDirectory(directory);
             DateTime time = timeZone == null ? startTime : TimeZoneInfo.ConvertTimeFromUtc(DateTime.SpecifyKind(startTime, DateTimeKind.Utc), timeZone);
             string name = new string((sourceName ?? string.Empty).Select(c => Path.GetInvalidFileNameChars().Contains(c) ? '_' : c).ToArray());
-            return string.Format("{0}_{1}_{2:yyyy-MM-dd_HH-mm-ss}{3}", Path.Combine(directory ?? string.Empty, Path.GetFileNameWithoutExtension(basePath)), name, time, Path.GetExtension(basePath));
+            string stem = string.Format("{0}_{1}_{2:yyyy-MM-dd_HH-mm-ss}", Path.Combine(directory ?? string.Empty, Path.GetFileNameWithoutExtension(basePath)), name, time);
+            string path = stem + Path.GetExtension(basePath);
+            for (int i = 1; File.Exists(path); i++)
+                path = string.Format("{0} ({1}){2}", stem, i, Path.GetExtension(basePath));
+            return path;
         }
     }
 }
