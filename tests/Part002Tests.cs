@@ -150,6 +150,7 @@ namespace Lantedor.Tests
         [Fact]
         public void VideoSupplier_HandsReleasedControlsOutAgainUnlessANewOneIsForced()
         {
+            Flush();
             var live = GxVideoSupplier.GetLiveVideoControl(false);
             var playback = GxVideoSupplier.GetPlaybackVideoControl(false);
             GxVideoSupplier.ReleaseLiveControl(live);
@@ -350,6 +351,7 @@ namespace Lantedor.Tests
                 Assert.Equal(start.AddMinutes(10), sequence.EndTime);
                 Assert.Equal(archiver, sequence.Archiver);
                 ExternalOmnicastControlsFactory.ReleaseService(wrapper.ServiceName);
+                Flush();
             }
         }
     }
