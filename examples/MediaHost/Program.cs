@@ -39,14 +39,21 @@ namespace MediaHost
                 return 2;
             }
 
+            if (source.Scheme == "omnp")
+            {
+                OmnicastDirectory.Seed(source);
+            }
+
             // This host runs no service-host process, so its media token allows extensions in its own process only.
             var context = new MediaContext(new MediaToken(new MediaToken(), HostingCapabilities.InProcess));
             Run("engine runs on dispatcher", () => factory.EngineRunsOnDispatcher(source));
             Run("video engine", () => RunVideo(factory.CreateVideoEngine(source, source.Host, context)));
             Run("audio player engine", () => RunAudio(factory.CreateAudioPlayerEngine(source, source.Host, context)));
-            Run("exporter engine", () => RunExporter(factory.CreateExportEngine(source, source.Host, context), source.Host, exportFile));
-            Run("audio recorder engine", () => Describe(factory.CreateAudioRecorderEngine(source, source.Host, context)));
-            Run("PTZ engine", () => Describe(factory.CreatePtzEngine(source, source.Host, context)));
+            // An omnp stream is named by its whole URI (credentials, version and camera are in it).
+            string streamId = source.Scheme == "omnp" ? source.OriginalString : source.Host;
+            Run("exporter engine", () => RunExporter(factory.CreateExportEngine(source, source.Host, context), streamId, exportFile));
+            Run("audio recorder engine", () => RunRecorder(factory.CreateAudioRecorderEngine(source, source.Host, context), source));
+            Run("PTZ engine", () => RunPtz(factory.CreatePtzEngine(source, source.Host, context), source));
             return 0;
         }
 
@@ -196,9 +203,43 @@ namespace MediaHost
             }
         }
 
-        private static object Describe(object engine)
+        private static object RunRecorder(Lantedor.Media.Engines.AudioRecorder.IAudioRecorderEngine engine, Uri source)
         {
-            return engine == null ? null : engine.GetType().Name;
+            if (engine == null)
+            {
+                return null;
+            }
+
+            using (engine)
+            {
+                Console.WriteLine("  initialized: {0}", engine.Initialize(source.OriginalString, source.Host, null));
+                Console.WriteLine("  recording started: {0}", engine.StartRecording().Result);
+                Pump(TimeSpan.FromMilliseconds(300));
+                Console.WriteLine("  camera receives talk-back: {0}", OmnicastDirectory.IsReceivingTalkBack(source));
+                engine.StopRecording();
+                Pump(TimeSpan.FromMilliseconds(300));
+                Console.WriteLine("  camera receives talk-back after stop: {0}", OmnicastDirectory.IsReceivingTalkBack(source));
+                return engine.GetType().Name;
+            }
+        }
+
+        private static object RunPtz(Lantedor.Media.Engines.PtzCoordinatesManager.IPtzCoordinatesManagerEngine engine, Uri source)
+        {
+            if (engine == null)
+            {
+                return null;
+            }
+
+            using (engine)
+            {
+                engine.CoordinatesReceived += (s, e) => Console.WriteLine("  PTZ position: pan {0}, tilt {1}, zoom {2}", e.Coordinates.Pan, e.Coordinates.Tilt, e.Coordinates.Zoom);
+                engine.Initialize(Guid.Empty, source.OriginalString, Lantedor.Media.Enums.ReceivingMode.Event, source.Host, null);
+                Pump(TimeSpan.FromMilliseconds(300));
+                engine.ControlPtz(Lantedor.Synergis.Common.Enumerations.PtzCommandType.MoveRelativePosition, 10, 5);
+                engine.ControlPtz(Lantedor.Synergis.Common.Enumerations.PtzCommandType.MoveRelativePosition, -3, 0);
+                Pump(TimeSpan.FromMilliseconds(300));
+                return engine.GetType().Name;
+            }
         }
 
         /// <summary>Runs this thread's dispatcher for a while, so that engine events posted to it are raised.</summary>
