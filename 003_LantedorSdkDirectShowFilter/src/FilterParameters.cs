@@ -38,7 +38,7 @@ namespace Lantedor.Sdk.DirectShowFilter
             }
             else
             {
-                this.ArchiveFile = this.Uri.AbsolutePath;
+                this.ArchiveFile = Uri.UnescapeDataString(this.Uri.AbsolutePath);
             }
             // Query keys are matched case-insensitively; any unknown key aborts construction with
             // ArgumentException.

@@ -141,7 +141,12 @@ public class ImageSourceFilter : BaseSourceFilter, IFileSourceFilter, IAMFilterM
 
         // The password is masked before logging so credentials in the URL never reach the trace
         // output. The unmasked url is still the one stored and parsed.
-        var uriBuilder = new UriBuilder(Uri.EscapeUriString(url)) { Password = "*******" };
+        // A URL without a user (a file) has no password to mask, and UriBuilder refuses a password alone.
+        var uriBuilder = new UriBuilder(Uri.EscapeUriString(url));
+        if (uriBuilder.UserName.Length > 0)
+        {
+            uriBuilder.Password = "*******";
+        }
 
         m_logger.TraceInformation("Load {0}: ", Uri.UnescapeDataString(uriBuilder.ToString()));
 

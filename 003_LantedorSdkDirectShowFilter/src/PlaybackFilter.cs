@@ -36,7 +36,7 @@ namespace Lantedor.Sdk.DirectShowFilter
 
     /// <summary>
     /// Opens the file: unless the configuration keeps the URL's size, the output takes the size of the
-    /// file's frames; the player is left at the start of the file.
+    /// file's frames, and its frame rate; the player is left at the start of the file.
     /// </summary>
     public virtual int Load()
     {
@@ -54,6 +54,7 @@ namespace Lantedor.Sdk.DirectShowFilter
       var videoFile = new VideoFile(file, false);
       m_fileStart = videoFile.StartTime;
       m_fileEnd = videoFile.EndTime;
+      m_parent.AvgTimePerFrame = TimeSpan.TicksPerSecond / videoFile.FrameRate;
       var configuration = new MediaPlayerConfiguration(MediaComponentUsage.G64File, new G64FileFilter(videoFile, null, Guid.Empty, null, Guid.Empty, Guid.Empty, null, null, null), null, null)
       {
         IsSmoothReversePlaybackEnabled = false
