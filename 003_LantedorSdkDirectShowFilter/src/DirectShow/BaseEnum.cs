@@ -13,7 +13,12 @@ namespace Lantedor.Sdk.DirectShowFilter.DirectShow
     /// <summary>Copy constructor.</summary>
     /// <param name="e">Source BaseEnum object.</param>
     /// <param name="_iIndex">Enumerator position index.</param>
-    public BaseEnum(BaseEnum e, int _iIndex) => m_Owner = e.m_Owner;
+    public BaseEnum(BaseEnum e, int _iIndex)
+    {
+      m_Owner = e.m_Owner;
+      m_iIndex = _iIndex;
+      m_iCount = e.m_iCount;
+    }
 
     /// <summary>Test if enumerator is out of sync.</summary>
     protected abstract bool IsOutOfSync();

@@ -30,12 +30,15 @@ namespace Lantedor.Sdk.DirectShowFilter.DirectShow
     private static readonly Guid CLSID_FilterMapper2 = new Guid("cda42200-bd88-11d0-bd4e-00a0c911ce86");
 
     private readonly string m_name;
-    private List<BasePin> m_pins;
     private string m_graphName;
     private object m_graph;
     private object m_clock;
 
-    protected BaseFilter(string name) => m_name = name;
+    protected BaseFilter(string name)
+    {
+      m_name = name;
+      OnInitializePins();
+    }
 
     /// <summary>Guards the filter's state and pins.</summary>
     public object FilterLock { get; } = new object();
@@ -46,22 +49,8 @@ namespace Lantedor.Sdk.DirectShowFilter.DirectShow
     /// <summary>True while the filter is paused or running.</summary>
     public bool IsActive => State == FilterState.Paused || State == FilterState.Running;
 
-    /// <summary>The pins, created by OnInitializePins on first use.</summary>
-    public List<BasePin> Pins
-    {
-      get
-      {
-        lock (FilterLock)
-        {
-          if (m_pins == null)
-          {
-            m_pins = new List<BasePin>();
-            OnInitializePins();
-          }
-          return m_pins;
-        }
-      }
-    }
+    /// <summary>The pins, created by OnInitializePins when the filter is constructed.</summary>
+    public List<BasePin> Pins { get; } = new List<BasePin>();
 
     /// <summary>The graph's start time given to Run.</summary>
     public long StartTime { get; private set; }
@@ -73,7 +62,7 @@ namespace Lantedor.Sdk.DirectShowFilter.DirectShow
     public void AddPin(BasePin pin)
     {
       lock (FilterLock)
-        (m_pins ??= new List<BasePin>()).Add(pin);
+        Pins.Add(pin);
     }
 
     public int GetClassID(out Guid pClassID)
@@ -102,11 +91,17 @@ namespace Lantedor.Sdk.DirectShowFilter.DirectShow
       {
         if (State == FilterState.Stopped)
         {
+          // The state changes first: the pins' workers start at once and must see the filter active.
+          State = FilterState.Paused;
           foreach (var pin in Pins)
           {
             int hr = pin.Active();
             if (hr < 0)
+            {
+              Pins.ForEach(p => p.Inactive());
+              State = FilterState.Stopped;
               return hr;
+            }
           }
         }
         State = FilterState.Paused;

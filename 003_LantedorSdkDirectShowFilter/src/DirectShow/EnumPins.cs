@@ -16,6 +16,12 @@ namespace Lantedor.Sdk.DirectShowFilter.DirectShow
       this.m_iCount = ((BaseFilter) this.m_Owner).Pins.Count;
     }
 
+    /// <summary>A copy of an enumerator, at the same position.</summary>
+    protected EnumPins(EnumPins e)
+      : base(e, e.m_iIndex)
+    {
+    }
+
     protected override bool IsOutOfSync()
     {
       lock ((m_Owner as BaseFilter).FilterLock)
@@ -30,7 +36,7 @@ namespace Lantedor.Sdk.DirectShowFilter.DirectShow
 
     public virtual int Clone(out IEnumPins ppEnum)
     {
-      ppEnum = (IEnumPins) new EnumPins((BaseFilter) this.m_Owner);
+      ppEnum = (IEnumPins) new EnumPins(this);
       return (int) COMHelper.NOERROR;
     }
 

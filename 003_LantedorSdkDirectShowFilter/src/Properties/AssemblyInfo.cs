@@ -1,0 +1,2 @@
+// The tests reach the filter's internal classes (FileAnalyser, the playback filters).
+[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("Lantedor.Tests")]
