@@ -10,6 +10,12 @@ namespace Lantedor.Media
     {
         MediaStreams Streams { get; }
 
+        string FriendlyName { get; }
+
+        MediaContext MediaContext { get; }
+
+        bool OutOfProcess { get; }
+
         IDatastoreProxy DatastoreProxy { get; }
 
         Canvas VideoContainer { get; }

@@ -4,5 +4,8 @@ namespace Lantedor.Media
     public enum StreamingConnectionStatus
     {
         Unknown,
+        None,
+        AccessDenied,
+        NotApplicable,
     }
 }

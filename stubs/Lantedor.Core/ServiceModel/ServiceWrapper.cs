@@ -5,8 +5,30 @@ using Lantedor.ServiceModel.Publishing;
 
 namespace Lantedor.ServiceModel
 {
-    public class ServiceWrapper<T>
+    public class ServiceWrapper<T> : IDisposable
     {
+        /// <summary>Holds a service created in the domain that the proxy reaches (a process of its own), under its name.</summary>
+        public ServiceWrapper(T service, string serviceName, string processName, ServiceDomainProxy serviceDomainProxy)
+            : this(service)
+        {
+            ServiceName = serviceName;
+            ProcessName = processName;
+            ServiceDomainProxy = serviceDomainProxy;
+        }
+
+        public string ServiceName { get; private set; }
+
+        public string ProcessName { get; private set; }
+
+        public ServiceDomainProxy ServiceDomainProxy { get; private set; }
+
+        /// <summary>Lets the service go (it stays in its domain until destroyed there).</summary>
+        public void Dispose()
+        {
+            Service = default(T);
+            ServiceDomainProxy = null;
+        }
+
         public ServiceWrapper(T service)
         {
             Service = service;

@@ -13,5 +13,6 @@ namespace Lantedor.Codec
         GeMpeg4 = 7,
         Jpeg2000 = 8,
         Mpeg2 = 9,
+        Unknown = 10,
     }
 }

@@ -3,6 +3,11 @@ namespace Lantedor.Diagnostics.Logging
 {
     public static class GlobalLogManager
     {
+        public static ILogger GetClassLogger(System.Type type)
+        {
+            return new Logger(type.Name);
+        }
+
         public static IInstanceLogger CreateInstanceLogger(object instance, string name = null)
         {
             string typeName = instance?.GetType().Name ?? "Logger";

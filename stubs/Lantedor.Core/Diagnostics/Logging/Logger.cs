@@ -32,6 +32,9 @@ namespace Lantedor.Diagnostics.Logging
 
         public void TraceInformation(string message) => Write("Info", message);
         public void TraceInformation(string format, params object[] args) => Write("Info", Format(format, args));
+        public bool IsPerformanceEnabled => false;
+        public void TracePerformance(string format, params object[] args) => Write("Performance", Format(format, args));
+        public void Trace(LogSeverity severity, TraceEntry entry) => Write(severity.ToString(), entry.Message + (entry.DetailedMessage == null ? string.Empty : " " + entry.DetailedMessage));
         public void TraceWarning(string format, params object[] args) => Write("Warning", Format(format, args));
         public void TraceWarning(Exception ex, string format, params object[] args) => Write("Warning", Format(format, args) + " " + ex);
         public void TraceError(Exception ex, string format, params object[] args) => Write("Error", Format(format, args) + " " + ex);

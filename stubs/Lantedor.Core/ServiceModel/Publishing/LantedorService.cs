@@ -20,12 +20,15 @@ namespace Lantedor.ServiceModel.Publishing
 
         internal event EventHandler ServiceLost;
 
+        /// <summary>The service's name in its domain.</summary>
+        public string ServiceId => ServiceName;
+
         protected virtual void OnDispose()
         {
         }
 
         /// <summary>Ends this service: its domain destroys it, or it disposes itself when it has no domain.</summary>
-        protected void AutoDestroy()
+        public void AutoDestroy()
         {
             if (ServiceDomain != null && ServiceDomain.ServiceExists(ServiceName))
             {

@@ -5,12 +5,15 @@ namespace Lantedor.Net.Streaming
     {
         VIDEO,
         AUDIO,
+        Video = VIDEO,
+        Audio = AUDIO,
     }
 
     public enum StreamingMode
     {
         LIVE,
         PLAYBACK,
+        Archive = PLAYBACK,
     }
 }
 

@@ -1,5 +1,5 @@
 // Stub (maker's library): the file formats the media host exports to.
-namespace Lantedor.Media.Enums
+namespace Lantedor.Media.Export
 {
     public enum ExportFormat
     {

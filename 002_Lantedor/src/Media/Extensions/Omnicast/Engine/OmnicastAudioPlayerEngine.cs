@@ -1,21 +1,18 @@
+using Lantedor.Codec;
 using Lantedor.Concurrency;
 using Lantedor.Media;
 using Lantedor.Media.Activities;
-using Lantedor.Media.Audio;
-using Lantedor.Media.Common;
 using Lantedor.Media.Core;
-using Lantedor.Media.Core.MediaPlayer;
-using Lantedor.Media.Core.Timing;
-using Lantedor.Media.Diagnostics;
-using Lantedor.Media.Events;
-using Lantedor.Media.MediaExtensions;
-using Lantedor.VideoSurveillance.Common;
+using Lantedor.Media.CustomEventArgs;
+using Lantedor.Media.Engines.Player;
+using Lantedor.Media.Enums;
+using Lantedor.Media.Video;
 using System;
 using System.Collections.Generic;
 using System.Net;
 using System.Threading.Tasks;
 
-namespace Lantedor.MediaExtensions.Omnicast.Engine
+namespace Lantedor.Media.Extensions.Omnicast.Engine
 {
     /// <summary>
     /// Audio player that owns no stream of its own; it switches audio on and off on the video
