@@ -354,5 +354,45 @@ namespace Lantedor.Tests
                 Flush();
             }
         }
+
+        [Fact]
+        public void Player_CopiesEachRgbFrameIntoTheRenderersMemoryAndAsksItToPaint()
+        {
+            Guid camera;
+            string directory;
+            string url = NewCamera(out camera, out directory);
+            string memoryName = "part002-frames-" + Guid.NewGuid().ToString("N");
+            const int FrameSize = 320 * 240 * 4;
+
+            using (var memory = System.IO.MemoryMappedFiles.MemoryMappedFile.CreateNew(memoryName, FrameSize))
+            using (var painted = new ManualResetEvent(false))
+            using (OmnicastPlayerWrapper wrapper = ExternalOmnicastControlsFactory.GetPlayer(false))
+            {
+                IOmnicastPlayer player = wrapper.Service;
+                var dimensions = new List<Lantedor.Media.Video.VideoDimensionEventArgs>();
+                player.VideoDimensionsChanged += (s, e) => dimensions.Add(e);
+                wrapper.RenderingCoordinator.RenderNextFrameNeededWithTime += (s, e) => painted.Set();
+                player.Initialize(url, false, false, string.Empty);
+                player.LogOnAsync();
+                Flush();
+                Assert.True(player.InitializeRenderingMemory(memoryName, FrameSize));
+
+                player.StartLiveVideo(camera);
+                Assert.True(painted.WaitOne(TimeSpan.FromSeconds(5)));
+                player.StopLiveVideo();
+                Flush();
+
+                Assert.Equal(320, dimensions.First().StreamWidth);
+                Assert.Equal(FrameSize, dimensions.First().FrameSizeInBytes);
+                var pixels = new byte[FrameSize];
+                using (var view = memory.CreateViewAccessor())
+                {
+                    view.ReadArray(0, pixels, 0, FrameSize);
+                }
+                Assert.All(Enumerable.Range(0, 320 * 240), i => Assert.Equal(255, pixels[i * 4 + 3]));
+                ExternalOmnicastControlsFactory.ReleaseService(wrapper.ServiceName);
+                Flush();
+            }
+        }
     }
 }
