@@ -228,6 +228,17 @@ namespace Lantedor.Tests
         #endregion
 
         [Fact]
+        public void Discovery_LoadsTheExtensionDllsBesideThePlugIn_AndSkipsOneThatFailsToLoad()
+        {
+            // Beside Lantedor.Sdk.Media.Extension.dll stand SampleMediaExtension.dll and BrokenMediaExtension.dll (not an assembly).
+            IExtensionContract contract = Assert.Single(ImplementationFactoryManager.Instance.ExtensionContracts);
+
+            Assert.Equal("sample", contract.Scheme);
+            Assert.True(contract.IsSpecificUri(new Uri("sample://camera1")));
+            Assert.Contains(contract.ExtensionMappings, m => m.MediaExtensionType == typeof(IExportExtension));
+        }
+
+        [Fact]
         public void Factory_FindsTheOneContractClaimingTheUri()
         {
             var contract = new Contract(NewScheme()) { IsDispatcherThreadRequired = true, Claims = uri => uri.Host == "cam1" };
