@@ -1,5 +1,5 @@
 // Stub (maker's library): holds a service that a pool handed out; tells its holder when the service is lost
-// (disposed) and asks it whether it still uses it.
+// (disposed); the pool's question whether the holder still uses it is an event the holder answers.
 using System;
 using Lantedor.ServiceModel.Publishing;
 
@@ -44,14 +44,6 @@ namespace Lantedor.ServiceModel
         public event EventHandler ServiceLost;
 
         public event EventHandler<ServiceUsageEventArgs> RequestServiceUsage;
-
-        /// <summary>Asks the holder whether the service is used; null when nobody answers.</summary>
-        public string RequestUsage()
-        {
-            var e = new ServiceUsageEventArgs();
-            RequestServiceUsage?.Invoke(this, e);
-            return e.Usage;
-        }
     }
 
     public class ServiceLostEventArgs : EventArgs
