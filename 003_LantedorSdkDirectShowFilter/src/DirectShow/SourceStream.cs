@@ -200,7 +200,6 @@ namespace Lantedor.Sdk.DirectShowFilter.DirectShow
     {
       if (!IsConnected)
         return (int)COMHelper.S_OK;
-      m_thread?.Join();
       int hr = m_allocator.Commit();
       if (hr < 0)
         return hr;
@@ -213,9 +212,13 @@ namespace Lantedor.Sdk.DirectShowFilter.DirectShow
 
     internal override void Inactive()
     {
-      // The worker leaves after the sample it is filling; FillBuffer sees the filter stopping.
+      // The worker leaves after the sample it is filling (FillBuffer sees the filter stopping), or when the
+      // decommitted allocator has no sample to give.
       m_stop = true;
       m_allocator?.Decommit();
+      if (m_thread != null && m_thread != Thread.CurrentThread)
+        m_thread.Join();
+      m_thread = null;
     }
 
     private void DoBufferProcessingLoop()
