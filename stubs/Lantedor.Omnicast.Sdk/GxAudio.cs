@@ -6,9 +6,8 @@ namespace Lantedor.Omnicast.Sdk
 {
     public class GxAudioEncoder : IDisposable
     {
-        public GxUIProxy Proxy { get; private set; }
-        /// <summary>Camera the encoder sends audio to; empty when it does not send.</summary>
-        public Guid SendingTo { get; private set; }
+        private GxUIProxy Proxy { get; set; }
+        private Guid SendingTo { get; set; }
 
         public void CreateInstance(GxUIProxy proxy) { Proxy = proxy; }
         public void Destroy(GxUIProxy proxy) { StopSendingAudio(); Proxy = null; }
@@ -32,9 +31,8 @@ namespace Lantedor.Omnicast.Sdk
 
     public class GxAudioDecoder : IDisposable
     {
-        public GxUIProxy Proxy { get; private set; }
-        /// <summary>Audio encoder the decoder listens to; empty when it does not listen.</summary>
-        public Guid ListeningTo { get; private set; }
+        private GxUIProxy Proxy { get; set; }
+        private Guid ListeningTo { get; set; }
 
         public void CreateInstance(GxUIProxy proxy) { Proxy = proxy; }
         public void Destroy(GxUIProxy proxy) { StopListeningAudio(); Proxy = null; }

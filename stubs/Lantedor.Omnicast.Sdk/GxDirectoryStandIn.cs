@@ -45,11 +45,6 @@ namespace Lantedor.Omnicast.Sdk
             lock (s_lock) s_sequences.Add(Tuple.Create(cameraGuid, archiverGuid, startTime, endTime));
         }
 
-        public static void Clear()
-        {
-            lock (s_lock) { s_users.Clear(); s_entities.Clear(); s_sequences.Clear(); s_talkBack.Clear(); }
-        }
-
         internal static bool CheckUser(string directory, string username, string password)
         {
             string known;

@@ -20,30 +20,20 @@ namespace Lantedor.Omnicast.Sdk
         public event EventHandler LoggedOn;
         public event EventHandler<ErrorEventArgs> LogOnFailed;
 
-        public bool IsCreated { get; private set; }
         public bool IsLoggedOn { get; private set; }
-        public bool IsFailOverEnabled { get; private set; }
-        public PhysicalAddress NetworkBinding { get; private set; }
         public string RegistryPersistence { get; set; }
-        public string Directory { get; private set; }
-        public List<Tuple<Guid, string>> Bookmarks { get; } = new List<Tuple<Guid, string>>();
-        /// <summary>PTZ commands sent, in order (stand-in record): camera, command, arguments.</summary>
-        public List<Tuple<Guid, Enum, int, int>> PtzCommands { get; } = new List<Tuple<Guid, Enum, int, int>>();
 
         public void CreateInstance()
         {
-            IsCreated = true;
         }
 
         public void Destroy()
         {
             LogOff();
-            IsCreated = false;
         }
 
         public void Dispose()
         {
-            IsCreated = false;
         }
 
         public void GetLastError(ref string lastError)
@@ -51,24 +41,23 @@ namespace Lantedor.Omnicast.Sdk
             lastError = m_lastError;
         }
 
+        /// <summary>The network card to use; one card here.</summary>
         public void SetNetworkInfo(PhysicalAddress networkAdapterBinding)
         {
-            NetworkBinding = networkAdapterBinding;
         }
 
+        /// <summary>Fail-over between directories; one directory here.</summary>
         public void EnableFOS(bool enable, bool forceReconnection)
         {
-            IsFailOverEnabled = enable;
         }
 
+        /// <summary>A bookmark in the engineering log; no log here.</summary>
         public void AddBookmark(Guid source, string text, bool isProtected)
         {
-            Bookmarks.Add(Tuple.Create(source, text));
         }
 
         public void LogOn(string directory, string username, string password, bool supervisor)
         {
-            Directory = directory;
             if (GxDirectoryStandIn.CheckUser(directory, username, password))
             {
                 IsLoggedOn = true;
@@ -103,7 +92,6 @@ namespace Lantedor.Omnicast.Sdk
         {
             if (!IsLoggedOn)
                 return;
-            PtzCommands.Add(Tuple.Create(cameraGuid, command, arg1, arg2));
             GxEntity camera = GxDirectoryStandIn.FindEntity(cameraGuid);
             if (camera != null && m_ptzFeeds.Contains(camera.PTZMotorGuid))
             {

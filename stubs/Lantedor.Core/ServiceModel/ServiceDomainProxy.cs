@@ -17,11 +17,6 @@ namespace Lantedor.ServiceModel
 
         public event EventHandler ServiceDomainLost;
 
-        public string ServiceDomainId
-        {
-            get { return m_domain.ServiceDomainId; }
-        }
-
         public TInterface CreateService<TClass, TInterface>(string serviceId)
             where TClass : LantedorService, TInterface, new()
             where TInterface : class

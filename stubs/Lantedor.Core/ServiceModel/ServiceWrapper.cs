@@ -12,13 +12,10 @@ namespace Lantedor.ServiceModel
             : this(service)
         {
             ServiceName = serviceName;
-            ProcessName = processName;
             ServiceDomainProxy = serviceDomainProxy;
         }
 
         public string ServiceName { get; private set; }
-
-        public string ProcessName { get; private set; }
 
         public ServiceDomainProxy ServiceDomainProxy { get; private set; }
 

@@ -38,8 +38,7 @@ namespace Lantedor.Media.CustomEventArgs
     /// <summary>An encoded frame handed to the subscriber, who owns it and disposes it.</summary>
     public class EncodedFrameReceivedEventArgs : EventArgs, IDisposable
     {
-        public bool IsDisposed { get; private set; }
-        public void Dispose() { IsDisposed = true; }
+        public void Dispose() { }
     }
 
     public class IpSourceConflictDetectedEventArgs : EventArgs

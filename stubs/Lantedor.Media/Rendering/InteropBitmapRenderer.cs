@@ -18,22 +18,21 @@ namespace Lantedor.Media.Rendering
         public event EventHandler<RendererInitializedEventArgs> RendererInitialized;
         public event EventHandler RenderingFailure;
 
+        private Canvas m_container;
+        private bool m_stretchVideo;
+
         public Size RawVideoSize { get; set; }
         public Size ViewableSize { get; set; }
-        public Canvas Container { get; private set; }
-        public bool StretchVideo { get; private set; }
-        public System.Windows.Size VideoSize { get; private set; }
-        public Rectangle? ViewWindow { get; private set; }
 
         public void InitializeControls(Canvas container, bool stretchVideo)
         {
-            Container = container;
-            StretchVideo = stretchVideo;
+            m_container = container;
+            m_stretchVideo = stretchVideo;
         }
 
         public object Copy()
         {
-            return new InteropBitmapRenderer { Container = Container, StretchVideo = StretchVideo, RawVideoSize = RawVideoSize, ViewableSize = ViewableSize, VideoSize = VideoSize };
+            return new InteropBitmapRenderer { m_container = m_container, m_stretchVideo = m_stretchVideo, RawVideoSize = RawVideoSize, ViewableSize = ViewableSize };
         }
 
         /// <summary>Makes the shared memory for frames of the raw size and tells its name.</summary>
@@ -93,13 +92,14 @@ namespace Lantedor.Media.Rendering
             return bitmap;
         }
 
-        public void SetVideoSize(System.Windows.Size videoSize) { VideoSize = videoSize; }
-        public void SetViewWindow(int left, int top, int width, int height) { ViewWindow = new Rectangle(left, top, width, height); }
-        public void ClearViewWindow() { ViewWindow = null; }
+        // What follows places and sizes the image in the container; this stand-in draws nothing.
+        public void SetVideoSize(System.Windows.Size videoSize) { }
+        public void SetViewWindow(int left, int top, int width, int height) { }
+        public void ClearViewWindow() { }
         public void CancelCurrentFrameRendering() { }
         public void EnsureVisibility() { }
         public void PrepareVideoContainer() { }
-        public void CleanVideoContainer() { Container = null; }
+        public void CleanVideoContainer() { m_container = null; }
         public void RegisterAdditionnalRenderingSurface(Canvas renderingSurface) { }
         public void SetAdditionnalRenderingSurfaceSource() { }
 

@@ -13,15 +13,12 @@ namespace Lantedor.StreamManagement.Playback.Managers
     {
         public PlaybackSequenceListCache(string name)
         {
-            Name = name;
             SequencesBySourceSyncLock = new object();
             SequencesBySource = new SortedDictionary<IDateTimeRange, PlaybackSource<T>>(new RangeComparer());
             ArchiverSwitchInfos = new LinkedList<PlaybackSourceSwitch<T>>();
         }
 
-        public string Name { get; private set; }
         public LinkedList<PlaybackSourceSwitch<T>> ArchiverSwitchInfos { get; private set; }
-        public IDateTimeRange CurrentDataRange { get; private set; }
         public SortedDictionary<IDateTimeRange, PlaybackSource<T>> SequencesBySource { get; private set; }
         public object SequencesBySourceSyncLock { get; private set; }
 
@@ -34,7 +31,6 @@ namespace Lantedor.StreamManagement.Playback.Managers
         {
             lock (SequencesBySourceSyncLock)
             {
-                CurrentDataRange = requestedRange;
                 var ranges = sequences
                     .SelectMany(s => s.Value.Select(r => new { Start = Max(r.StartTime, requestedRange.StartTime), End = Min(r.EndTime, requestedRange.EndTime), Source = s.Key }))
                     .Concat(SequencesBySource.Select(s => new { Start = s.Key.StartTime, End = s.Key.EndTime, Source = s.Value }))
