@@ -23,6 +23,7 @@ using Lantedor.Synergis.Common.Enumerations;
 using Xunit;
 
 using HostDateTimeRange = Lantedor.Media.DateTimeRange;
+using PlaybackState = Lantedor.Omnicast.Sdk.Types.PlaybackState;
 
 namespace Lantedor.Tests
 {
@@ -390,6 +391,48 @@ namespace Lantedor.Tests
                     view.ReadArray(0, pixels, 0, FrameSize);
                 }
                 Assert.All(Enumerable.Range(0, 320 * 240), i => Assert.Equal(255, pixels[i * 4 + 3]));
+                ExternalOmnicastControlsFactory.ReleaseService(wrapper.ServiceName);
+                Flush();
+            }
+        }
+
+        [Fact]
+        public void Player_PlaysARecordedRangeAndReportsAnArchiverThatCannotPlay()
+        {
+            Guid camera;
+            string directory;
+            string url = NewCamera(out camera, out directory);
+            Guid archiver = GxDirectoryStandIn.AddEntity(Guid.NewGuid(), "Archiver", GxAppType.Archiver).Guid;
+            var start = new DateTime(2026, 3, 1, 12, 0, 0, DateTimeKind.Utc);
+            GxDirectoryStandIn.AddSequence(camera, archiver, start, start.AddMinutes(5));
+            var opened = new List<bool>();
+            var states = new List<PlaybackState>();
+            int unavailable = 0;
+
+            using (OmnicastPlayerWrapper wrapper = ExternalOmnicastControlsFactory.GetPlayer(false))
+            {
+                IOmnicastPlayer player = wrapper.Service;
+                player.AsyncSequenceOpened += (s, e) => opened.Add(e.ContainsVideo);
+                player.VideoPlaybackStateChanged += (s, e) => states.Add(e.State);
+                player.UnitPlaybackUnavailable += (s, e) => unavailable++;
+                player.Initialize(url, false, true, string.Empty);
+                player.LogOnAsync();
+                Flush();
+
+                player.OpenSequenceArchiver(camera, archiver, start, start.AddMinutes(5), true);
+                player.Play();
+                player.Seek(start.AddMinutes(1));
+                Flush();
+                Assert.Equal(new[] { true }, opened);
+                Assert.Equal("Starting Play Seeking SeekCompleted", string.Join(" ", states));
+                Assert.Equal(0, unavailable);
+
+                // A range with no recording is only logged; an archiver the directory does not know cannot play it.
+                player.OpenSequenceArchiver(camera, archiver, start.AddHours(1), start.AddHours(2), true);
+                player.OpenSequenceArchiver(camera, Guid.NewGuid(), start, start.AddMinutes(5), true);
+                Flush();
+                Assert.Equal(new[] { true, false, false }, opened);
+                Assert.Equal(1, unavailable);
                 ExternalOmnicastControlsFactory.ReleaseService(wrapper.ServiceName);
                 Flush();
             }

@@ -9,7 +9,7 @@ namespace Lantedor.Omnicast.Sdk.Types
     public enum PlaybackState { NotInitialized, Starting, StartingArchiver, Buffering, Play, Seeking, SeekCompleted, Advanced, AutoSwitching, ForcedArchiverSwitch, EndOfSequence, RemovedSource, Error }
     public enum QueryComparison { Inferior, Superior, GreaterOrEqual, LessOrEqual }
     public enum QuerySourceFilter { Archiver, Bookmarks }
-    public enum ErrorCode { None, Unknown }
+    public enum ErrorCode { None, Unknown, UnitPlaybackUnavailable = unchecked((int)0x800401BB) }
     public enum SdkErrors { None, LoginAccessDenied, LoginFailed, ExportFailed }
     public enum ExportSessionTaskStatus { Success, Failed }
     public enum BlockReason { None }

@@ -17,6 +17,7 @@ namespace Lantedor.Omnicast.Sdk.Controls.WPF
         private double m_speed = 1.0;
         private bool m_renderingStarted;
         private Guid m_cameraGuid;
+        private ErrorCode m_lastError;
 
         public event EventHandler<AsyncSequenceOpenedEventArgs> AsyncSequenceOpened;
         public event EventHandler<FrameReceivedEventArgs> FrameReceived;
@@ -30,8 +31,9 @@ namespace Lantedor.Omnicast.Sdk.Controls.WPF
 
         public ErrorCode GetLastError(out string message)
         {
-            message = State == PlaybackState.Error ? "No recorded video in the range asked." : string.Empty;
-            return State == PlaybackState.Error ? ErrorCode.Unknown : ErrorCode.None;
+            message = m_lastError == ErrorCode.UnitPlaybackUnavailable ? "The archiver is not known to the directory."
+                : m_lastError == ErrorCode.Unknown ? "No recorded video in the range asked." : string.Empty;
+            return m_lastError;
         }
 
         public void GetLoopRange(out DateTime startTime, out DateTime endTime)
@@ -57,6 +59,8 @@ namespace Lantedor.Omnicast.Sdk.Controls.WPF
             SetState(PlaybackState.Starting);
             bool containsVideo = Proxy != null && Proxy.IsLoggedOn && GxDirectoryStandIn.FindSequences(cameraGuid, startTime, endTime)
                 .Any(s => archiverGuid == Guid.Empty || s.Item2 == archiverGuid);
+            m_lastError = containsVideo ? ErrorCode.None
+                : archiverGuid != Guid.Empty && GxDirectoryStandIn.FindEntity(archiverGuid) == null ? ErrorCode.UnitPlaybackUnavailable : ErrorCode.Unknown;
             AsyncSequenceOpened?.Invoke(this, new AsyncSequenceOpenedEventArgs(containsVideo));
             if (!containsVideo)
                 SetState(PlaybackState.Error);
