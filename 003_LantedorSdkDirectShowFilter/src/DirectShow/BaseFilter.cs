@@ -52,9 +52,6 @@ namespace Lantedor.Sdk.DirectShowFilter.DirectShow
     /// <summary>The pins, created by OnInitializePins when the filter is constructed.</summary>
     public List<BasePin> Pins { get; } = new List<BasePin>();
 
-    /// <summary>The graph's start time given to Run.</summary>
-    public long StartTime { get; private set; }
-
     /// <summary>Creates the filter's pins with AddPin.</summary>
     protected abstract int OnInitializePins();
 
@@ -119,7 +116,6 @@ namespace Lantedor.Sdk.DirectShowFilter.DirectShow
           if (hr < 0)
             return hr;
         }
-        StartTime = tStart;
         State = FilterState.Running;
       }
       return (int)COMHelper.S_OK;

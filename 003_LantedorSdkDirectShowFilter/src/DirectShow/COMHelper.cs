@@ -13,8 +13,6 @@ namespace Lantedor.Sdk.DirectShowFilter.DirectShow
     public static explicit operator int(HRESULT hr) => hr.m_value;
 
     public static explicit operator HRESULT(int value) => new HRESULT(value);
-
-    public override string ToString() => "0x" + m_value.ToString("X8");
   }
 
   /// <summary>The COM and DirectShow result codes the filter returns.</summary>

@@ -29,7 +29,6 @@ namespace Lantedor.Sdk.DirectShowFilter.DirectShow
   [Flags]
   public enum AMSeekingSeekingCapabilities
   {
-    None = 0,
     CanSeekAbsolute = 0x001,
     CanSeekForwards = 0x002,
     CanSeekBackwards = 0x004,
@@ -54,10 +53,7 @@ namespace Lantedor.Sdk.DirectShowFilter.DirectShow
   [Flags]
   public enum AMPushSourceFlags
   {
-    None = 0,
-    InternalRM = 1,
-    NotLive = 2,
-    PrivateClock = 4
+    None = 0
   }
 
   /// <summary>The media time formats.</summary>
@@ -97,8 +93,6 @@ namespace Lantedor.Sdk.DirectShowFilter.DirectShow
     public static implicit operator Guid(DsGuid g) => g.m_guid;
 
     public static implicit operator DsGuid(Guid g) => new DsGuid(g);
-
-    public override string ToString() => m_guid.ToString();
   }
 
   /// <summary>A 64-bit value passed by reference, which may be null.</summary>

@@ -1,10 +1,8 @@
-// Stub (maker's library): data kept alive by a reference count.
+// Stub (maker's library): data that is given back when its holder releases it.
 namespace Lantedor.Memory
 {
     public interface IReferencableData
     {
-        void AddRef();
-
         void Release();
     }
 }

@@ -9,8 +9,6 @@ namespace Lantedor.Media.Events
     {
         private int m_references = 1;
 
-        public bool IsReleased => m_references <= 0;
-
         public void AddRef()
         {
             if (Interlocked.Increment(ref m_references) <= 1)

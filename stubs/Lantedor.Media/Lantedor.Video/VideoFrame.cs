@@ -52,13 +52,12 @@ namespace Lantedor.Video
         public Size StrideResolution { get; set; }
     }
 
-    /// <summary>A frame's picture in a pooled buffer, given back to the pool on its last release.</summary>
+    /// <summary>A frame's picture in a pooled buffer, given back to the pool when released.</summary>
     public class StandAloneFrame : IReferencableData
     {
         private byte[] m_pixels;
         private readonly int m_length;
         private readonly IBufferPool m_pool;
-        private int m_references = 1;
 
         internal StandAloneFrame(byte[] pixels, int length, IBufferPool pool)
         {
@@ -74,11 +73,9 @@ namespace Lantedor.Video
             Marshal.Copy(pixels, 0, bits, Math.Min(maxBytes, m_length));
         }
 
-        public void AddRef() => m_references++;
-
         public void Release()
         {
-            if (--m_references == 0)
+            if (m_pixels != null)
             {
                 m_pool.Return(m_pixels);
                 m_pixels = null;

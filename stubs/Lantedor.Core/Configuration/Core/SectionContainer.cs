@@ -4,7 +4,7 @@ using System.IO;
 
 namespace Lantedor.Configuration.Core
 {
-    public sealed class SectionContainer<T> : IDisposable where T : class
+    public sealed class SectionContainer<T> where T : class
     {
         private readonly Func<T> m_read;
         private readonly FileSystemWatcher m_watcher;
@@ -42,7 +42,5 @@ namespace Lantedor.Configuration.Core
             }
             Changed?.Invoke(this, new SectionChangedEventArgs<T>(previous, Section));
         }
-
-        public void Dispose() => m_watcher?.Dispose();
     }
 }
