@@ -133,7 +133,7 @@ namespace Lantedor.Tests
         }
 
         [Fact]
-        public void HostedExtension_GetsTheCallersName_AndLoadsTheInterfaceItAsksFor()
+        public void HostedExtension_GetsTheCallersName_LoadsTheInterfaceItAsksFor_AndRaisesToTheSession()
         {
             var token = new MediaToken();
             using (s_sample.Value.CreateVideoEngine(Camera, "tile 3", new MediaContext(token)))
@@ -147,6 +147,12 @@ namespace Lantedor.Tests
                 Assert.Equal("tile 3", author.FriendlyName);
                 Bridge.IMediaExtension loaded = author.HostingContext.Load(typeof(BridgeVideo.IVideoPlaybackExtension));
                 Assert.Same(playback, Assert.IsAssignableFrom<BridgeVideo.IVideoPlaybackExtension>(loaded));
+
+                UnhandledExceptionEventArgs raised = null;
+                session.UnhandledException += (s, e) => raised = e;
+                var problem = new InvalidOperationException("camera gone");
+                author.HostingContext.RaiseUnhandledException(problem);
+                Assert.Same(problem, raised.ExceptionObject);
             }
         }
 
