@@ -46,6 +46,17 @@ namespace Lantedor.Tests
             public PhysicalAddress NetworkAdapterBinding { get { return PhysicalAddress.None; } }
         }
 
+        /// <summary>An author's PTZ extension, which the sample has not.</summary>
+        private class PtzAuthor : SampleExtension, BridgeVideo.IPtzExtension
+        {
+            public Lantedor.Sdk.Bridge.PtzCommandType Command { get; private set; }
+
+            public void ControlPtz(Lantedor.Sdk.Bridge.PtzCommandType commandType, int arg1, int arg2)
+            {
+                Command = commandType;
+            }
+        }
+
         private static Uri Camera
         {
             get { return new Uri("sample://cam1"); }
@@ -201,6 +212,12 @@ namespace Lantedor.Tests
             Assert.Equal(InternalExport.ExportExtensionCapabilities.Progress | InternalExport.ExportExtensionCapabilities.ExportingNewFileEvent, rule.Capabilities);
             Assert.Equal(3600, rule.MaximumExportTime);
             Assert.Equal(BridgeExport.ExportExtensionCapabilities.Progress | BridgeExport.ExportExtensionCapabilities.ExportingNewFileEvent, rule.ToBridge().Capabilities);
+
+            var ptz = new PtzAuthor();
+            InternalVideo.IPtzExtension ptzAdapter = ptz.ToInternal();
+            Assert.Same(ptz, ptzAdapter.ToBridge());
+            ptzAdapter.ControlPtz(Lantedor.Sdk.PtzCommandType.Home, 0, 0);
+            Assert.Equal(Lantedor.Sdk.Bridge.PtzCommandType.Home, ptz.Command);
 
             // The contract and its mappings.
             var contract = new SampleContract();
