@@ -49,6 +49,15 @@ namespace Lantedor.Tests
             Assert.Equal("English", settings.objSettings.strLanguage);
         }
 
+    }
+
+    // Runs alone, after the other tests: the form needs the X display, which a loaded machine may leave busy.
+    [CollectionDefinition("Part001Form", DisableParallelization = true)]
+    public class Part001FormCollection { }
+
+    [Collection("Part001Form")]
+    public class Part001FormTests
+    {
         [Fact]
         public void FormArguments_ShowsTheCommandLineAndClosesOnExit()
         {
