@@ -65,8 +65,11 @@ namespace DirectShowHost
             {
                 seeking.GetDuration(out long duration);
                 Console.WriteLine($"duration {TimeSpan.FromTicks(duration)}; seek to the middle");
+                // As a graph does, the filter stops while its position changes, then runs again.
+                filter.Stop();
                 hr = seeking.SetPositions(new DsLong(duration / 2), AMSeekingSeekingFlags.AbsolutePositioning, new DsLong(0), AMSeekingSeekingFlags.NoPositioning);
                 Console.WriteLine($"SetPositions: 0x{hr:X8}");
+                filter.Run(0);
                 sink.WaitFor(sink.Count + 3);
                 seeking.GetPositions(out long current, out long stop);
                 Console.WriteLine($"position {TimeSpan.FromTicks(current)} of {TimeSpan.FromTicks(stop)}");
