@@ -1,3 +1,4 @@
+using Bridge.Contracts;
 using Lantedor.Sdk.Media.Bridge.Video;
 
 namespace Lantedor
