@@ -1,4 +1,3 @@
-using Bridge.Contracts;
 using Lantedor.Sdk.Media.Bridge.Video;
 
 namespace Lantedor
