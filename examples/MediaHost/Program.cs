@@ -166,7 +166,8 @@ namespace MediaHost
                 }
 
                 engine.ExportStarted += (s, e) => Console.WriteLine("  export started: {0}", e.FilePath);
-                engine.StatisticsReceived += (s, e) => Console.WriteLine("  export statistics: {0} %, {1} bytes", e.ExportPercentComplete, e.TotalBytesTransfered);
+                // An engine that counts no bytes (omnp reports the percentage only) leaves the count at 0.
+                engine.StatisticsReceived += (s, e) => Console.WriteLine("  export statistics: {0} %{1}", e.ExportPercentComplete, e.TotalBytesTransfered > 0 ? ", " + e.TotalBytesTransfered + " bytes" : string.Empty);
                 engine.ExportEnded += (s, e) =>
                 {
                     Console.WriteLine("  export ended: {0}{1}", e.Result, e.Message == null ? string.Empty : " (" + e.Message + ")");

@@ -1,4 +1,6 @@
 using System;
+using System.Threading.Tasks;
+using Lantedor.Media;
 using Lantedor.Media.Engines.Player;
 using Lantedor.Sdk.Media.Extension.Audio;
 
@@ -43,6 +45,12 @@ namespace Lantedor.Sdk.Media.Extension.Engines
 
         protected override void OnDispose()
         {
+        }
+
+        /// <summary>Nothing to set up: the engine attached to its extension when it was created.</summary>
+        public Task InitializeAsync(IMediaPlayerConfiguration configuration)
+        {
+            return Task.FromResult(0);
         }
 
         public void PlayLive()

@@ -1,5 +1,6 @@
 // Stub (maker's library): an audio player engine as the media host drives it.
 using System;
+using System.Threading.Tasks;
 using Lantedor.Media.Enums;
 
 namespace Lantedor.Media.Engines.Player
@@ -11,6 +12,8 @@ namespace Lantedor.Media.Engines.Player
         event EventHandler Stopped;
 
         PlayerState State { get; }
+
+        Task InitializeAsync(IMediaPlayerConfiguration configuration);
 
         void PlayLive();
 

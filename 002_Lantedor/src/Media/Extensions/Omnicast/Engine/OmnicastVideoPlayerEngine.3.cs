@@ -20,6 +20,7 @@ using Lantedor.Media.Engines.Player;
 using Lantedor.Media.Enums;
 using Lantedor.Media.Extensions.Omnicast.ActiveX;
 using Lantedor.Media.Extensions.Omnicast.OutOfProcessComponents;
+using Lantedor.Media.Extensions.Omnicast.ProceduralCode;
 using Lantedor.Media.Rendering;
 using Lantedor.Media.Video;
 using Lantedor.Net.Streaming;
@@ -47,6 +48,7 @@ using ErrorEventArgs = Lantedor.Media.Video.ErrorEventArgs;
 using FrameDecodedEventArgs = Lantedor.Media.Video.FrameDecodedEventArgs;
 using IPlayer = Lantedor.Media.Extensions.Omnicast.OutOfProcessComponents.IOmnicastPlayer;
 
+using Nameof = System.InternalNameOf;
 using Pen = System.Drawing.Pen;
 using Size = System.Drawing.Size;
 using StreamingMode = Lantedor.Net.Streaming.StreamingMode;
