@@ -124,7 +124,7 @@ namespace MediaHost
                 Console.WriteLine("  features: {0}; playback: {1}", engine.FeatureCapabilities, engine.PlaybackCapabilities);
                 engine.PlayLive();
                 Pump(TimeSpan.FromSeconds(1));
-                Console.WriteLine("  state while playing: {0}; {1} frames/s, {2} bits/s", engine.State, engine.FrameRate, engine.BitRate);
+                Console.WriteLine("  state after going live: {0}; {1} frames/s, {2} bits/s", engine.State, engine.FrameRate, engine.BitRate);
                 engine.Stop();
                 Pump(TimeSpan.FromMilliseconds(200));
                 return engine.GetType().Name + ", state " + engine.State;

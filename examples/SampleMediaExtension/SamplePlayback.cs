@@ -149,6 +149,7 @@ namespace SampleMediaExtension
         {
             m_position = DateTime.UtcNow;
             PlayingModeChange?.Invoke(this, EventArgs.Empty);
+            // Live: the playback timeline pauses, as the contract asks.
             SetState(PlaybackState.Paused);
             HostingContext.PropagateCustomMessage("live");
         }
