@@ -73,10 +73,11 @@ namespace Lantedor.Sdk.DirectShowFilter
 
         try
         {
-          if (IsFrameValid(wrapper.Frame) && wrapper.EnqueueTime > m_flushTime)
+          // The time is taken before the checks, so a seek meanwhile cannot stamp a frame of the old position.
+          long start = GetStreamTime(wrapper.Frame);
+          if (start >= 0 && IsFrameValid(wrapper.Frame) && wrapper.EnqueueTime > m_flushTime)
           {
             DeliverFrame(ref sample, wrapper.Frame);
-            long start = GetStreamTime(wrapper.Frame);
             sample.SetTime(start, start + m_parent.AvgTimePerFrame);
             return (int)COMHelper.S_OK;
           }

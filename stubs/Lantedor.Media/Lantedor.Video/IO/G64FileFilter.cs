@@ -1,5 +1,5 @@
 // Stand-in (G64 reader): selects the file a player plays. The other arguments (source, user and decryption
-// details of the real reader) are kept as given; the stand-in file has none of them.
+// details of the real reader) are not used: the stand-in file has none of them.
 using System;
 
 namespace Lantedor.Video.IO
