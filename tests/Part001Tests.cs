@@ -32,14 +32,10 @@ namespace Lantedor.Tests
         }
 
         [Fact]
-        public void LoadXml_WithoutLanguage_KeepsEnglish()
+        public void LoadXml_LanguageMissingOrOutOfTheList_IsEnglish()
         {
             Assert.Equal("English", LoadFrom("<Configurator>" + Locations + "</Configurator>").objSettings.strLanguage);
-        }
 
-        [Fact]
-        public void LoadXml_LanguageOutOfTheList_FallsBackToEnglish()
-        {
             XML_Interface settings = new XML_Interface();
             string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".xml");
             File.WriteAllText(path, "<Configurator>" + Locations + "<Language current='Klingon'/></Configurator>");
@@ -48,7 +44,6 @@ namespace Lantedor.Tests
             try { settings.loadXML(); } catch (Exception) { }
             Assert.Equal("English", settings.objSettings.strLanguage);
         }
-
     }
 
     // Runs alone, after the other tests: the form needs the X display, which a loaded machine may leave busy.
