@@ -202,6 +202,17 @@ namespace Lantedor.Tests
                 ExternalOmnicastControlsFactory.ReleaseService(serviceId);
                 Assert.False(newDomain.ServiceExists(serviceId));
                 Assert.True(((OmnicastExporter)exporter).IsDisposed);
+
+                // A domain ended with no notice (the factory's cleanup) is found gone when the next service is
+                // made there, and another domain takes the service.
+                ExternalOmnicastControlsFactory.CleanupResources();
+                Assert.True(newDomain.IsDestroyed);
+                exporter = ExternalOmnicastControlsFactory.GetExporter(out serviceId, true);
+                var rebuilt = ((OmnicastExporter)exporter).ServiceDomain;
+                Assert.False(rebuilt.IsDestroyed);
+                Assert.True(rebuilt.ServiceExists(serviceId));
+                Assert.Equal(1, lost);
+                ExternalOmnicastControlsFactory.ReleaseService(serviceId);
             }
             finally
             {
