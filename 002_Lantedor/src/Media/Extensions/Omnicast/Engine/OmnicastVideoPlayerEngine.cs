@@ -521,7 +521,7 @@ namespace Lantedor.Media.Extensions.Omnicast.Engine
             get
             {
                 // Always NotApplicable; status changes are only reported through
-                // StreamingConnectionStatusChange.
+                // StreamingStatusChange.
                 return StreamingConnectionStatus.NotApplicable;
             }
         }
