@@ -65,7 +65,7 @@ namespace DirectShowHost
             {
                 seeking.GetDuration(out long duration);
                 Console.WriteLine($"duration {TimeSpan.FromTicks(duration)}; seek to the middle");
-                // As a graph does, the filter stops while its position changes, then runs again.
+                // The filter stops while its position changes, so no sample of the old position is in flight; then it runs again.
                 filter.Stop();
                 hr = seeking.SetPositions(new DsLong(duration / 2), AMSeekingSeekingFlags.AbsolutePositioning, new DsLong(0), AMSeekingSeekingFlags.NoPositioning);
                 Console.WriteLine($"SetPositions: 0x{hr:X8}");
