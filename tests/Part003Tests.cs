@@ -5,6 +5,7 @@ using System.IO;
 using System.Linq;
 using System.Runtime.InteropServices;
 using System.Threading;
+using System.Threading.Tasks;
 using Lantedor.Sdk.DirectShowFilter;
 using Lantedor.Sdk.DirectShowFilter.DirectShow;
 using Lantedor.Synergis.Common;
@@ -121,6 +122,28 @@ namespace Lantedor.Tests
         }
 
         [Fact]
+        public void NormalisedFilePausesAndStops_AtTheUrlsRate()
+        {
+            // The settings beside the filter choose the normalising filter.
+            string settings = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Lantedor.Sdk.DirectShowFilter.gconfig");
+            string original = File.ReadAllText(settings);
+            File.WriteAllText(settings, original.Replace("OverwriteFileFps=\"false\"", "OverwriteFileFps=\"true\""));
+            try
+            {
+                var (filter, _, sink) = LoadAndConnect(MakeFile("64 48 25 10") + "?fps=4");
+                Assert.Equal(0, filter.Run(0));
+                Assert.True(sink.WaitFor(2));
+                Assert.Equal(0, filter.Pause());
+                Assert.True(Task.Run(() => filter.Stop()).Wait(5000));
+                Assert.Equal(new long[] { 0, 2500000 }, sink.Samples.Take(2).Select(s => s.Start));
+            }
+            finally
+            {
+                File.WriteAllText(settings, original);
+            }
+        }
+
+        [Fact]
         public void ProbeGivesTheFirstFrameSize()
         {
             var analyser = new FileAnalyser();
@@ -145,6 +168,28 @@ namespace Lantedor.Tests
             Assert.Equal(0, pin.CheckMediaType(mt));
             Assert.Equal(0x00040103, pin.GetMediaType(2, ref mt));
             Assert.Equal(unchecked((int)0x80070057), pin.GetMediaType(-1, ref mt));
+
+            // The pin lists the same types, in the same order.
+            Assert.Equal(0, pin.EnumMediaTypes(out IEnumMediaTypes types));
+            var listed = new IntPtr[3];
+            IntPtr fetched = Marshal.AllocHGlobal(4);
+            AMMediaType At(IntPtr p) => (AMMediaType)Marshal.PtrToStructure(p, typeof(AMMediaType));
+            try
+            {
+                Assert.Equal(1, types.Next(3, listed, fetched));
+                Assert.Equal(2, Marshal.ReadInt32(fetched));
+                Assert.Equal((MediaSubType.RGB32, 99 * 50 * 4, 99), (At(listed[0]).subType, At(listed[0]).sampleSize, ((BitmapInfoHeader)At(listed[0])).Width));
+                Assert.Equal((MediaSubType.RGB24, 99 * 50 * 3), (At(listed[1]).subType, At(listed[1]).sampleSize));
+                Assert.Equal(0, types.Reset());
+                Assert.Equal(0, types.Skip(1));
+                Assert.Equal(0, types.Clone(out IEnumMediaTypes clone));
+                Assert.Equal(0, clone.Next(1, listed, IntPtr.Zero));
+                Assert.Equal(MediaSubType.RGB24, At(listed[0]).subType);
+            }
+            finally
+            {
+                Marshal.FreeHGlobal(fetched);
+            }
 
             mt.subType = Guid.NewGuid();
             Assert.Equal(unchecked((int)0x80004005), pin.CheckMediaType(mt));
@@ -339,7 +384,7 @@ namespace Lantedor.Tests
             public int QueryDirection(out PinDirection pPinDir) { pPinDir = PinDirection.Input; return 0; }
             public int QueryId(out string Id) { Id = "In"; return 0; }
             public int QueryAccept(AMMediaType pmt) => 0;
-            public int EnumMediaTypes(out IntPtr ppEnum) { ppEnum = IntPtr.Zero; return unchecked((int)0x80004001); }
+            public int EnumMediaTypes(out IEnumMediaTypes ppEnum) { ppEnum = null; return unchecked((int)0x80004001); }
             public int QueryInternalConnections(IntPtr ppPins, ref int nPin) => unchecked((int)0x80004001);
             public int BeginFlush() => 0;
             public int EndFlush() => 0;

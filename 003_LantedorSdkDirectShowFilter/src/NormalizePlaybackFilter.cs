@@ -153,7 +153,7 @@ namespace Lantedor.Sdk.DirectShowFilter
 
         while( currentFrame == null )
         {
-          if( m_disposed )
+          if( m_disposed || m_parent.State == DirectShow.FilterState.Stopped || m_parent.State == DirectShow.FilterState.Stopping )
             return (int)DirectShow.COMHelper.S_FALSE;
 
           if( m_currentFrame == null )

@@ -1,4 +1,5 @@
 using System;
+using System.Runtime.InteropServices;
 using System.Threading;
 using Lantedor.Sdk.DirectShowFilter;
 using Lantedor.Sdk.DirectShowFilter.DirectShow;
@@ -44,8 +45,16 @@ namespace DirectShowHost
             IPin pin = found[0];
             pin.QueryId(out string pinId);
 
+            // As a graph does, the pin is connected with the first of the types it lists.
+            pin.EnumMediaTypes(out IEnumMediaTypes types);
+            var listed = new IntPtr[1];
+            types.Next(1, listed, IntPtr.Zero);
+            var offered = (AMMediaType)Marshal.PtrToStructure(listed[0], typeof(AMMediaType));
+            Marshal.FreeCoTaskMem(listed[0]);
+
             var sink = new SampleSink();
-            hr = pin.Connect(sink, null);
+            hr = pin.Connect(sink, offered);
+            Marshal.FreeCoTaskMem(offered.formatPtr);
             Console.WriteLine($"Connect pin '{pinId}': 0x{hr:X8}");
             if (hr < 0)
             {
@@ -129,7 +138,7 @@ namespace DirectShowHost
         public int QueryDirection(out PinDirection pPinDir) { pPinDir = PinDirection.Input; return 0; }
         public int QueryId(out string Id) { Id = "In"; return 0; }
         public int QueryAccept(AMMediaType pmt) => 0;
-        public int EnumMediaTypes(out IntPtr ppEnum) { ppEnum = IntPtr.Zero; return unchecked((int)0x80004001); }
+        public int EnumMediaTypes(out IEnumMediaTypes ppEnum) { ppEnum = null; return unchecked((int)0x80004001); }
         public int QueryInternalConnections(IntPtr ppPins, ref int nPin) => unchecked((int)0x80004001);
         public int BeginFlush() => 0;
         public int EndFlush() => 0;

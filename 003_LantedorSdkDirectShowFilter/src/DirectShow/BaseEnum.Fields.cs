@@ -12,6 +12,9 @@ namespace Lantedor.Sdk.DirectShowFilter.DirectShow
     /// <summary>The number of items when the enumerator was created or reset.</summary>
     protected int m_iCount;
 
+    /// <summary>Construct an enumerator over the items of a pin.</summary>
+    public BaseEnum(BasePin pin) => m_Owner = pin;
+
     /// <summary>Skips over the given number of items.</summary>
     /// <returns>S_OK if that many items were skipped, S_FALSE if the end was reached first.</returns>
     public virtual int Skip(int cSkip)

@@ -32,7 +32,7 @@ namespace Lantedor.Sdk.DirectShowFilter.DirectShow
     [PreserveSig] int QueryDirection(out PinDirection pPinDir);
     [PreserveSig] int QueryId([MarshalAs(UnmanagedType.LPWStr)] out string Id);
     [PreserveSig] int QueryAccept([In, MarshalAs(UnmanagedType.LPStruct)] AMMediaType pmt);
-    [PreserveSig] int EnumMediaTypes(out IntPtr ppEnum);
+    [PreserveSig] int EnumMediaTypes(out IEnumMediaTypes ppEnum);
     [PreserveSig] int QueryInternalConnections(IntPtr ppPins, ref int nPin);
     [PreserveSig] int EndOfStream();
     [PreserveSig] int BeginFlush();
@@ -47,6 +47,15 @@ namespace Lantedor.Sdk.DirectShowFilter.DirectShow
     [PreserveSig] int Skip(int cPins);
     [PreserveSig] int Reset();
     [PreserveSig] int Clone(out IEnumPins ppEnum);
+  }
+
+  [ComImport, Guid("89c31040-846b-11ce-97d3-00aa0055595a"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+  public interface IEnumMediaTypes
+  {
+    [PreserveSig] int Next(int cMediaTypes, [Out, MarshalAs(UnmanagedType.LPArray, SizeParamIndex = 0)] IntPtr[] ppMediaTypes, IntPtr pcFetched);
+    [PreserveSig] int Skip(int cMediaTypes);
+    [PreserveSig] int Reset();
+    [PreserveSig] int Clone(out IEnumMediaTypes ppEnum);
   }
 
   [ComImport, Guid("56a8689a-0ad4-11ce-b03a-0020af0ba770"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]

@@ -138,10 +138,10 @@ namespace Lantedor.Sdk.DirectShowFilter.DirectShow
 
     public int QueryAccept(AMMediaType pmt) => CheckMediaType(pmt) == (int)COMHelper.S_OK ? (int)COMHelper.S_OK : (int)COMHelper.S_FALSE;
 
-    public int EnumMediaTypes(out IntPtr ppEnum)
+    public int EnumMediaTypes(out IEnumMediaTypes ppEnum)
     {
-      ppEnum = IntPtr.Zero;
-      return (int)COMHelper.E_NOTIMPL;
+      ppEnum = new EnumMediaTypes(this);
+      return (int)COMHelper.S_OK;
     }
 
     public int QueryInternalConnections(IntPtr ppPins, ref int nPin) => (int)COMHelper.E_NOTIMPL;
