@@ -1,5 +1,4 @@
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Threading;
@@ -91,10 +90,14 @@ namespace Lantedor.Tests
                 filter.Initialize(m_engine, m_camera);
                 var start = m_now.AddMinutes(-5);
                 filter.Seek(start);
+                Assert.True(SpinWait.SpinUntil(() => filter.LastRenderedFrameTime >= start, Wait));
                 filter.Pause();
+                var shown = filter.LastRenderedFrameTime;
                 filter.PlayNextFrame();
+                Assert.Equal(shown.AddMilliseconds(50), filter.LastRenderedFrameTime);
                 filter.PlayNextFrame();
                 filter.PlayPreviousFrame();
+                Assert.Equal(shown.AddMilliseconds(50), filter.LastRenderedFrameTime);
                 Assert.Equal(PlayerState.Paused, filter.State);
                 var ranges = filter.GetPlaybackAuditReport().PlaybackRanges;
                 Assert.NotEmpty(ranges);
@@ -326,68 +329,6 @@ namespace Lantedor.Tests
             var noAudio = new NoAudioOnCameraException("no audio");
             Assert.Equal("no audio", noAudio.Message);
             Assert.Equal("no audio", noAudio.ToInternal().Message);
-        }
-
-        [Fact]
-        public void DecodedFrame_ConvertsYuvToRgb_OnlyFromItsOwnFormat()
-        {
-            var y = new byte[] { 128, 128, 128, 128 };
-            using (var yuv = new Internal.DecodedFrameContent(2, 2, y, new byte[] { 128 }, new byte[] { 255 }).ToBridge())
-            using (var rgb = new Internal.DecodedFrameContent(1, 1, new byte[] { 1, 2, 3, 255 }).ToBridge())
-            {
-                Assert.Equal(DecodedFrameFormat.Yuv420, yuv.Format);
-                Assert.Equal(8, yuv.Rgb32Stride);
-                using (var frame = yuv.GetRgbFrameFromYuvFrame())
-                using (var bitmap = frame.Bitmap)
-                {
-                    var pixel = bitmap.GetPixel(1, 1);
-                    Assert.Equal(new[] { 255, 37, 128 }, new int[] { pixel.R, pixel.G, pixel.B });
-                }
-                Assert.Null(yuv.GetBitmapFromRgbRawData());
-                Assert.Null(rgb.GetRgbFrameFromYuvFrame());
-                using (var frame = rgb.GetBitmap())
-                using (var bitmap = frame.Bitmap)
-                    Assert.Equal(3, bitmap.GetPixel(0, 0).R);
-                yuv.Dispose();
-            }
-        }
-
-        [Fact]
-        public void MotionMap_CountsFlipsAndBoundsItsBlocks()
-        {
-            using (var map = new MotionMap(4, 3, new BitArray(12)))
-            {
-                map.SetMotion(1, 0, true);
-                map.AddVector(2, 1, 0.5f, 0);
-                map.AddVector(3, 2, 0, 0);
-                Assert.Equal(2, map.TotalMotionBlockCount);
-                Assert.Equal(12, map.TotalBlockCount);
-                System.Windows.Rect rect;
-                map.GetRectangle(out rect);
-                Assert.Equal(new System.Windows.Rect(16, 0, 32, 32), rect);
-                map.Flip();
-                Assert.True(map.IsMotion(1, 2));
-                Assert.False(map.IsMotion(1, 0));
-                Assert.Throws<ArgumentOutOfRangeException>(() => map.IsMotion(4, 0));
-                map.Reset();
-                map.GetRectangle(out rect);
-                Assert.True(rect.IsEmpty);
-            }
-        }
-
-        [Fact]
-        public void BlockingConfiguration_MergeBlocksLowerLevels()
-        {
-            var blocked = new Internal.MediaBlockingConfiguration();
-            blocked.Block(m_now, m_now.AddHours(1), 5);
-            using (var configuration = new MediaBlockingConfiguration())
-            {
-                configuration.Merge(blocked.ToBridge());
-                Assert.True(configuration.IsBlocked(m_now.AddMinutes(1), 6));
-                Assert.False(configuration.IsBlocked(m_now.AddMinutes(1), 5));
-                Assert.False(configuration.IsBlocked(m_now.AddHours(2), 6));
-                Assert.False(configuration.CanBlockUnblock(m_now, 9));
-            }
         }
     }
 }

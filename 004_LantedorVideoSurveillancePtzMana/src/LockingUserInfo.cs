@@ -59,7 +59,7 @@ namespace Lantedor.VideoSurveillance.PtzManagement
         {
             UserId = userId;
             UserLevel = userLevel;
-            RemoteSystemId = remoteSystemId;
+            RemoteSystemId = remoteSystemId ?? string.Empty;
             SkipPtzEvaluation = skipPtzEvaluation;
         }
 

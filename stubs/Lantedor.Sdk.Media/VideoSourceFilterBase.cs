@@ -159,7 +159,12 @@ namespace Lantedor.Sdk.Media
         {
             RequireSource();
             StopTimer();
-            lock (m_lock) CloseRange();
+            lock (m_lock)
+            {
+                // Each tick moves the clock past the frame it rendered: a pause stays on that frame.
+                if (m_current != null) m_clock = LastRenderedFrameTime;
+                CloseRange();
+            }
             SetState(PlayerState.Paused);
         }
 

@@ -132,25 +132,25 @@ namespace Lantedor.Sdk.Media.Export
             using (var crypto = new CryptoStream(cipher, aes.CreateDecryptor(key, body.Skip(SaltSize).Take(IvSize).ToArray()), CryptoStreamMode.Read))
             using (var plain = new MemoryStream())
             {
-                if (!Copy(crypto, plain, state, cancel, cipher.Length)) return new FileEncryptionResult(null, false);
+                if (!Copy(crypto, plain, state, cancel, cipher)) return new FileEncryptionResult(null, false);
                 File.WriteAllBytes(output, plain.ToArray());
             }
             return new FileEncryptionResult(output, true);
         }
 
-        /// <summary>False when cancelled.</summary>
-        bool Copy(Stream from, Stream to, object state, CancellationToken cancel, long length = -1)
+        /// <summary>False when cancelled. Progress is the position in the counted stream (by default the one read).</summary>
+        bool Copy(Stream from, Stream to, object state, CancellationToken cancel, Stream counted = null)
         {
             var buffer = new byte[64 * 1024];
-            long total = length < 0 ? from.Length : length, done = 0;
+            counted = counted ?? from;
+            long total = counted.Length;
             int read;
             while ((read = from.Read(buffer, 0, buffer.Length)) > 0)
             {
                 if (cancel.IsCancellationRequested) return false;
                 to.Write(buffer, 0, read);
-                done += read;
                 var handler = ProgressUpdated;
-                if (handler != null) handler(this, new ProgressChangedEventArgs(total == 0 ? 100 : (int)Math.Min(100, 100 * done / total), state));
+                if (handler != null) handler(this, new ProgressChangedEventArgs(total == 0 ? 100 : (int)Math.Min(100, 100 * counted.Position / total), state));
             }
             return !cancel.IsCancellationRequested;
         }
