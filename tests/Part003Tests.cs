@@ -126,20 +126,26 @@ namespace Lantedor.Tests
         {
             // The settings beside the filter choose the normalising filter.
             string settings = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Lantedor.Sdk.DirectShowFilter.gconfig");
-            string original = File.ReadAllText(settings);
-            File.WriteAllText(settings, original.Replace("OverwriteFileFps=\"false\"", "OverwriteFileFps=\"true\""));
+            // Each version is written beside it and put in its place whole, so the file is never empty while read,
+            // and the log targets read from it are not reloaded.
+            string original = File.ReadAllText(settings), beside = settings + ".new";
+            File.WriteAllText(beside, original.Replace("OverwriteFileFps=\"false\"", "OverwriteFileFps=\"true\""));
+            File.Replace(beside, settings, null);
             try
             {
                 var (filter, _, sink) = LoadAndConnect(MakeFile("64 48 25 10") + "?fps=4");
                 Assert.Equal(0, filter.Run(0));
                 Assert.True(sink.WaitFor(2));
                 Assert.Equal(0, filter.Pause());
+                // Once the frame held at the pause is delivered, the stop comes while the worker waits for another.
+                Assert.True(sink.WaitFor(sink.Samples.Count + 1));
                 Assert.True(Task.Run(() => filter.Stop()).Wait(5000));
                 Assert.Equal(new long[] { 0, 2500000 }, sink.Samples.Take(2).Select(s => s.Start));
             }
             finally
             {
-                File.WriteAllText(settings, original);
+                File.WriteAllText(beside, original);
+                File.Replace(beside, settings, null);
             }
         }
 

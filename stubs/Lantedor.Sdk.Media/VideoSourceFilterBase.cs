@@ -295,7 +295,8 @@ namespace Lantedor.Sdk.Media
             var period = TimeSpan.FromSeconds(1 / FrameRate);
             lock (m_lock)
             {
-                if (m_timer == null) m_timer = new Timer(Tick, null, TimeSpan.Zero, period);
+                // The timer is its ticks' state: a tick moves the clock only while its timer runs.
+                if (m_timer == null) (m_timer = new Timer(Tick)).Change(TimeSpan.Zero, period);
             }
         }
 
@@ -323,6 +324,7 @@ namespace Lantedor.Sdk.Media
                 }
                 lock (m_lock)
                 {
+                    if (state != m_timer) return;
                     m_clock += TimeSpan.FromSeconds(PlaySpeed / FrameRate);
                     if (m_loopEnd.HasValue && (PlaySpeed > 0 ? m_clock > m_loopEnd.Value : m_clock < m_loopStart.Value))
                     {
