@@ -10,6 +10,7 @@ namespace LANSAVEX
         public XML_Settings objSettings = new XML_Settings();
         public DateTime dateXMLUploaded = DateTime.Now;
         public string strPathXMLFile = AppDomain.CurrentDomain.BaseDirectory + "\\Configure.xml";
+        private bool blnReloadingXML = false;
 
         //***Method to be used to save your xml document.
         public void saveXML()
@@ -51,6 +52,10 @@ namespace LANSAVEX
                 objXMLDocument.WriteAttributeString("bottom", objSettings.strCameraSelecterBottom);
                 objXMLDocument.WriteAttributeString("widh", objSettings.strCameraSelecterWidh);
                 objXMLDocument.WriteAttributeString("height", objSettings.strCameraSelecterHeight);
+                objXMLDocument.WriteEndElement();
+
+                objXMLDocument.WriteStartElement("Language");
+                objXMLDocument.WriteAttributeString("current", objSettings.strLanguage);
                 objXMLDocument.WriteEndElement();
 
                 objXMLDocument.WriteWhitespace("\n\t");
@@ -312,7 +317,18 @@ namespace LANSAVEX
             {
                 objXMLDocument.Close();
                 saveXML();
-                loadXML();
+                if (!blnReloadingXML)
+                {
+                    blnReloadingXML = true;
+                    try
+                    {
+                        loadXML();
+                    }
+                    finally
+                    {
+                        blnReloadingXML = false;
+                    }
+                }
                 return;
             }
 
