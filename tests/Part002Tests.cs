@@ -297,6 +297,10 @@ namespace Lantedor.Tests
             string directory;
             string url = NewCamera(out camera, out directory).Replace(B64("secret"), B64("wrong"));
             var started = new List<string>();
+            // The user's proxy, logged on with the right password, is not handed to a caller giving another one.
+            GxProxyWrapper proxy = GxControlsSupplier.Instance.GetProxy("4.8", directory, "operator", "secret", PhysicalAddress.None, this);
+            proxy.LogOnAsynch();
+            Assert.True(proxy.IsLoggedOn);
 
             IExporterEngine engine;
             List<ExportEndedEventArgs> ended = Export(url, new HostDateTimeRange(DateTime.UtcNow.AddMinutes(-1), DateTime.UtcNow), Path.GetTempPath(), out engine, started);
@@ -305,6 +309,7 @@ namespace Lantedor.Tests
                 Assert.Equal(ExportResult.NoConnection, ended.Single().Result);
                 Assert.Empty(started);
             }
+            proxy.Release(this);
         }
 
         [Fact]

@@ -9,6 +9,7 @@ using System.IO;
 using System.Linq;
 using System.Net.NetworkInformation;
 using System.Reflection;
+using System.Security.Cryptography;
 using System.Text;
 using System.Threading;
 using ConfigurationManager = System.Configuration.ConfigurationManager;
@@ -40,6 +41,11 @@ namespace Lantedor.Media.Extensions.Omnicast.ActiveX
 		static readonly object InstanceSyncRoot = new object();
 
 		/// <summary>
+		/// Keyed hash with a random per-process key, used only while holding m_lock.
+		/// </summary>
+		static readonly HMACSHA256 s_passwordHasher = new HMACSHA256();
+
+		/// <summary>
 		/// Default keep-alive; the constructor overrides it from the application settings when a
 		/// parsable integer is given there.
 		/// </summary>
@@ -55,9 +61,8 @@ namespace Lantedor.Media.Extensions.Omnicast.ActiveX
 
 		readonly Dictionary<string, GxProxyWrapper> m_proxyByWrappers;
 		/// <summary>
-		/// Shared connections keyed by "version:directory:username"; the password is not part of
-		/// the key, so a second caller with the same user but another password gets the already
-		/// logged-on wrapper.
+		/// Shared connections keyed by "version:directory:username:token"; the password enters
+		/// the key only as a keyed hash, so a caller with another password gets its own wrapper.
 		/// </summary>
 		readonly Dictionary<string, OmnicastSdk> m_sdkByVersion;
 
@@ -247,7 +252,7 @@ namespace Lantedor.Media.Extensions.Omnicast.ActiveX
 				// in the light proxy wrapper (same proxies), or in other GxProxyWrappers
 				// objects that were created by call to SdkFactory.CreateProxyWrapper
 				// (differently logged proxies).
-				string key = version + ":" + directory + ":" + username;
+				string key = version + ":" + directory + ":" + username + ":" + GetPasswordToken(password);
 
 				GxProxyWrapper wrapper;
 				if (this.m_proxyByWrappers.ContainsKey(key))
@@ -353,6 +358,11 @@ namespace Lantedor.Media.Extensions.Omnicast.ActiveX
 			}
 
 			return result;
+		}
+
+		static string GetPasswordToken(string password)
+		{
+			return Convert.ToBase64String(s_passwordHasher.ComputeHash(Encoding.UTF8.GetBytes(password ?? string.Empty)));
 		}
 
 		static string GetMachineInformation()
@@ -701,7 +711,7 @@ namespace Lantedor.Media.Extensions.Omnicast.ActiveX
 					if (File.Exists(configurationFile))
 					{
 						// Opened streams are handed over to the module initialization methods.
-						configurationStreams.Add(new FileStream(configurationFile, FileMode.Open));
+						configurationStreams.Add(new FileStream(configurationFile, FileMode.Open, FileAccess.Read));
 					}
 					else
 					{
