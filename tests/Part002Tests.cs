@@ -313,6 +313,42 @@ namespace Lantedor.Tests
         }
 
         [Fact]
+        public void Export_LostServiceEndsTheExportWithAnErrorAndTheRetryRuns()
+        {
+            Guid camera;
+            string directory;
+            string url = NewCamera(out camera, out directory);
+            var start = new DateTime(2026, 1, 6, 10, 0, 0, DateTimeKind.Utc);
+            GxDirectoryStandIn.AddSequence(camera, Guid.NewGuid(), start, start.AddMinutes(1));
+            var range = new HostDateTimeRange(start, start.AddSeconds(30));
+            string file = Path.Combine(Path.GetTempPath(), "part002-export-" + Guid.NewGuid().ToString("N"), "clip.gsc");
+            string serviceId;
+            var helper = (OmnicastAudioRecorder)ExternalOmnicastControlsFactory.GetAudioRecorder(out serviceId, true);
+            var ended = new List<ExportEndedEventArgs>();
+
+            using (IExporterEngine engine = Factory().CreateExportEngine(new Uri(url), "export", null))
+            {
+                engine.ExportEnded += (s, e) => ended.Add(e);
+                engine.Initialize(new ExportConfiguration { StreamId = url, NetworkAdapterBinding = PhysicalAddress.None, FriendlyName = "export" });
+                // The helper service is lost while the export waits its turn on the extension's thread.
+                using (var gate = new ManualResetEvent(false))
+                {
+                    MessagePump.Instance.SafeBeginInvoke(() => gate.WaitOne());
+                    engine.BeginExport(range, file, false, ExportFormat.Native);
+                    helper.ServiceDomain.AutoDestroy();
+                    gate.Set();
+                    Flush();
+                }
+                Assert.Equal(ExportResult.ApplicationError, ended.Single().Result);
+
+                engine.BeginExport(range, file, false, ExportFormat.Native);
+                Flush();
+                Assert.Equal(ExportResult.Success, ended.Last().Result);
+            }
+            Directory.Delete(Path.GetDirectoryName(file), true);
+        }
+
+        [Fact]
         public void Ptz_CommandsMoveTheCameraThePositionComesBackAndTheFeedStopsOnDispose()
         {
             Guid camera;

@@ -17,6 +17,8 @@ namespace Lantedor.Media.Extensions.Omnicast.Engine
 
         private string m_serviceId;
 
+        private IExportConfiguration m_exportConfiguration;
+
         private Dictionary<ExportFormat, ExportRule> m_exportRules;
 
         public Dictionary<ExportFormat, ExportRule> ExportRules
@@ -140,6 +142,7 @@ namespace Lantedor.Media.Extensions.Omnicast.Engine
 
         public void Initialize(IExportConfiguration exportConfiguration)
         {
+            m_exportConfiguration = exportConfiguration;
             m_omnicastExporter.Initialize(exportConfiguration.StreamId, exportConfiguration.NetworkAdapterBinding.ToString(),
                 exportConfiguration.FriendlyName);
         }
@@ -169,9 +172,11 @@ namespace Lantedor.Media.Extensions.Omnicast.Engine
         {
             if (m_isExporting)
             {
-                // Unhooks and releases the lost exporter first, so it can raise no further events
-                // after the error ending below.
-                CleanExporter();
+                // Unhooks and releases the lost exporter and binds a new one, initialized as the
+                // lost one was, first, so the lost one can raise no further events after the error
+                // ending below and a retried export runs on the new one.
+                BindExporter();
+                Initialize(m_exportConfiguration);
 
                 OnExportEnded(this, new ExportEndedEventArgs(ExportResult.ApplicationError, "The export could not be done. Please retry again."));
             }
