@@ -618,6 +618,11 @@ namespace Lantedor.Media.Extensions.Omnicast.Engine
                 //We must stop the external decoder from feeding this renderer anymore
                 //and make any new UpdateVideoPlayer request fail.
                 var oldRenderer = m_renderer;
+                if (oldRenderer == null)
+                {
+                    return;
+                }
+
                 m_renderer = null;
                 SetIsReadyToRender(false);
 
