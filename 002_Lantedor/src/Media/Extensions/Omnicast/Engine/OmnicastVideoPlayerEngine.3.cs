@@ -730,9 +730,9 @@ namespace Lantedor.Media.Extensions.Omnicast.Engine
                 }
 
                 {
-                    // isThrowErrorIfMissing is true here, yet a null return is still handled by
-                    // leaving the audio encoder GUID empty.
-                    var dataSource = mediaPlayerConfiguration.Streams.Get(MediaType.Audio, StreamingMode.Archive, isThrowErrorIfMissing: true);
+                    // A missing audio stream returns null, which is handled by leaving the audio
+                    // encoder GUID empty.
+                    var dataSource = mediaPlayerConfiguration.Streams.Get(MediaType.Audio, StreamingMode.Archive, isThrowErrorIfMissing: false);
                     if ( dataSource != null )
                     {
                         var audioInfo = OmnicastUrlInformation.Parse(dataSource);
