@@ -408,10 +408,13 @@ namespace Lantedor.Media.Extensions.Omnicast.Engine
                             break;
 
                         actionToExecute();
-                        // The decrement happens outside m_lockSyncCommands and after the action
+                        // The decrement happens under m_lockSyncCommands and after the action
                         // has run, so while an action executes the count stays above zero and new
                         // commands are only queued, not given a second worker.
-                        m_queuedActionCount--;
+                        lock (m_lockSyncCommands)
+                        {
+                            m_queuedActionCount--;
+                        }
                     }
                 });
         }
@@ -690,7 +693,7 @@ namespace Lantedor.Media.Extensions.Omnicast.Engine
                 if (m_renderer != null)
                 {
                     bmp = m_renderer.GetLastImage();
-                    if (applyZoom && m_viewWindow.HasValue)
+                    if (applyZoom && m_viewWindow.HasValue && bmp != null)
                     {
                         // When zooming, the last image is cropped to the view window and then
                         // scaled back to the full stream size, so the snapshot keeps the stream's
