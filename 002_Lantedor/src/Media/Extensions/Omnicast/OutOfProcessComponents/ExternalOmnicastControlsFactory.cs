@@ -137,7 +137,7 @@ namespace Lantedor.Media.Extensions.Omnicast.OutOfProcessComponents
             // The pipe name for the decoded frames pairs the domain name with the service id, for
             // example "LantedorOmnicastFederatedComponents_<guid>_<id>_Decoded". Players created in
             // the host process use "Default" in place of the domain name.
-            string coordinatorPipeName = string.Format("{0}_{1}_Decoded", outOfProcess ? s_processName : "Default", serviceId);
+            string coordinatorPipeName = string.Format("{0}_{1}_Decoded", outOfProcess && s_serviceDomainProxy != null ? s_processName : "Default", serviceId);
             var coordinator = RenderingCoordinatorBuilder.GetCoordinator(InterProcessCoordinationPipeDirection.Receiving, OutOfProcessComponentsConfiguration.Default.RenderingCoordinatorType, coordinatorPipeName, true);
             var playerWrapper = new OmnicastPlayerWrapper(player, serviceId, s_processName, s_serviceDomainProxy);
             playerWrapper.Initialize(coordinator);
@@ -218,8 +218,8 @@ namespace Lantedor.Media.Extensions.Omnicast.OutOfProcessComponents
                         // If creating a service fails, the domain is torn down and rebuilt once. A
                         // second failure reaches the caller, and serviceId is changed to the new
                         // id.
-                        DestroyServiceDomainSafe();
                         s_serviceDomainProxy.ServiceDomainLost -= OnServiceDomainLost;
+                        DestroyServiceDomainSafe();
                         CreateServiceDomain();
                         serviceId = Guid.NewGuid().ToString();
                         return s_serviceDomainProxy.CreateService<TClass, TInterface>(serviceId);
