@@ -865,6 +865,8 @@ namespace Lantedor.Media.Extensions.Omnicast.OutOfProcessComponents
 				catch (Exception ex)
 				{
 					ServiceLogger.TraceWarning(ex, "An error occured while trying to parse the input string.");
+					this.ErrorDetails = new ErrorDetails(Lantedor.Media.Video.ErrorCode.Unknown, 2661);
+					return;
 				}
 				try
 				{
@@ -890,7 +892,10 @@ namespace Lantedor.Media.Extensions.Omnicast.OutOfProcessComponents
 				}
 
 				if (GxProxyWrapper == null)
+				{
 					this.ErrorDetails = new ErrorDetails(Lantedor.Media.Video.ErrorCode.Unknown, 2661);
+					return;
+				}
 
 				GxUIProxy proxy = GxProxyWrapper.Proxy;
 				if (proxy == null)
@@ -906,7 +911,10 @@ namespace Lantedor.Media.Extensions.Omnicast.OutOfProcessComponents
 
 				OmnicastSdk sdk = GxControlsSupplier.Instance.GetSdkByVersion(m_omnicastConnectionInfos.Version);
 				if (sdk == null)
+				{
 					ErrorDetails = new ErrorDetails(Video.ErrorCode.Unknown, GlobalResource.Language.Get(1621, m_omnicastConnectionInfos.Version));
+					return;
+				}
 
 				//Create and init Sequence Query
 				m_currentQuery = sdk.CreateObject<GxSequenceQuery>();
@@ -1353,10 +1361,16 @@ namespace Lantedor.Media.Extensions.Omnicast.OutOfProcessComponents
 			try
 			{
 				if (m_memoryViewAccessor != null)
+				{
+					m_memoryViewAccessorToDispose = m_memoryViewAccessor;
 					m_memoryViewAccessor = null;
+				}
 
 				if (m_memoryAccessor != null)
+				{
+					m_memoryAccessorToDispose = m_memoryAccessor;
 					m_memoryAccessor = null;
+				}
 			}
 			catch (Exception ex)
 			{
