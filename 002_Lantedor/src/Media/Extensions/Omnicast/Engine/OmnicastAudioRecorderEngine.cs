@@ -126,6 +126,7 @@ namespace Lantedor.Media.Extensions.Omnicast.Engine
                     m_audioRecorder.StartRecording();
                 }
             }
+            m_isRecording = true;
             return Task.FromResult(true);
         }
 
