@@ -115,6 +115,7 @@ namespace Lantedor.MediaExtensions.Omnicast.Engine
                 // Raised after cleaning, so subscribers see the flag already cleared and the
                 // service released.
                 OnExportEnded(this, new ExportEndedEventArgs(exportResult, errorDetails));
+                BindExporter();
             }
         }
 
