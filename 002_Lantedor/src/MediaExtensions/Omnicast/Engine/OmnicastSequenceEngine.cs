@@ -214,7 +214,7 @@ namespace Lantedor.MediaExtensions.Omnicast.Engine
                         bool retryNow = false;
                         if (m_currentArchiver.HasValue)
                         {
-                            m_archiversToRemoveFromSequenceList.Add(m_currentArchiver.Value, DateTime.UtcNow);
+                            m_archiversToRemoveFromSequenceList[m_currentArchiver.Value] = DateTime.UtcNow;
                             m_openSequenceAfterTimelineRangeSet = m_seekTimeAfterOpenSequence;
                             // Retrying only makes sense if a query is in flight (its completion
                             // will rebuild the list) or another archiver still has results to fall
@@ -263,9 +263,12 @@ namespace Lantedor.MediaExtensions.Omnicast.Engine
         {
             m_engine.MediaContext.ExecuteOnMediaThread(delegate
             {
-                // Any completion or partial result ends the in-flight flag, so OpenSequence and
+                // A completed result ends the in-flight flag, so OpenSequence and
                 // BeginPopulateBufferBoundaries can issue new queries.
-                m_isQueryingTimelineRange = false;
+                if (sequenceResultsEventArgs.Completed)
+                {
+                    m_isQueryingTimelineRange = false;
+                }
                 // Results arriving before any query was issued have no range to attach to and are
                 // ignored.
                 if (m_lastRequest != null)
@@ -417,7 +420,7 @@ namespace Lantedor.MediaExtensions.Omnicast.Engine
             // remembers the seek time so it can be retried on another archiver.
             if (!PlaybackStreamStarted && m_currentArchiver.HasValue)
             {
-                m_archiversToRemoveFromSequenceList.Add(m_currentArchiver.Value, DateTime.UtcNow);
+                m_archiversToRemoveFromSequenceList[m_currentArchiver.Value] = DateTime.UtcNow;
                 m_openSequenceAfterTimelineRangeSet = m_seekTimeAfterOpenSequence;
             }
             SetTimeLineRange(TimeLineRange.StartTime, TimeLineRange.EndTime);
@@ -491,6 +494,7 @@ namespace Lantedor.MediaExtensions.Omnicast.Engine
             }
             catch (Exception e)
             {
+                m_isQueryingTimelineRange = false;
                 m_logger.TraceWarning(e, "The timeline could not be set due to an exception.");
             }
         }
