@@ -49,7 +49,7 @@ namespace Lantedor.MediaExtensions.Omnicast.OutOfProcessComponents
             // Always returns true because the work is queued; errors here only reach the log.
             MessagePump.Instance.SafeBeginInvoke(() =>
             {
-                ServiceLogger.TraceInformation("Initialize>> audioOutUrl: {0}", audioOutUrl);
+                ServiceLogger.TraceInformation("Initialize>> friendlyName: {0}", friendlyName);
 
                 // A repeated Initialize first tears down the previous encoder and proxy, so one
                 // recorder holds at most one of each.
