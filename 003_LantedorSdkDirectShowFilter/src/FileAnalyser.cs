@@ -29,7 +29,7 @@ namespace Lantedor.Sdk.DirectShowFilter
 
         private void m_mediaPlayer_PlayerStateChanged(object sender, PlayerStateChangedEventArgs e)
         {
-            if (e.State == PlayerState.Stopped)
+            if (e.State == PlayerState.Stopped || e.State == PlayerState.End)
             {
                 this.m_eventStopped.Set();
             }
@@ -50,8 +50,8 @@ namespace Lantedor.Sdk.DirectShowFilter
         }
 
         /// <summary>
-        /// Blocks the calling thread until a frame is decoded, with no timeout, so a file that
-        /// never yields a frame hangs here.
+        /// Blocks the calling thread until a frame is decoded or the player stops or reaches the
+        /// end, so a file that never yields a frame returns once playback stops or ends.
         /// </summary>
         public void Probe(string file)
         {
@@ -71,7 +71,7 @@ namespace Lantedor.Sdk.DirectShowFilter
             // Seeking to DateTime.MinValue starts playback from the beginning of the file.
             proxy.Seek(DateTime.MinValue);
             proxy.Resume();
-            this.m_eventFirstDecoded.WaitOne();
+            WaitHandle.WaitAny(new WaitHandle[] { this.m_eventFirstDecoded, this.m_eventStopped });
             proxy.Stop();
             // Waits at most 1000 ms for the Stopped state, then tears down regardless.
             this.m_eventStopped.WaitOne(0x3e8);
