@@ -293,6 +293,11 @@ public class ImageSourceFilter : BaseSourceFilter, IFileSourceFilter, IAMFilterM
         ((IDisposable)m_bufferPool).Dispose();
         m_resizer.Dispose();
 
+        // Fresh instances are made so that a later connection can fill buffers again.
+        m_bufferPool = new MemoryBufferPool("ImageSourceFilter");
+        m_resizer = new();
+        m_resizer.Initialize(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location));
+
         if (m_liveFilter != null)
         {
             m_liveFilter.Dispose();
@@ -683,9 +688,9 @@ public class ImageSourceFilter : BaseSourceFilter, IFileSourceFilter, IAMFilterM
 
     #region Helper
 
-    private readonly Lantedor.Codec.Interop.BitmapResize m_resizer = new();
+    private Lantedor.Codec.Interop.BitmapResize m_resizer = new();
 
-    private readonly IBufferPool m_bufferPool = new MemoryBufferPool("ImageSourceFilter");
+    private IBufferPool m_bufferPool = new MemoryBufferPool("ImageSourceFilter");
 
     /// <summary>
     /// Fill the buffer of a sample with the image of the given frame.
@@ -704,7 +709,7 @@ public class ImageSourceFilter : BaseSourceFilter, IFileSourceFilter, IAMFilterM
             try
             {
                 var bmpData = bitmap.LockBits(new System.Drawing.Rectangle(0, 0, bitmap.Width, bitmap.Height),
-                    System.Drawing.Imaging.ImageLockMode.ReadOnly,
+                    System.Drawing.Imaging.ImageLockMode.ReadWrite,
                     bitmap.PixelFormat);
 
                 try
