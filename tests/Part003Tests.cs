@@ -247,7 +247,7 @@ namespace Lantedor.Tests
             Assert.Equal(0, seeking.SetPositions(new DsLong(30000000), AMSeekingSeekingFlags.AbsolutePositioning, null, 0));
             Assert.Equal(0, seeking.SetPositions(new DsLong(20000000), AMSeekingSeekingFlags.RelativePositioning, null, 0));
             seeking.GetPositions(out long current, out _);
-            Assert.Equal(20000000, current);
+            Assert.Equal(50000000, current);
             Assert.Equal(unchecked((int)0x80070057), seeking.SetPositions(new DsLong(1), AMSeekingSeekingFlags.IncrementalPositioning, null, 0));
             Assert.Equal(unchecked((int)0x80070057), seeking.SetPositions(new DsLong(1), AMSeekingSeekingFlags.AbsolutePositioning, null, AMSeekingSeekingFlags.ReturnTime));
 

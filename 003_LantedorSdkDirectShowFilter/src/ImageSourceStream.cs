@@ -325,6 +325,7 @@ namespace Lantedor.Sdk.DirectShowFilter
          }
          else if (currentPositioning == AMSeekingSeekingFlags.RelativePositioning)
          {
+            m_imageSourceFilter.GetCurrentPosition(out currentPos);
             currentPos += (long)pCurrent;
          }
 
