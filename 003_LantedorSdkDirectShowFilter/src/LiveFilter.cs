@@ -336,8 +336,8 @@ namespace Lantedor.Sdk.DirectShowFilter
             m_mediaPlayer.IsLiveCachingEnabled = false;
 
             //specific configuration
-            m_mediaPlayer.ConfigureAdditionalParameter("ApplicationGuid", m_proxy.CurrentUserGuid);
-            m_mediaPlayer.ConfigureAdditionalParameter("UserApplicationGuid", m_proxy.ApplicationGuid);
+            m_mediaPlayer.ConfigureAdditionalParameter("ApplicationGuid", m_proxy.ApplicationGuid);
+            m_mediaPlayer.ConfigureAdditionalParameter("UserApplicationGuid", m_proxy.CurrentUserGuid);
 
             //set the path of native dll (codec) this is specific for this filter
             string path = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
