@@ -47,8 +47,8 @@ namespace Lantedor.VideoSurveillance.PtzManagement
             UserId = Guid.Empty;
             // A new locking user starts at the strongest priority level, not the weakest.
             UserLevel = (int)Constants.HighestPriority;
-            // Set to empty rather than null so that the Equals(ILockingUserInfo) below can call
-            // RemoteSystemId.Equals without a null check.
+            // Set to empty rather than null so that a new instance starts with a defined
+            // remote system identifier.
             RemoteSystemId = string.Empty;
         }
 
@@ -74,7 +74,7 @@ namespace Lantedor.VideoSurveillance.PtzManagement
                 return false;
             }
 
-            return UserId.Equals(other.UserId) && UserLevel == other.UserLevel && RemoteSystemId.Equals(other.RemoteSystemId) &&
+            return UserId.Equals(other.UserId) && UserLevel == other.UserLevel && string.Equals(RemoteSystemId, other.RemoteSystemId) &&
                    SkipPtzEvaluation == other.SkipPtzEvaluation;
         }
 
