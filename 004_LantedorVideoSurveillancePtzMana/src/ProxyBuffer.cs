@@ -673,7 +673,7 @@ namespace Lantedor.VideoSurveillance.PtzManagement
                 {
                     return user.PtzPrioritiesOverride[cameraId];
                 }
-                else if (user.PtzPrioritiesOverride.Keys.Any(x => camera.HierarchicalParents.Any(p => p == x)))
+                else if (camera != null && user.PtzPrioritiesOverride.Keys.Any(x => camera.HierarchicalParents.Any(p => p == x)))
                 {
                     // When several parents have overrides, the first one in the dictionary's order
                     // wins, not the nearest parent.
