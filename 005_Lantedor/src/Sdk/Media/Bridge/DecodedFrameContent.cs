@@ -109,7 +109,7 @@ namespace Lantedor.Sdk.Media.Bridge
             {
                 try
                 {
-                    return DecodedFrameContentInstance.IsDisposed;
+                    return m_disposed || DecodedFrameContentInstance.IsDisposed;
                 }
                 catch (Lantedor.Sdk.SdkException sdkException)
                 {
