@@ -448,6 +448,13 @@ namespace Lantedor.Tests
             Assert.False(otherWriter.Wait(300));
             write.Dispose();
             Assert.True(otherWriter.Wait(5000));
+
+            // A writer waits while a read is held, and gets in once it is released.
+            var read = ServiceRepository<IAudioPlayerExtension>.GetReadAccess(context);
+            var writer = Task.Run(() => ServiceRepository<IAudioPlayerExtension>.GetWriteAccess(context).Dispose());
+            Assert.False(writer.Wait(300));
+            read.Dispose();
+            Assert.True(writer.Wait(5000));
         }
     }
 }

@@ -105,44 +105,40 @@ namespace Lantedor.Sdk.Media.Extension.Common
         /// </summary>
         internal void Hold(bool readOnly)
         {
-            lock (m_accessLock)
+            while (true)
             {
-                if (!m_isExclusivelyLocked)
+                lock (m_accessLock)
                 {
-                    if (readOnly)
+                    if (!m_isExclusivelyLocked)
                     {
-                        m_concurrentReadCount++;
-                        return;
-                    }
+                        if (readOnly)
+                        {
+                            m_concurrentReadCount++;
+                            return;
+                        }
 
-                    if (m_concurrentReadCount == 0)
-                    {
-                        m_isExclusivelyLocked = true;
-                        // The writer keeps m_writerLock after leaving m_accessLock, so later
-                        // callers queue on it until Free(false) exits it.
-                        Monitor.Enter(m_writerLock);
-                        return;
+                        if (m_concurrentReadCount == 0)
+                        {
+                            m_isExclusivelyLocked = true;
+                            // The writer keeps m_writerLock after leaving m_accessLock, so later
+                            // callers queue on it until Free(false) exits it.
+                            Monitor.Enter(m_writerLock);
+                            return;
+                        }
                     }
                 }
-            }
 
-            // Entering m_writerLock here waits for the current writer; it is released before the
-            // recursive retry so the retry can take it again when granting a writer.
-            var lockTaken = false;
+                // Entering m_writerLock here waits for the current writer; it is released before the
+                // retry so the retry can take it again when granting a writer.
+                var lockTaken = false;
 
-            // This needs to be outside of the lock to avoid deadlock and maximize concurrency.
-            Monitor.Enter(m_writerLock, ref lockTaken);
+                // This needs to be outside of the lock to avoid deadlock and maximize concurrency.
+                Monitor.Enter(m_writerLock, ref lockTaken);
 
-            if (lockTaken)
-            {
-                try
+                if (lockTaken)
                 {
                     // Readers do not take m_writerLock, so a waiting writer may retry repeatedly
                     // while reads are still counted.
-                    Hold(readOnly);
-                }
-                finally
-                {
                     Monitor.Exit(m_writerLock);
                 }
             }
