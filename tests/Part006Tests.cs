@@ -283,6 +283,11 @@ namespace Lantedor.Tests
             Assert.NotSame(session, recreated);
             Assert.True(audio.IsDisposed);
             Assert.Same(recreated, ExtensionSessionProvider.Instance.GetSession(token, contract));
+
+            // The one extension of a session, set again, is replaced and the session goes on.
+            var replacement = new AudioPlayer();
+            SessionWith(contract, token, new AudioPlayer(), replacement);
+            Assert.Same(replacement, recreated.Get(typeof(IAudioPlayerExtension), "tile"));
         }
 
         [Fact]

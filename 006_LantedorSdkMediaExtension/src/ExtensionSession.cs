@@ -125,15 +125,15 @@ namespace Lantedor.Sdk.Media.Extension
             ExtensionController controller;
             // One controller per extension name. The first Get for a name creates it, and later
             // Gets reuse it.
-            if (!m_controllerByName.TryGetValue(contract.ExtensionName, out controller))
+            lock (m_controllerByName)
             {
-                controller = ExtensionController.Create(this, SessionToken, contract);
-
-                controller.ExtensionLost += OnExtensionLost;
-                controller.UnhandledException += OnUnhandledException;
-
-                lock (m_controllerByName)
+                if (!m_controllerByName.TryGetValue(contract.ExtensionName, out controller))
                 {
+                    controller = ExtensionController.Create(this, SessionToken, contract);
+
+                    controller.ExtensionLost += OnExtensionLost;
+                    controller.UnhandledException += OnUnhandledException;
+
                     m_controllerByName.Add(contract.ExtensionName, controller);
                 }
             }
@@ -224,7 +224,13 @@ namespace Lantedor.Sdk.Media.Extension
             // An existing controller under the same name is disposed and replaced.
             if (m_controllerByName.TryGetValue(declaration.ExtensionName, out controller))
             {
-                RemoveUnloadedController(controller);
+                controller.ExtensionLost -= OnExtensionLost;
+                controller.UnhandledException -= OnUnhandledException;
+                controller.Dispose();
+                lock (m_controllerByName)
+                {
+                    m_controllerByName.Remove(declaration.ExtensionName);
+                }
             }
 
             controller = ExtensionController.Create(this, SessionToken, declaration);
