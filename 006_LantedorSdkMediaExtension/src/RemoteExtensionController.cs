@@ -16,6 +16,7 @@ namespace Lantedor.Sdk.Media.Extension
     private readonly object m_cleanupLock = new object();
     private ServiceWrapper<IRemoteExtensionSession> m_remoteSessionWrapper;
     private Action m_unsubscriber;
+    private bool m_disposed;
 
     public RemoteExtensionController(ExtensionSession session, ContractDeclaration declaration)
       : base(session, declaration)
@@ -28,16 +29,24 @@ namespace Lantedor.Sdk.Media.Extension
 
     protected override void OnDispose()
     {
-      m_wrapperSet.Close();
-      m_wrapperSet.Dispose();
-
       lock (m_cleanupLock)
       {
+        m_disposed = true;
+        m_wrapperSet.Close();
+        m_wrapperSet.Dispose();
+
         if (m_remoteSessionWrapper != null)
         {
           // The extension is disposed remotely before detaching, and the wrapper is released as a
           // normal release, not an error.
-          m_remoteSessionWrapper.Service.DisposeExtension(Name);
+          try
+          {
+            m_remoteSessionWrapper.Service.DisposeExtension(Name);
+          }
+          catch (Exception e)
+          {
+            Logger.TraceWarning(e, "Could not dispose the extension in the remote process");
+          }
           RemoveServiceFromRemoteSession();
           ReleaseServiceResources(false);
         }
@@ -68,23 +77,32 @@ namespace Lantedor.Sdk.Media.Extension
 
     private void OnGetService(IAsyncResult ar)
     {
-      try
+      lock (m_cleanupLock)
       {
-        // On failure the wrapper is left null, so later messages are dropped rather than sent.
-        m_remoteSessionWrapper = RemoteSessionServicePool.Instance.EndGetService(ar);
-        m_remoteSessionWrapper.RequestServiceUsage += OnRequestRemoteSessionUsage;
-        m_remoteSessionWrapper.ServiceLost += OnRemoteSessionLost;
-        m_remoteSessionWrapper.Service.SessionClosing += OnRemoteSessionClosing;
-        m_remoteSessionWrapper.Service.UnhandledException += OnExtensionUnhandledException;
-        m_remoteSessionWrapper.Service.CustomMessageReceived += OnCustomMessageReceived;
-      }
-      catch (Exception e)
-      {
-        Logger.TraceError(e, "Could not get a remote session controller service.");
-        m_remoteSessionWrapper = null;
-      }
+        try
+        {
+          // On failure the wrapper is left null, so later messages are dropped rather than sent.
+          m_remoteSessionWrapper = RemoteSessionServicePool.Instance.EndGetService(ar);
+          m_remoteSessionWrapper.RequestServiceUsage += OnRequestRemoteSessionUsage;
+          m_remoteSessionWrapper.ServiceLost += OnRemoteSessionLost;
+          m_remoteSessionWrapper.Service.SessionClosing += OnRemoteSessionClosing;
+          m_remoteSessionWrapper.Service.UnhandledException += OnExtensionUnhandledException;
+          m_remoteSessionWrapper.Service.CustomMessageReceived += OnCustomMessageReceived;
+        }
+        catch (Exception e)
+        {
+          Logger.TraceError(e, "Could not get a remote session controller service.");
+          m_remoteSessionWrapper = null;
+        }
 
-      m_wrapperSet.Set();
+        if (m_disposed)
+        {
+          ReleaseServiceResources(false);
+          return;
+        }
+
+        m_wrapperSet.Set();
+      }
     }
 
     private void OnRemoteSessionClosing(object sender, EventArgs e)
