@@ -39,7 +39,7 @@ namespace Lantedor.Sdk.Media.Extension.Implementation
         /// <summary>
         ///     Gets the session GUID used to write logs to the debug file.
         /// </summary>
-        public string SessionId => IClientHostingContextInstance.SessionId;
+        public string SessionId => IClientHostingContextInstance != null ? IClientHostingContextInstance.SessionId : IHostingContextInstance.SessionId;
 
         #endregion Members
 
