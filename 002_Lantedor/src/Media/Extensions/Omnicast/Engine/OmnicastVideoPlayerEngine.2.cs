@@ -202,7 +202,7 @@ namespace Lantedor.Media.Extensions.Omnicast.Engine
                             // The archiver is recorded with the time it was excluded. Its opening
                             // position is saved so the sequence can be reopened once the timeline
                             // range is set again.
-                            m_archiversToRemoveFromSequenceList.Add(m_currentArchiver.Value, DateTime.UtcNow);
+                            m_archiversToRemoveFromSequenceList[m_currentArchiver.Value] = DateTime.UtcNow;
                             m_openSequenceAfterTimelineRangeSet = m_seekTimeAfterOpenSequence;
                             // Only keep going if a query is still pending or there is more than
                             // one result entry, since another archiver may hold the video.
@@ -391,7 +391,7 @@ namespace Lantedor.Media.Extensions.Omnicast.Engine
                     // data received, our only choice is to display the network error.
                     if (m_currentArchiver != null)
                     {
-                        m_archiversToRemoveFromSequenceList.Add(m_currentArchiver.Value, DateTime.UtcNow);
+                        m_archiversToRemoveFromSequenceList[m_currentArchiver.Value] = DateTime.UtcNow;
                         m_openSequenceAfterTimelineRangeSet = m_seekTimeAfterOpenSequence;
                     }
                 }

@@ -74,9 +74,10 @@ namespace Lantedor.Media.Extensions.Omnicast.Engine
 
             lock ( m_boundariesLock )
             {
-                // Results have started arriving, so the waiting flag is cleared before any of them
-                // are processed.
-                m_waitingForQueryResults = false;
+                // A completed result ends the query, so the waiting flag is cleared before the
+                // results are processed.
+                if ( sequenceResultsEventArgs.Completed )
+                    m_waitingForQueryResults = false;
 
                 try
                 {

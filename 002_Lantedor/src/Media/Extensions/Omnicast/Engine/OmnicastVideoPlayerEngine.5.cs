@@ -221,7 +221,7 @@ namespace Lantedor.Media.Extensions.Omnicast.Engine {
                     }
                 }
             } catch (Exception e) {
-
+                m_waitingForQueryResults = false;
                 Logger.TraceWarning(e, "The timeline could not be set due to an exception.");
             }
         }
