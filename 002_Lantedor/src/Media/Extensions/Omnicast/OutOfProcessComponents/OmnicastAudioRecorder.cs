@@ -40,7 +40,7 @@ namespace Lantedor.Media.Extensions.Omnicast.OutOfProcessComponents
         {
             MessagePump.Instance.SafeBeginInvoke(() =>
             {
-                ServiceLogger.TraceInformation("Initialize>> audioOutUrl: {0}", audioOutUrl);
+                ServiceLogger.TraceInformation("Initialize>> friendlyName: {0}", friendlyName);
                 // The old objects are handed over as arguments before the fields are cleared,
                 // because the teardown runs later on the pump.
                 DisposeAudioEncoder(m_audioEncoder, m_proxyWrapper);
