@@ -6,6 +6,7 @@ using System.IO;
 using System.Linq;
 using System.Net.NetworkInformation;
 using System.Reflection;
+using System.Security.Cryptography;
 using System.Text;
 using System.Threading;
 
@@ -42,6 +43,11 @@ namespace Lantedor.MediaExtensions.Omnicast.ActiveX
         /// The timeout to wait before disposing a proxy.
         /// </summary>
         private static TimeSpan s_minutesBeforeDisposingProxy = OmnicastMediaExtensionConfiguration.Default.TimeToKeepProxy;
+
+        /// <summary>
+        /// Keyed hash with a random per-process key, used only while holding m_lock.
+        /// </summary>
+        private static readonly HMACSHA256 s_passwordHasher = new HMACSHA256();
 
         /// <summary>
         /// The dispose timer for each proxy.
@@ -230,11 +236,10 @@ namespace Lantedor.MediaExtensions.Omnicast.ActiveX
             lock (m_lock)
             {
                 OmnicastSdk     sdk      = GetSdkByVersion(version);
-                // Proxies are shared per version, directory and user. The password is not part of
-                // the key, so a later call with a different password reuses the proxy created with
-                // the first one. For example, "5.2:srv01:admin" maps to one wrapper whatever
-                // password follows.
-                string          proxyKey = version + ":" + directory + ":" + username;
+                // Proxies are shared per version, directory, user and password. The password enters
+                // the key only as a keyed hash, so a call with another password gets its own
+                // wrapper.
+                string          proxyKey = version + ":" + directory + ":" + username + ":" + GetPasswordToken(password);
 
                 GxProxyWrapper  proxyWrapper;
 
@@ -264,6 +269,11 @@ namespace Lantedor.MediaExtensions.Omnicast.ActiveX
 
                 return proxyWrapper;
             }
+        }
+
+        private static string GetPasswordToken(string password)
+        {
+            return Convert.ToBase64String(s_passwordHasher.ComputeHash(Encoding.UTF8.GetBytes(password ?? string.Empty)));
         }
 
         /// <summary>
@@ -646,9 +656,9 @@ namespace Lantedor.MediaExtensions.Omnicast.ActiveX
                     string configurationFile = Path.Combine(extensionsDirectory, configuration.ConfigurationFile);
                     if (File.Exists(configurationFile))
                     {
-                        // FileMode.Open with default sharing holds the file open for reading and
-                        // writing. The streams stay open after initialization.
-                        configurationFiles.Add(new FileStream(configurationFile, FileMode.Open));
+                        // The streams are opened for reading only and stay open after
+                        // initialization.
+                        configurationFiles.Add(new FileStream(configurationFile, FileMode.Open, FileAccess.Read));
                     }
                     else if (configuration.Mandatory)
                     {
