@@ -200,9 +200,9 @@ namespace Lantedor.MediaExtensions.Omnicast.OutOfProcessComponents
                         // Any failure is treated as a dead domain: it is torn down and replaced,
                         // then creation is retried once. A second failure is not caught and
                         // reaches the caller.
-                        DestroyServiceDomainSafe();
-
                         s_serviceDomainProxy.ServiceDomainLost -= OnServiceDomainLost;
+
+                        DestroyServiceDomainSafe();
                         CreateServiceDomain();
 
                         // A fresh id is used for the retry so it cannot collide with anything
