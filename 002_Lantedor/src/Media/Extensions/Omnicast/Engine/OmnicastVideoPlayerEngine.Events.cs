@@ -9,9 +9,9 @@ namespace Lantedor.Media.Extensions.Omnicast.Engine
     using FrameReceivedEventArgs = Lantedor.Media.Video.FrameReceivedEventArgs;
 
     /// <summary>
-    /// The instance events that the other pieces raise but none declares (from C on, after
-    /// BufferingProgressChanged in the first piece), and the two that InvokeErrorOccured and
-    /// InvokeReinitialize raise.
+    /// The instance events that the other files of the class raise but none declares (from C on,
+    /// after BufferingProgressChanged in OmnicastVideoPlayerEngine.cs), and the two that
+    /// InvokeErrorOccured and InvokeReinitialize raise.
     /// </summary>
     internal partial class OmnicastVideoPlayerEngine : IVideoPlayerEngine
     {
