@@ -27,7 +27,7 @@ namespace Lantedor.Sdk.DirectShowFilter
         {
         }
 
-        private void m_mediaPlayer_PlayerStateChanged(object sender, PlayerStateChangedEventArgs e)
+        private void OnPlayerStateChanged(object sender, PlayerStateChangedEventArgs e)
         {
             if (e.State == PlayerState.Stopped || e.State == PlayerState.End)
             {
@@ -55,8 +55,8 @@ namespace Lantedor.Sdk.DirectShowFilter
         /// </summary>
         public void Probe(string file)
         {
-            VideoFile file2 = new VideoFile(file, false);
-            MediaPlayerConfiguration mpc = new MediaPlayerConfiguration(MediaComponentUsage.G64File, new G64FileFilter(file2, null, Guid.Empty, null, Guid.Empty, Guid.Empty, null, null, null), null, null)
+            VideoFile videoFile = new VideoFile(file, false);
+            MediaPlayerConfiguration mpc = new MediaPlayerConfiguration(MediaComponentUsage.G64File, new G64FileFilter(videoFile, null, Guid.Empty, null, Guid.Empty, Guid.Empty, null, null, null), null, null)
             {
                 IsSmoothReversePlaybackEnabled = false
             };
@@ -67,7 +67,7 @@ namespace Lantedor.Sdk.DirectShowFilter
             proxy.EndInitialize(asyncPlayer);
             proxy.IsLiveCachingEnabled = false;
             proxy.FrameReceived += new EventHandler<FrameReceivedEventArgs>(this.OnVideoFrameDecoded);
-            proxy.PlayerStateChanged += new EventHandler<PlayerStateChangedEventArgs>(this.m_mediaPlayer_PlayerStateChanged);
+            proxy.PlayerStateChanged += new EventHandler<PlayerStateChangedEventArgs>(this.OnPlayerStateChanged);
             // Seeking to DateTime.MinValue starts playback from the beginning of the file.
             proxy.Seek(DateTime.MinValue);
             proxy.Resume();
@@ -76,7 +76,7 @@ namespace Lantedor.Sdk.DirectShowFilter
             // Waits at most 1000 ms for the Stopped state, then tears down regardless.
             this.m_eventStopped.WaitOne(0x3e8);
             proxy.FrameReceived -= new EventHandler<FrameReceivedEventArgs>(this.OnVideoFrameDecoded);
-            proxy.PlayerStateChanged -= new EventHandler<PlayerStateChangedEventArgs>(this.m_mediaPlayer_PlayerStateChanged);
+            proxy.PlayerStateChanged -= new EventHandler<PlayerStateChangedEventArgs>(this.OnPlayerStateChanged);
             proxy.Dispose();
         }
 

@@ -29,11 +29,11 @@ namespace Lantedor.Sdk.DirectShowFilter
             {
                 this.Directory = this.Uri.Authority;
                 // User info "name:password" is split on ':'; with no ':' the password stays empty.
-                string[] strArray = this.Uri.UserInfo.Split(new char[] { ':' });
-                this.Username = Uri.UnescapeDataString(strArray[0]);
-                if (strArray.Length > 1)
+                string[] userInfo = this.Uri.UserInfo.Split(new char[] { ':' });
+                this.Username = Uri.UnescapeDataString(userInfo[0]);
+                if (userInfo.Length > 1)
                 {
-                    this.Password = Uri.UnescapeDataString(strArray[1]);
+                    this.Password = Uri.UnescapeDataString(userInfo[1]);
                 }
             }
             else
@@ -43,15 +43,15 @@ namespace Lantedor.Sdk.DirectShowFilter
             // Query keys are matched case-insensitively; any unknown key aborts construction with
             // ArgumentException.
             NameValueCollection parameters = HttpUtility.ParseQueryString(this.Uri.Query);
-            foreach (string str2 in parameters)
+            foreach (string name in parameters)
             {
-                string str = parameters[str2];
-                string k = str2.ToLower();
-                switch (k)
+                string value = parameters[name];
+                string key = name.ToLower();
+                switch (key)
                 {
                     case "cx":
                         // Width is clamped to 160..2048, so "cx=5000" becomes 2048.
-                        this.Cx = Convert.ToInt32(str);
+                        this.Cx = Convert.ToInt32(value);
                         if (this.Cx < 160)
                         {
                             this.Cx = 160;
@@ -64,7 +64,7 @@ namespace Lantedor.Sdk.DirectShowFilter
 
                     case "cy":
                         // Height is clamped to 100..1536.
-                        this.Cy = Convert.ToInt32(str);
+                        this.Cy = Convert.ToInt32(value);
                         if (this.Cy < 100)
                         {
                             this.Cy = 100;
@@ -76,11 +76,11 @@ namespace Lantedor.Sdk.DirectShowFilter
                         break;
 
                     case "di":
-                        this.DeInterlacing = this.ExtractBoolParam(k, str);
+                        this.DeInterlacing = this.ExtractBoolParam(key, value);
                         break;
 
                     case "fps":
-                        this.Fps = Convert.ToInt32(str);
+                        this.Fps = Convert.ToInt32(value);
                         // Zero or above 30 becomes -1; negative values pass through unchanged.
                         if ((this.Fps == 0) || (this.Fps > 30))
                         {
@@ -89,19 +89,19 @@ namespace Lantedor.Sdk.DirectShowFilter
                         break;
 
                     case "vsu":
-                        this.StreamUsage = Convert.ToInt32(str);
+                        this.StreamUsage = Convert.ToInt32(value);
                         break;
 
                     case "cam":
-                        this.Camera = Convert.ToInt32(str);
+                        this.Camera = Convert.ToInt32(value);
                         break;
 
                     case "camguid":
-                        this.CameraGuid = Guid.Parse(str);
+                        this.CameraGuid = Guid.Parse(value);
                         break;
 
                     default:
-                        throw new ArgumentException("Invalid parameter", k);
+                        throw new ArgumentException("Invalid parameter", key);
                 }
             }
         }
