@@ -1158,13 +1158,13 @@ namespace Lantedor.VideoSurveillance.PtzManagement
         /// </summary>
         private void StartResetIdleTimer(Guid cameraId, PtzCommandType ptzCommand)
         {
-            long num = long.MaxValue;
+            long deadlineTicks = long.MaxValue;
             if (ptzCommand != PtzCommandType.MoveRelativePosition && ptzCommand != PtzCommandType.ZoomIn && ptzCommand != PtzCommandType.ReleaseExplicitLock && ptzCommand != PtzCommandType.GetExplicitLock)
             {
                 long cameraIdleDelayTicks = this.ProxyBuffer.GetCameraIdleDelay(cameraId).Ticks;
-                num = TimeProvider.Current.UtcNow.Ticks + cameraIdleDelayTicks;
+                deadlineTicks = TimeProvider.Current.UtcNow.Ticks + cameraIdleDelayTicks;
             }
-            m_idleTimers.ChangeKeyOfValue(num, cameraId);
+            m_idleTimers.ChangeKeyOfValue(deadlineTicks, cameraId);
         }
 
         /// <summary>
@@ -1173,13 +1173,13 @@ namespace Lantedor.VideoSurveillance.PtzManagement
         /// </summary>
         private void StartResetPtzStopTimer(Guid cameraId, PtzCommandType ptzCommand)
         {
-            long num = long.MaxValue;
+            long deadlineTicks = long.MaxValue;
             if (ptzCommand != PtzCommandType.MoveRelativePosition && ptzCommand != PtzCommandType.ZoomIn && ptzCommand != PtzCommandType.ReleaseExplicitLock && ptzCommand != PtzCommandType.GetExplicitLock)
             {
                 long cameraIdleDelayTicks = this.ProxyBuffer.GetCameraIdleDelay(cameraId).Ticks;
-                num = TimeProvider.Current.UtcNow.Ticks + cameraIdleDelayTicks;
+                deadlineTicks = TimeProvider.Current.UtcNow.Ticks + cameraIdleDelayTicks;
             }
-            m_ptzStopTimers.ChangeKeyOfValue(num, cameraId);
+            m_ptzStopTimers.ChangeKeyOfValue(deadlineTicks, cameraId);
         }
 
         /// <summary>
@@ -1189,7 +1189,7 @@ namespace Lantedor.VideoSurveillance.PtzManagement
         /// </summary>
         private void StartResetImplicitLockTimer(Guid cameraId, PtzCommandType ptzCommand)
         {
-            long num = long.MaxValue;
+            long deadlineTicks = long.MaxValue;
             if (ptzCommand != PtzCommandType.MoveRelativePosition && ptzCommand != PtzCommandType.ZoomIn && ptzCommand != PtzCommandType.ReleaseExplicitLock && ptzCommand != PtzCommandType.GetExplicitLock)
             {
                 long implicitLockTimeoutTicks = this.PtzImplicitLockTimeout;
@@ -1197,26 +1197,26 @@ namespace Lantedor.VideoSurveillance.PtzManagement
                 {
                     implicitLockTimeoutTicks = this.ProxyBuffer.GetCameraIdleDelay(cameraId).Ticks;
                 }
-                num = TimeProvider.Current.UtcNow.Ticks + implicitLockTimeoutTicks;
+                deadlineTicks = TimeProvider.Current.UtcNow.Ticks + implicitLockTimeoutTicks;
                 // The stored time-up is written only for non-explicit locks, because an explicit
                 // lock keeps its own deadline there, set by ModifyExplicitLockState.
                 if (GetLockState(cameraId) != PtzLockState.ExplicitLock)
                 {
-                    this.ProxyBuffer.SetCameraTimeUp(cameraId, new DateTime(num));
+                    this.ProxyBuffer.SetCameraTimeUp(cameraId, new DateTime(deadlineTicks));
                 }
             }
-            m_implicitLocks.ChangeKeyOfValue(num, cameraId);
+            m_implicitLocks.ChangeKeyOfValue(deadlineTicks, cameraId);
         }
 
         private void StartResetZoomTimer(Guid cameraId, PtzCommandType ptzCommand)
         {
-            long num = long.MaxValue;
+            long deadlineTicks = long.MaxValue;
             if (ptzCommand == PtzCommandType.ZoomOut)
             {
                 long cameraIdleDelayTicks = this.ProxyBuffer.GetCameraIdleDelay(cameraId).Ticks;
-                num = TimeProvider.Current.UtcNow.Ticks + cameraIdleDelayTicks;
+                deadlineTicks = TimeProvider.Current.UtcNow.Ticks + cameraIdleDelayTicks;
             }
-            m_zoomTimers.ChangeKeyOfValue(num, cameraId);
+            m_zoomTimers.ChangeKeyOfValue(deadlineTicks, cameraId);
         }
 
         /// <summary>
