@@ -52,17 +52,17 @@ namespace Lantedor.Sdk.DirectShowFilter.DirectShow
         Marshal.WriteInt32(pcFetched, 0);
       else if (cMediaTypes > 1)
         return (int) COMHelper.E_INVALIDARG;
-      int num = 0;
-      for (; this.m_iIndex < this.m_iCount && num < cMediaTypes; ++num)
+      int fetched = 0;
+      for (; this.m_iIndex < this.m_iCount && fetched < cMediaTypes; ++fetched)
       {
         var mt = new AMMediaType();
         ((BasePin) this.m_Owner).GetMediaType(this.m_iIndex++, ref mt);
-        ppMediaTypes[num] = Marshal.AllocCoTaskMem(Marshal.SizeOf(typeof(AMMediaType)));
-        Marshal.StructureToPtr(mt, ppMediaTypes[num], false);
+        ppMediaTypes[fetched] = Marshal.AllocCoTaskMem(Marshal.SizeOf(typeof(AMMediaType)));
+        Marshal.StructureToPtr(mt, ppMediaTypes[fetched], false);
       }
       if (pcFetched != IntPtr.Zero)
-        Marshal.WriteInt32(pcFetched, num);
-      return num == cMediaTypes ? (int) COMHelper.S_OK : (int) COMHelper.S_FALSE;
+        Marshal.WriteInt32(pcFetched, fetched);
+      return fetched == cMediaTypes ? (int) COMHelper.S_OK : (int) COMHelper.S_FALSE;
     }
   }
 }

@@ -66,21 +66,21 @@ namespace Lantedor.Sdk.DirectShowFilter.DirectShow
       // change during the loop below returns VFW_E_ENUM_OUT_OF_SYNC instead.
       if (this.IsOutOfSync())
         this.OnReset();
-      int num = 0;
+      int fetched = 0;
       if (this.m_iCount == this.m_iIndex)
         return (int) COMHelper.S_FALSE;
-      for (; this.m_iIndex < this.m_iCount && num < cPins; ++num)
+      for (; this.m_iIndex < this.m_iCount && fetched < cPins; ++fetched)
       {
         if (this.IsOutOfSync())
           return (int) COMHelper.VFW_E_ENUM_OUT_OF_SYNC;
         lock ((m_Owner as BaseFilter).FilterLock)
-          ppPins[num] = ((BaseFilter) this.m_Owner).Pins[this.m_iIndex++];
+          ppPins[fetched] = ((BaseFilter) this.m_Owner).Pins[this.m_iIndex++];
       }
       if (pcFetched != IntPtr.Zero)
-        Marshal.WriteInt32(pcFetched, num);
+        Marshal.WriteInt32(pcFetched, fetched);
       // For example, with four pins, position 3 and cPins 2, one pin is returned, pcFetched is set
       // to 1 and S_FALSE is returned.
-      return num == cPins ? (int) COMHelper.S_OK : (int) COMHelper.S_FALSE;
+      return fetched == cPins ? (int) COMHelper.S_OK : (int) COMHelper.S_FALSE;
     }
   }
 }
