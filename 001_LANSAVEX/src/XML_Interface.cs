@@ -117,7 +117,7 @@ namespace LANSAVEX
                                                     }
                                                     catch (Exception eX)
                                                     {
-                                                        objSettings.strLeft = "0".ToString();
+                                                        objSettings.strLeft = "0";
                                                         save = true;
                                                     }
                                                     break;
@@ -129,7 +129,7 @@ namespace LANSAVEX
                                                     }
                                                     catch (Exception eX)
                                                     {
-                                                        objSettings.strTop = "0".ToString();
+                                                        objSettings.strTop = "0";
                                                         save = true;
                                                     }
                                                     break;
@@ -141,7 +141,7 @@ namespace LANSAVEX
                                                     }
                                                     catch (Exception eX)
                                                     {
-                                                        objSettings.strRight = "650".ToString();
+                                                        objSettings.strRight = "650";
                                                         save = true;
                                                     }
                                                     break;
@@ -153,7 +153,7 @@ namespace LANSAVEX
                                                     }
                                                     catch (Exception eX)
                                                     {
-                                                        objSettings.strBottom = "650".ToString();
+                                                        objSettings.strBottom = "650";
                                                         save = true;
                                                     }
                                                     break;
@@ -165,7 +165,7 @@ namespace LANSAVEX
                                                     }
                                                     catch (Exception eX)
                                                     {
-                                                        objSettings.strWidh = "650".ToString();
+                                                        objSettings.strWidh = "650";
                                                         save = true;
                                                     }
                                                     break;
@@ -177,7 +177,7 @@ namespace LANSAVEX
                                                     }
                                                     catch (Exception eX)
                                                     {
-                                                        objSettings.strHeight = "650".ToString();
+                                                        objSettings.strHeight = "650";
                                                         save = true;
                                                     }
                                                     break;
@@ -204,7 +204,7 @@ namespace LANSAVEX
                                                     }
                                                     catch (Exception eX)
                                                     {
-                                                        objSettings.strCameraSelecterLeft = "0".ToString();
+                                                        objSettings.strCameraSelecterLeft = "0";
                                                         save = true;
                                                     }
                                                     break;
@@ -216,7 +216,7 @@ namespace LANSAVEX
                                                     }
                                                     catch (Exception eX)
                                                     {
-                                                        objSettings.strCameraSelecterTop = "0".ToString();
+                                                        objSettings.strCameraSelecterTop = "0";
                                                         save = true;
                                                     }
                                                     break;
@@ -228,7 +228,7 @@ namespace LANSAVEX
                                                     }
                                                     catch (Exception eX)
                                                     {
-                                                        objSettings.strCameraSelecterRight = "100".ToString();
+                                                        objSettings.strCameraSelecterRight = "100";
                                                         save = true;
                                                     }
                                                     break;
@@ -240,7 +240,7 @@ namespace LANSAVEX
                                                     }
                                                     catch (Exception eX)
                                                     {
-                                                        objSettings.strCameraSelecterBottom = "100".ToString();
+                                                        objSettings.strCameraSelecterBottom = "100";
                                                         save = true;
                                                     }
                                                     break;
@@ -252,7 +252,7 @@ namespace LANSAVEX
                                                     }
                                                     catch (Exception eX)
                                                     {
-                                                        objSettings.strCameraSelecterWidh = "100".ToString();
+                                                        objSettings.strCameraSelecterWidh = "100";
                                                         save = true;
                                                     }
                                                     break;
@@ -264,7 +264,7 @@ namespace LANSAVEX
                                                     }
                                                     catch (Exception eX)
                                                     {
-                                                        objSettings.strCameraSelecterHeight = "100".ToString();
+                                                        objSettings.strCameraSelecterHeight = "100";
                                                         save = true;
                                                     }
                                                     break;
@@ -288,7 +288,7 @@ namespace LANSAVEX
                                                     try
                                                     {
                                                         objSettings.strLanguage = objXMLDocument.Value;
-                                                        if (!((objSettings.strLanguage == "English".ToString()) || (objSettings.strLanguage == "Italian".ToString()) || (objSettings.strLanguage == "French".ToString()) || (objSettings.strLanguage == "Spanish".ToString()) || (objSettings.strLanguage == "Portuguese".ToString())))
+                                                        if (!((objSettings.strLanguage == "English") || (objSettings.strLanguage == "Italian") || (objSettings.strLanguage == "French") || (objSettings.strLanguage == "Spanish") || (objSettings.strLanguage == "Portuguese")))
                                                         {
                                                             objSettings.strLanguage = "English";
                                                             save = true;
@@ -296,7 +296,7 @@ namespace LANSAVEX
                                                     }
                                                     catch (Exception eX)
                                                     {
-                                                        objSettings.strLanguage = "English".ToString();
+                                                        objSettings.strLanguage = "English";
                                                         save = true;
                                                     }
                                                     break;
