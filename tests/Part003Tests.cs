@@ -85,8 +85,8 @@ namespace Lantedor.Tests
             directory.Add(new StandInCamera { LogicalId = 7, Width = 352, Height = 288, FrameRate = 50 });
             ConnectionManager.Instance.AddDirectory(directory);
 
-            Assert.Equal(unchecked((int)0x80004005), new ImageSourceFilter().Load($"scnp://admin:wrong@{directory.Name}/?cam=7", null));
-            Assert.Equal(unchecked((int)0x80004005), new ImageSourceFilter().Load($"scnp://admin:pw@{directory.Name}/?cam=8", null));
+            Assert.Equal((int)COMHelper.E_FAIL, new ImageSourceFilter().Load($"scnp://admin:wrong@{directory.Name}/?cam=7", null));
+            Assert.Equal((int)COMHelper.E_FAIL, new ImageSourceFilter().Load($"scnp://admin:pw@{directory.Name}/?cam=8", null));
 
             var (filter, pin, sink) = LoadAndConnect($"scnp://admin:pw@{directory.Name}/?cam=7&cx=200&cy=150&fps=25");
             Assert.Equal(0, filter.Run(0));
@@ -172,8 +172,8 @@ namespace Lantedor.Tests
             Assert.Equal(0, pin.GetMediaType(1, ref mt));
             Assert.Equal((MediaSubType.RGB24, 99 * 50 * 3), (mt.subType, mt.sampleSize));
             Assert.Equal(0, pin.CheckMediaType(mt));
-            Assert.Equal(0x00040103, pin.GetMediaType(2, ref mt));
-            Assert.Equal(unchecked((int)0x80070057), pin.GetMediaType(-1, ref mt));
+            Assert.Equal((int)COMHelper.VFW_S_NO_MORE_ITEMS, pin.GetMediaType(2, ref mt));
+            Assert.Equal((int)COMHelper.E_INVALIDARG, pin.GetMediaType(-1, ref mt));
 
             // The pin lists the same types, in the same order.
             Assert.Equal(0, pin.EnumMediaTypes(out IEnumMediaTypes types));
@@ -198,13 +198,13 @@ namespace Lantedor.Tests
             }
 
             mt.subType = Guid.NewGuid();
-            Assert.Equal(unchecked((int)0x80004005), pin.CheckMediaType(mt));
+            Assert.Equal((int)COMHelper.E_FAIL, pin.CheckMediaType(mt));
             mt.subType = MediaSubType.RGB24;
             mt.formatType = Guid.NewGuid();
-            Assert.Equal(unchecked((int)0x80004005), pin.CheckMediaType(mt));
+            Assert.Equal((int)COMHelper.E_FAIL, pin.CheckMediaType(mt));
             mt.formatType = FormatType.VideoInfo;
             mt.majorType = Guid.NewGuid();
-            Assert.Equal(unchecked((int)0x80004005), pin.CheckMediaType(mt));
+            Assert.Equal((int)COMHelper.E_FAIL, pin.CheckMediaType(mt));
         }
 
         [Fact]
@@ -215,7 +215,7 @@ namespace Lantedor.Tests
             var stream = filter.SourceStream;
             var alloc = new IMemAllocatorImpl();
             var prop = new AllocatorProperties();
-            Assert.Equal(unchecked((int)0x80040209), stream.DecideBufferSize(ref alloc, ref prop));
+            Assert.Equal((int)COMHelper.VFW_E_NOT_CONNECTED, stream.DecideBufferSize(ref alloc, ref prop));
 
             var mt = new AMMediaType();
             stream.GetMediaType(1, ref mt);
@@ -248,18 +248,18 @@ namespace Lantedor.Tests
             Assert.Equal(0, seeking.SetPositions(new DsLong(20000000), AMSeekingSeekingFlags.RelativePositioning, null, 0));
             seeking.GetPositions(out long current, out _);
             Assert.Equal(50000000, current);
-            Assert.Equal(unchecked((int)0x80070057), seeking.SetPositions(new DsLong(1), AMSeekingSeekingFlags.IncrementalPositioning, null, 0));
-            Assert.Equal(unchecked((int)0x80070057), seeking.SetPositions(new DsLong(1), AMSeekingSeekingFlags.AbsolutePositioning, null, AMSeekingSeekingFlags.ReturnTime));
+            Assert.Equal((int)COMHelper.E_INVALIDARG, seeking.SetPositions(new DsLong(1), AMSeekingSeekingFlags.IncrementalPositioning, null, 0));
+            Assert.Equal((int)COMHelper.E_INVALIDARG, seeking.SetPositions(new DsLong(1), AMSeekingSeekingFlags.AbsolutePositioning, null, AMSeekingSeekingFlags.ReturnTime));
 
-            Assert.Equal(unchecked((int)0x80070057), seeking.SetRate(-1));
+            Assert.Equal((int)COMHelper.E_INVALIDARG, seeking.SetRate(-1));
             Assert.Equal(0, seeking.SetRate(2));
             seeking.GetRate(out double rate);
             Assert.Equal(2, rate);
 
             Assert.Equal(0, seeking.ConvertTimeFormat(out long target, null, 42, TimeFormat.MediaTime));
             Assert.Equal(42, target);
-            Assert.Equal(unchecked((int)0x80070057), seeking.ConvertTimeFormat(out _, TimeFormat.MediaTime, 42, TimeFormat.Frame));
-            Assert.Equal(unchecked((int)0x80070057), seeking.SetTimeFormat(TimeFormat.Frame));
+            Assert.Equal((int)COMHelper.E_INVALIDARG, seeking.ConvertTimeFormat(out _, TimeFormat.MediaTime, 42, TimeFormat.Frame));
+            Assert.Equal((int)COMHelper.E_INVALIDARG, seeking.SetTimeFormat(TimeFormat.Frame));
             Assert.Equal(1, seeking.IsUsingTimeFormat(TimeFormat.Frame));
         }
 
@@ -274,7 +274,7 @@ namespace Lantedor.Tests
             IntPtr fetched = Marshal.AllocHGlobal(4);
             try
             {
-                Assert.Equal(unchecked((int)0x80070057), pins.Next(2, got, IntPtr.Zero));
+                Assert.Equal((int)COMHelper.E_INVALIDARG, pins.Next(2, got, IntPtr.Zero));
                 Assert.Equal(0, pins.Next(1, got, fetched));
                 Assert.Same(filter.Pins[0], got[0]);
                 Assert.Equal(0, pins.Clone(out IEnumPins clone));
@@ -378,20 +378,20 @@ namespace Lantedor.Tests
 
             public int NotifyAllocator(IMemAllocator pAllocator, bool bReadOnly) => pAllocator.GetProperties(Allocator);
             public int ReceiveConnection(IPin pReceivePin, AMMediaType pmt) => 0;
-            public int GetAllocatorRequirements(AllocatorProperties pProps) => unchecked((int)0x80004001);
-            public int GetAllocator(out IMemAllocator ppAllocator) { ppAllocator = null; return unchecked((int)0x80004001); }
-            public int ReceiveMultiple(IMediaSample[] pSamples, int nSamples, out int nSamplesProcessed) { nSamplesProcessed = 0; return unchecked((int)0x80004001); }
+            public int GetAllocatorRequirements(AllocatorProperties pProps) => (int)COMHelper.E_NOTIMPL;
+            public int GetAllocator(out IMemAllocator ppAllocator) { ppAllocator = null; return (int)COMHelper.E_NOTIMPL; }
+            public int ReceiveMultiple(IMediaSample[] pSamples, int nSamples, out int nSamplesProcessed) { nSamplesProcessed = 0; return (int)COMHelper.E_NOTIMPL; }
             public int ReceiveCanBlock() => 1;
-            public int Connect(IPin pReceivePin, AMMediaType pmt) => unchecked((int)0x80004001);
+            public int Connect(IPin pReceivePin, AMMediaType pmt) => (int)COMHelper.E_NOTIMPL;
             public int Disconnect() => 0;
-            public int ConnectedTo(out IPin ppPin) { ppPin = null; return unchecked((int)0x80004001); }
-            public int ConnectionMediaType(AMMediaType pmt) => unchecked((int)0x80004001);
+            public int ConnectedTo(out IPin ppPin) { ppPin = null; return (int)COMHelper.E_NOTIMPL; }
+            public int ConnectionMediaType(AMMediaType pmt) => (int)COMHelper.E_NOTIMPL;
             public int QueryPinInfo(out PinInfo pInfo) { pInfo = new PinInfo(); return 0; }
             public int QueryDirection(out PinDirection pPinDir) { pPinDir = PinDirection.Input; return 0; }
             public int QueryId(out string Id) { Id = "In"; return 0; }
             public int QueryAccept(AMMediaType pmt) => 0;
-            public int EnumMediaTypes(out IEnumMediaTypes ppEnum) { ppEnum = null; return unchecked((int)0x80004001); }
-            public int QueryInternalConnections(IntPtr ppPins, ref int nPin) => unchecked((int)0x80004001);
+            public int EnumMediaTypes(out IEnumMediaTypes ppEnum) { ppEnum = null; return (int)COMHelper.E_NOTIMPL; }
+            public int QueryInternalConnections(IntPtr ppPins, ref int nPin) => (int)COMHelper.E_NOTIMPL;
             public int BeginFlush() => 0;
             public int EndFlush() => 0;
             public int NewSegment(long tStart, long tStop, double dRate) => 0;

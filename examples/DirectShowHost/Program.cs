@@ -126,20 +126,20 @@ namespace DirectShowHost
 
         public int ReceiveConnection(IPin pReceivePin, AMMediaType pmt) => 0;
         public int NotifyAllocator(IMemAllocator pAllocator, bool bReadOnly) => pAllocator.GetProperties(Allocator);
-        public int GetAllocatorRequirements(AllocatorProperties pProps) => unchecked((int)0x80004001);
-        public int GetAllocator(out IMemAllocator ppAllocator) { ppAllocator = null; return unchecked((int)0x80040209); }
-        public int ReceiveMultiple(IMediaSample[] pSamples, int nSamples, out int nSamplesProcessed) { nSamplesProcessed = 0; return unchecked((int)0x80004001); }
+        public int GetAllocatorRequirements(AllocatorProperties pProps) => (int)COMHelper.E_NOTIMPL;
+        public int GetAllocator(out IMemAllocator ppAllocator) { ppAllocator = null; return (int)COMHelper.VFW_E_NOT_CONNECTED; }
+        public int ReceiveMultiple(IMediaSample[] pSamples, int nSamples, out int nSamplesProcessed) { nSamplesProcessed = 0; return (int)COMHelper.E_NOTIMPL; }
         public int ReceiveCanBlock() => 1;
-        public int Connect(IPin pReceivePin, AMMediaType pmt) => unchecked((int)0x80004001);
+        public int Connect(IPin pReceivePin, AMMediaType pmt) => (int)COMHelper.E_NOTIMPL;
         public int Disconnect() => 0;
-        public int ConnectedTo(out IPin ppPin) { ppPin = null; return unchecked((int)0x80004001); }
-        public int ConnectionMediaType(AMMediaType pmt) => unchecked((int)0x80004001);
+        public int ConnectedTo(out IPin ppPin) { ppPin = null; return (int)COMHelper.E_NOTIMPL; }
+        public int ConnectionMediaType(AMMediaType pmt) => (int)COMHelper.E_NOTIMPL;
         public int QueryPinInfo(out PinInfo pInfo) { pInfo = new PinInfo { dir = PinDirection.Input, name = "In" }; return 0; }
         public int QueryDirection(out PinDirection pPinDir) { pPinDir = PinDirection.Input; return 0; }
         public int QueryId(out string Id) { Id = "In"; return 0; }
         public int QueryAccept(AMMediaType pmt) => 0;
-        public int EnumMediaTypes(out IEnumMediaTypes ppEnum) { ppEnum = null; return unchecked((int)0x80004001); }
-        public int QueryInternalConnections(IntPtr ppPins, ref int nPin) => unchecked((int)0x80004001);
+        public int EnumMediaTypes(out IEnumMediaTypes ppEnum) { ppEnum = null; return (int)COMHelper.E_NOTIMPL; }
+        public int QueryInternalConnections(IntPtr ppPins, ref int nPin) => (int)COMHelper.E_NOTIMPL;
         public int BeginFlush() => 0;
         public int EndFlush() => 0;
         public int NewSegment(long tStart, long tStop, double dRate) => 0;
