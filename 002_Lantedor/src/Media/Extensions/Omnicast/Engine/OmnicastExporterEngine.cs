@@ -172,9 +172,8 @@ namespace Lantedor.Media.Extensions.Omnicast.Engine
         {
             if (m_isExporting)
             {
-                // Unhooks and releases the lost exporter and binds a new one, initialized as the
-                // lost one was, first, so the lost one can raise no further events after the error
-                // ending below and a retried export runs on the new one.
+                // The lost exporter is unhooked and released before the error ending below, so it
+                // can raise no further events; a new one, initialized like it, serves a retry.
                 BindExporter();
                 Initialize(m_exportConfiguration);
 
