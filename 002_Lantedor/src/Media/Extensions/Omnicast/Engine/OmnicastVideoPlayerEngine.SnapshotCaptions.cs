@@ -36,7 +36,9 @@ namespace Lantedor.Media.Extensions.Omnicast.Engine
             }
             if(!string.IsNullOrEmpty(additionnalDataOnSnapShot))
             {
-                bmp.WriteCustomText((int)StreamDimension.Height-QuickSynchIntervalInSeconds, 5, additionnalDataOnSnapShot, false);
+                // The caption goes at the left, 20 pixels above the bottom of the snapshot,
+                // which may have been resized away from the stream's dimensions.
+                bmp.WriteCustomText(5, bmp.Height - 20, additionnalDataOnSnapShot, false);
             }
         }
 
