@@ -337,9 +337,6 @@ namespace Lantedor.Media.Extensions.Omnicast.Engine
         public async Task InitializeAsync(IMediaPlayerConfiguration configuration)
         {
             Context = configuration.MediaContext;
-            // Set before the pairing lookup, so the flag is true even if the lookup fails and an
-            // exception is thrown below.
-            m_isEngineInitialized = true;
 
             // The video player for the same context must already be registered as running.
             m_pairedVideoPlayer = RunningOmnicastVideoPlayer.Instance.Get(Context);
@@ -349,6 +346,9 @@ namespace Lantedor.Media.Extensions.Omnicast.Engine
                 throw new InvalidOperationException("An audio player needs to have a video player with the same Uri playing before being initialized.");
             }
 
+            // Set only once a paired player is found, so a failed lookup leaves the engine
+            // uninitialized and later activations do nothing.
+            m_isEngineInitialized = true;
             ActivateAudio();
 
             // Nothing is awaited; this only gives the method its task result.
@@ -463,13 +463,12 @@ namespace Lantedor.Media.Extensions.Omnicast.Engine
             // Started again.
             if (m_isEngineInitialized && !m_isAudioEnabled)
             {
-                // Set before the check, so if the paired video is not initialized the flag stays
-                // true and later activations are skipped.
-                m_isAudioEnabled = true;
-
                 if (m_pairedVideoPlayer.IsEngineInitialized)
                 {
                     m_pairedVideoPlayer.EnableAudio();
+                    // Set only once audio is on, so a paired video that is not initialized yet
+                    // leaves the engine stopped and a later activation tries again.
+                    m_isAudioEnabled = true;
                 }
                 else
                 {
