@@ -1266,7 +1266,9 @@ namespace Lantedor.MediaExtensions.Omnicast.Engine
             }
 
             // Events are attached only after a successful player initialization. The early returns
-            // above leave the engine uninitialized and unsubscribed.
+            // above leave the engine uninitialized. A reinitialization detaches them first, so
+            // each event is handled once.
+            DetachEvents();
             AttachEvents();
             m_player.VideoUsage = (GxVideoUsage)m_omnicastConnectionInfos.StreamUsage;
             m_player.AudioEnabled = false;
@@ -1299,7 +1301,7 @@ namespace Lantedor.MediaExtensions.Omnicast.Engine
             }
 
             //// Player is unstable when there is a precision loss (converted into a float value)
-            if (Math.Abs(Math.Abs(PlaySpeed.NominalSpeedValue) - Math.Abs(playSpeed.NominalSpeedValue)) <= 0.005)
+            if (Math.Abs(PlaySpeed.NominalSpeedValue - playSpeed.NominalSpeedValue) <= 0.005)
             {
                 //// We consider it as useless request as both values are the same.. In any other case, we should execute the order.
                 return;
@@ -1317,12 +1319,11 @@ namespace Lantedor.MediaExtensions.Omnicast.Engine
         private DateTime? EnsureTimeWithinPlayableBoundaries(DateTime time)
         {
             var sequences = PlaybackSequencesList;
-            // With no sequence list, null is returned, so InternalSeek reports Stalled instead of
-            // seeking.
+            // With no sequence list yet, the requested time is kept as it is.
             if (sequences == null)
             {
                 //// Seek on currently buffered zone, no verifications possible
-                return null;
+                return time;
             }
 
             if (PlaySpeed.IsForward)
