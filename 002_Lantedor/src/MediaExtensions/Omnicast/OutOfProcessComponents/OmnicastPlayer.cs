@@ -1256,7 +1256,7 @@ namespace Lantedor.MediaExtensions.Omnicast.OutOfProcessComponents
         /// <returns>A list of archivers</returns>
         private List<Guid> GetArchiversList()
         {
-            List<Guid> guidsList = GxProxyWrapper.Proxy.GetEntityList(GxEntityType.CAMERA);
+            List<Guid> guidsList = GxProxyWrapper.Proxy.GetEntityList(GxEntityType.SourceEntity);
             List<Guid> archiversList = new List<Guid>();
 
             foreach (Guid entityGuid in guidsList)
